@@ -1,0 +1,23 @@
+namespace ZombieKiller
+{
+using SolvoTix;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CEnemiesPoolId : CPoolIdBase
+{
+    [SerializeField]
+    private EEnemyType poolId;
+
+    public override int GetId()
+    {
+        return poolId.GetHashCode();
+    }
+
+    public override CPoolControllerBase GetPoolController()
+    {
+        return CSingleton<CZombieKiller>.Instance.poolManager.Enemies;
+    }
+}
+}

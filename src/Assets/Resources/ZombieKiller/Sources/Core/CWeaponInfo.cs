@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ZombieKiller
+{
+    public class CWeaponInfo : MonoBehaviour
+    {
+        public EWeaponId gun;
+    }
+}

@@ -1,0 +1,31 @@
+namespace ZombieKiller
+{
+	public class CConfigEnemyWave158 : CConfigEnemyWave
+	{
+		public CConfigEnemyWave158()
+		{
+		}
+
+
+		protected override void InitMapEnemyWaves()
+		{
+			CWaveData tWaveData;
+			float fOffset = 0.0f;
+
+			tWaveData = new CWaveData (fOffset, EWaveType.None);
+			for (float i = 0.0f; i < 8.0f; i++) {
+				tWaveData.AddUnit (new CUnitData (EEnemyType.Dog, i * 2.6f, 0, 1));
+			}
+			this.waves.Add (tWaveData);
+
+			tWaveData = new CWaveData (fOffset + 25.0f, EWaveType.None);
+			for (float i = 0.0f; i < 8.0f; i++) {
+				tWaveData.AddUnit (new CUnitData (EEnemyType.Dog, i * 2.6f, 0, 1));
+			}
+			this.waves.Add (tWaveData);
+
+			CalculateRewardsPerZombie ();
+		}
+
+	}
+}

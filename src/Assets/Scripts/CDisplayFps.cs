@@ -1,0 +1,43 @@
+//-----------------------------------------------------------------------------
+// Name:    CDisplayFps
+// Desc:	Zobrazuje na UnityEngine.UI.Text FPS
+//-----------------------------------------------------------------------------
+namespace SolvoTix
+{
+	using UnityEngine;
+	using UnityEngine.UI;
+
+	/// <summary>
+	/// Zobrazuje na UnityEngine.UI.Text FPS.
+    /// </summary>
+    [RequireComponent(typeof(Text))]
+	public class CDisplayFps : MonoBehaviour
+	{
+	//---SERIALIZED VARIABLES---
+        /// <summary>
+        /// Ako casto sa bude aktualizovat text.
+        /// </summary>
+        [SerializeField][Tooltip("Ako casto sa bude aktualizovat text")]
+        private float updateTime = 0.5f;
+        /// <summary>
+        /// Ci sa ma skript zapnut automaticky.
+        /// </summary>
+        [SerializeField][Tooltip("Ci sa ma skript zapnut automaticky")]
+        private bool autoStart = true;
+
+        //---PUBLIC FUNCTIONS---
+        /// <summary>
+        /// Zapnutie merania FPS skriptom.
+        /// </summary>
+        public void EnableCounter()
+        {
+        }
+
+        /// <summary>
+        /// Vypnutie merania FPS skriptom.
+        /// </summary>
+        public void DisableCounter()
+        {
+        }
+	}
+}

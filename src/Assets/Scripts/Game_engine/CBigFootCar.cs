@@ -1,0 +1,9 @@
+using UnityEngine;
+using SolvoTix;
+
+namespace ZombieKiller
+{
+	public class CBigFootCar : CMutantStone
+	{
+	}
+}

@@ -1,0 +1,35 @@
+namespace ZombieKiller {
+  public class CConfigEnemyWave46 : CConfigEnemyWave {
+    public CConfigEnemyWave46 () {
+
+    }
+
+    protected override void InitMapEnemyWaves () {
+      CWaveData wave;
+      float t = 0;
+
+      wave = new CWaveData (t, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Bat, 0, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Bat, 1, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Bat, 2, 0, 1));
+      waves.Add (wave);
+
+      wave = new CWaveData (t + 10, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Rat, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Rat, 0, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Rat, 0, 3, 1));
+      waves.Add (wave);
+
+      wave = new CWaveData (t + 20, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 0, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 2, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 3, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 4, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 5, 0, 1));
+      waves.Add (wave);
+
+      CalculateRewardsPerZombie();
+    }
+  }
+}

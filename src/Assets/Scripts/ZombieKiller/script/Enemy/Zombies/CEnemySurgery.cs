@@ -1,0 +1,6 @@
+namespace ZombieKiller
+{
+	public class CEnemySurgery : CEnemyBase
+	{
+	}
+}

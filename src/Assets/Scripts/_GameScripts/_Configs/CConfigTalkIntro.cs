@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ZombieKiller
+{
+    public class CConfigTalkIntro : CExtendedMonoBehaviour {
+
+
+
+
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections;
+
+namespace ZombieKiller
+{
+    public interface IInterstitialService
+    {
+        void ShowInterestitialAd();
+        IEnumerator WaitForInterstitialToClose();
+    }
+}

@@ -1,0 +1,8 @@
+namespace SolvoTix
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+
+	public class CCameraFps : MonoBehaviour {
+	}
+}

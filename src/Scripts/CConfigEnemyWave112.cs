@@ -1,0 +1,33 @@
+namespace ZombieKiller
+{
+    public class CConfigEnemyWave112 : CConfigEnemyWave
+    {
+        public CConfigEnemyWave112()
+        {
+        }
+
+        protected override void InitMapEnemyWaves()
+        {
+            float dDelta = 4.0f;
+
+            CWaveData lWave = new CWaveData(dDelta, EWaveType.None);
+            lWave.AddUnit(new CUnitData(EEnemyType.Scorpion, 0.0f, 2));
+            lWave.AddUnit(new CUnitData(EEnemyType.Scorpion, 0.0f, 3));
+            lWave.AddUnit(new CUnitData(EEnemyType.Scorpion, 10.0f, 2));
+            lWave.AddUnit(new CUnitData(EEnemyType.Scorpion, 10.0f, 3));
+            waves.Add(lWave);
+
+            lWave = new CWaveData(dDelta + 25.0f, EWaveType.None);
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 0.0f, 5));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 0.0f, 6));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 4.0f, 7));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 8.0f, 5));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 8.0f, 6));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 15.0f, 7));
+            lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 20.0f, 5));
+            waves.Add(lWave);
+
+            CalculateRewardsPerZombie();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZombieKiller
+{
+	public class CConfigEnemyWave10 : CConfigEnemyWave
+	{
+		protected override void InitMapEnemyWaves()
+		{
+			GenerateBonusRoundEnemy(EEnemyType.PrisonerBaby);
+
+			CalculateRewardsPerZombie();
+		}
+	}
+}

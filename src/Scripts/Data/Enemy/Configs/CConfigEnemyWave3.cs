@@ -1,0 +1,27 @@
+namespace ZombieKiller
+{
+	public class CConfigEnemyWave3 : CConfigEnemyWave
+	{
+		protected override void InitMapEnemyWaves()
+		{
+			CWaveData       waveRandom = new CWaveData(0, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Terrorist, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(6, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(16, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			CalculateRewardsPerZombie();
+		}
+	}
+}

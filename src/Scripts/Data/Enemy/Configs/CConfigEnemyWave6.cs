@@ -1,0 +1,29 @@
+namespace ZombieKiller
+{
+	public class CConfigEnemyWave6 : CConfigEnemyWave
+	{
+		protected override void InitMapEnemyWaves()
+		{
+			CWaveData       waveRandom = new CWaveData(0, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Terrorist, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Terrorist, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(7, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(14, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 2, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Burned, 0, 3, 1));
+
+			waves.Add(waveRandom);
+
+			CalculateRewardsPerZombie();
+		}
+	}
+}

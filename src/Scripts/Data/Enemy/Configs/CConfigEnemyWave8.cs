@@ -1,0 +1,29 @@
+namespace ZombieKiller
+{
+	public class CConfigEnemyWave8 : CConfigEnemyWave
+	{
+		protected override void InitMapEnemyWaves()
+		{
+			CWaveData       waveRandom = new CWaveData(0, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Terrorist, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.Terrorist, 2, 2, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(8, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.PrisonerBaby, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.PrisonerBaby, 0, 2, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.PrisonerBaby, 0, 3, 1));
+
+			waves.Add(waveRandom);
+
+			waveRandom = new CWaveData(16, EWaveType.None);
+			waveRandom.AddUnit(new CUnitData(EEnemyType.PrisonerBaby, 0, 1, 1));
+			waveRandom.AddUnit(new CUnitData(EEnemyType.PrisonerBaby, 0, 2, 1));
+
+			waves.Add(waveRandom);
+
+			CalculateRewardsPerZombie();
+		}
+	}
+}

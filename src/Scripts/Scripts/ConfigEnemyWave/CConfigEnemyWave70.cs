@@ -1,0 +1,16 @@
+namespace ZombieKiller
+{
+    public class CConfigEnemyWave70 : CConfigEnemyWave
+    {
+        public CConfigEnemyWave70() : base()
+        {
+        }
+
+        protected override void InitMapEnemyWaves()
+        {
+            GenerateBonusRoundEnemy(EEnemyType.Spider);
+
+            CalculateRewardsPerZombie();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace ZombieKiller
+{
+    public class CConfigEnemyWave73 : CConfigEnemyWave
+    {
+        public CConfigEnemyWave73() : base()
+        {
+        }
+
+        protected override void InitMapEnemyWaves()
+        {
+            CWaveData wave;
+            var delta = 0f;
+
+            wave = new CWaveData(delta, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 0f, 3, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Soldier, 6f, 1, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Soldier, 8f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Rat, 6f, 1, 1));
+            waves.Add(wave);
+
+            CalculateRewardsPerZombie();
+        }
+    }
+}

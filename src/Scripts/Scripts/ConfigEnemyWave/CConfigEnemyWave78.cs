@@ -1,0 +1,42 @@
+namespace ZombieKiller
+{
+    public class CConfigEnemyWave78 : CConfigEnemyWave
+    {
+        public CConfigEnemyWave78() : base()
+        {
+        }
+
+        protected override void InitMapEnemyWaves()
+        {
+            CWaveData wave;
+            var delta = 0f;
+
+            wave = new CWaveData(delta, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 0f, 3, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 0f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 1f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 2f, 1, 1));
+            waves.Add(wave);
+
+            wave = new CWaveData(delta + 5, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 0f, 3, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 0f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 1f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Prisoner, 2f, 1, 1));
+            waves.Add(wave);
+
+            wave = new CWaveData(delta + 15, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 0f, 3, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 0f, 2, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 5f, 2, 1));
+            waves.Add(wave);
+
+            wave = new CWaveData(delta + 26, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 0f, 3, 1));
+            wave.AddUnit(new CUnitData(EEnemyType.Spider, 0f, 2, 1));
+            waves.Add(wave);
+
+            CalculateRewardsPerZombie();
+        }
+    }
+}

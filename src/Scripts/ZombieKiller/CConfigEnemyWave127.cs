@@ -1,0 +1,32 @@
+namespace ZombieKiller {
+	public class CConfigEnemyWave127 : CConfigEnemyWave {
+		public CConfigEnemyWave127() {
+		}
+
+		protected override void InitMapEnemyWaves () {
+			CWaveData waveData;
+			float offsetWave = 0f;
+			
+
+			waveData = new CWaveData(offsetWave + (0f), EWaveType.None);
+			waveData.AddUnit(new CUnitData(EEnemyType.Scorpion, 0f, 1));
+			waveData.AddUnit(new CUnitData(EEnemyType.Scorpion, 0f, 2));
+			waveData.AddUnit(new CUnitData(EEnemyType.Scorpion, 6f, 1));
+			waveData.AddUnit(new CUnitData(EEnemyType.Scorpion, 6f, 2));
+
+			 waves.Add(waveData);
+
+			waveData = new CWaveData(offsetWave + (15f), EWaveType.None);
+			waveData.AddUnit(new CUnitData(EEnemyType.MoleRat, 0f, 5));
+			waveData.AddUnit(new CUnitData(EEnemyType.MoleRat, 0f, 6));
+			waveData.AddUnit(new CUnitData(EEnemyType.MoleRat, 6f, 5));
+			waveData.AddUnit(new CUnitData(EEnemyType.MoleRat, 6f, 6));
+
+			 waves.Add(waveData);
+			
+			 
+			CalculateRewardsPerZombie ();
+			
+		}
+	}
+}
