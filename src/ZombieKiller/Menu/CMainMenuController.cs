@@ -57,7 +57,7 @@ namespace ZombieKiller
 		private void OnEnable()
 		{
 			// bez tohodle blbne okno "pro 1.kolo koupit zbraň"
-			hintManager.SetActiveHint(EHintType.None);
+			hintManager.SetActiveHint(CHintManager.HINT_0_WELCOME);
 		}
 
 		public void Start()

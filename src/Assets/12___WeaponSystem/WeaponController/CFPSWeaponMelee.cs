@@ -139,7 +139,7 @@ namespace ZombieKiller
         #region PRIVATE METHODS
         protected override void SetInitialCrosshair()
         {
-            if (configWeapon.crosshair == ECrosshair.None)
+            if (configWeapon.crosshair == ECrosshairType.None)
             {
                 WeaponController.enabledCrosshair = false;
                 CSingleton<CGameController>.Instance.hud.crosshair.SetVisibility(false);
@@ -211,7 +211,7 @@ namespace ZombieKiller
         }
         private void EffectsOfAttack()
         {
-            if (configWeapon.crosshair != ECrosshair.None)
+            if (configWeapon.crosshair != ECrosshairType.None)
             {
                 actualCrosshairSpread = WeaponDamage + CSingleton<CGameController>.Instance.hud.crosshair.AddImpulse(configWeapon.crosshairPulse);
             }

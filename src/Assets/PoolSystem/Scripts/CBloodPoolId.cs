@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public class CBloodPoolId : CPoolIdBase
 {
+    public const int Pool0 = (int)EBlood.Swipe, HugeBloodPatch = (int)EBlood.DeathBoss, StreamBlood = (int)EBlood.BodyPlayer, FlyBlood = (int)EBlood.HeadshotPlayer;
+
     [SerializeField]
     private EBlood poolId;
 

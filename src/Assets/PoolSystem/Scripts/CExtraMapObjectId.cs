@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public class CExtraMapObjectId : CPoolIdBase
 {
+    public const int RatHole = (int)EExtraMapObjectId.DigoutDirt;
+
     [UnityEngine.SerializeField]
     private EExtraMapObjectId poolId;
 

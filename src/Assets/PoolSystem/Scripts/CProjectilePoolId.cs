@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public class CProjectilePoolId : CPoolIdBase
 {
+    public const int Bullet = (int)EProjectile.Base;
+
     [SerializeField]
     private EProjectile poolId;
 

@@ -7,6 +7,8 @@ using UnityEngine.UI;
 
 public class CThrowablePoolId : CPoolIdBase
 {
+    public const int GRENADE = (int)EThrowable.Grenade;
+
     [SerializeField]
     private EThrowable poolId;
 

@@ -4,12 +4,12 @@ namespace ZombieKiller
 {
     public enum ECasingShell
     {
-        None, SmallCasing, BigCasing, ShotgunShell, HugeCasing
+        None, SmallCasing, BigCasing, ShotgunShell, HugeCasing, null_shell = None
     }
 
     public enum EBodyPart
     {
-        Head, Head2, Body, Body2, L_Arm, L_Hand, L_Thight, L_Leg, R_Arm, R_Hand, R_Thight, R_Leg
+        Head, Head2, Body, Body2, L_Arm, L_Hand, L_Thight, L_Leg, R_Arm, R_Hand, R_Thight, R_Leg, Head0 = Head
     }
 
 	public enum EBlood
@@ -68,7 +68,7 @@ namespace ZombieKiller
 	public enum EGameReloadingSounds
 	{
 		None, HandgunReload, AssaultRifleReload, AssaultRifleReload2, SawnShotgunReload, SmgReload, RevolverReload, M1GarandReload, UziReload,
-		AssaultRifleReload3FNScar, SawnShotgunClose, ShotgunInsert, SniperSwissZFKar
+		AssaultRifleReload3FNScar, SawnShotgunClose, ShotgunInsert, SniperSwissZFKar, null_sound = None
 	}
 
 	public enum EGameCasingsShellsSounds
@@ -149,18 +149,19 @@ namespace ZombieKiller
 
 	public enum EGameModeType
 	{
-        None, Normal, FirstChurchTutorial, 
+        None, Normal, FirstChurchTutorial, AFirstChurch = FirstChurchTutorial
 	}
 
 	public enum EGameMenuId
 	{
         None = 0, Options = 1, StandardPopup = 2, RateUs = 3, Promo = 8, MainMenu_BaseMenu = 4, MainMenu_GunSelect = 5, MainMenu_Multiplayer = 6, InGame_PauseMenu = 7, MainMenu_BuyMenu = 9, MainMenu_Reward = 10,
-        InGame_EvaluationMenu = 12, InGame_EvaluationBonusMenu = 13, MainMenu_ShopMenu = 14, MainMenu_LevelSelectMap = 15
+        InGame_EvaluationMenu = 12, InGame_EvaluationBonusMenu = 13, MainMenu_ShopMenu = 14, MainMenu_LevelSelectMap = 15,
+        MenuMainMenu = MainMenu_BaseMenu, MenuGunSelect = MainMenu_GunSelect, Weapons = MainMenu_GunSelect, MenuItemShop = MainMenu_ShopMenu, MenuLevelSelectMap = MainMenu_LevelSelectMap, PopupConfirmDialog = StandardPopup
 	}
 
     public enum EProjectile
     {
-        None, Base, SmallBullet, RevolverBuller, BigBullet
+        None, Base, SmallBullet, RevolverBuller, BigBullet, ProjectileBullet = Base
     }
 
     public enum EImpact
@@ -195,18 +196,13 @@ namespace ZombieKiller
 
     public enum ECrosshairType
     {
-        None, Classic, Shotgun
+        None, Classic, Shotgun, NONE = None
     }
 
 	public enum EInteractiveObject
 	{
-		None, MutantStone, DoctorNeedle
+		None, MutantStone, DoctorNeedle, NeedlePool = DoctorNeedle
 	}
-
-    public enum ECustomCurveId
-    {
-        None, DistanceScale, NoScale
-    }
 
     public enum EMiniGameType
     {
@@ -217,7 +213,7 @@ namespace ZombieKiller
 	{
         None, Prisoner, Bat, Dog, Runner, BossButcher, Sheriff, Terrorist, Clown, PrisonerPro, BossPriest, Soldier, PrisonerBaby, BossMutant, BossBat, Rat,
         BossBigRat, Bellhop, FootballPlayer, BossSpider, Spider, Burned, Surgery, Scorpion, MoleRat, Doctor, BossDoubleDoctor, BossBigFoot, BossWorm, Industrial, 
-        Trenchcoat, Boss4Hands, MiniWorm
+        Trenchcoat, Boss4Hands, MiniWorm, Undefined = None
 	}
 
 	public enum EWaveType

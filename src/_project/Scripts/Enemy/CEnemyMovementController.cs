@@ -191,7 +191,7 @@ namespace ZombieKiller
 		/// </summary>
 		/// <param name="pUp">True to get him up.</param>
 		/// <param name="pTime">Time to go up.</param>
-		public void ChangeState (bool pUp, float pTime = 0.5f)
+		public void ChangeState (bool pUp = true, float pTime = 0.5f)
 		{
 			if (es.isStanding == pUp
 			    || (!es.isAlive && es.damageHandler.hasRagdoll))

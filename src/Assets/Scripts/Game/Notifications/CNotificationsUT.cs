@@ -63,7 +63,7 @@ public class CNotificationsUT
 	/// <param name="text">Text.</param>
 	/// <param name="layout">Layout.</param>
 	/// <param name="sound">Sound.</param>
-	public static void SetNotificationInMinutes(int minutes, int notificationId, string title, string text, string layout, string sound)
+	public static void SetNotificationInMinutes(int minutes, int notificationId, string title, string text, string layout, string sound = null)
 	{
 		SetNotification(minutes * 60, notificationId, title, text, layout, sound);
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SolvoTix;
 using UnityEngine;
 
 namespace ZombieKiller

@@ -103,7 +103,7 @@ namespace ZombieKiller
         private void ReleaseCar()
         {
             this.activeCar.ReleaseStone();
-            this.activeCar.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder(EInteractiveObject.MutantStone);
+            this.activeCar.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder((int)EInteractiveObject.MutantStone);
             this.activeCar.gameObject.layer = 10;
 
             this.activeCar.GetComponent<Rigidbody>().isKinematic = false;

@@ -69,7 +69,7 @@ namespace ZombieKiller
         private void ReleaseNeedle()
         {
             this.activeNeedle.ReleaseNeedle();
-            this.activeNeedle.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder(EInteractiveObject.NeedlePool);
+            this.activeNeedle.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder((int)EInteractiveObject.NeedlePool);
             this.activeNeedle.gameObject.layer = 10;
 
             this.activeNeedle.GetComponent<Rigidbody>().isKinematic = false;

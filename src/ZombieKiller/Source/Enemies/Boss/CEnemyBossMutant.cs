@@ -125,7 +125,7 @@ namespace ZombieKiller
             this.animatorController.SetAnimatorBool("Attack", false, 0.1f);
 
             this.activeStone.ReleaseStone();
-            this.activeStone.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder(EInteractiveObject.MutantStone);
+            this.activeStone.transform.parent = CSingleton<CZombieKiller>.Instance.poolManager.InteractiveObjects.GetPoolHolder((int)EInteractiveObject.MutantStone);
             this.activeStone.gameObject.layer = 10;
 
             this.activeStone.GetComponent<Rigidbody>().isKinematic = false;

@@ -148,7 +148,7 @@ namespace ZombieKiller
 
             this.movementController.navMeshAgent.enabled = false;
             this.animatorController.SetAnimatorBool("Dead", true);
-            this.animatorController.SetAnimatorLayer(3, 0f, slerp: 0.5f);
+            this.animatorController.SetAnimatorLayer(3, 0f, 0.5f);
             this.MoveFromPlayer();
             this.CheckIfIsDeadAndStill(5);
         }

@@ -97,9 +97,9 @@ namespace ZombieKiller
         protected override void AfterDeathAction()
         {
             CSingleton<CZombieKiller>.Instance.soundManager.StopFightMusicWithTween();
-            this.animatorController.SetAnimatorLayer(2, 0f, slerp: 0.5f);
-            this.animatorController.SetAnimatorLayer(3, 0f, slerp: 0.5f);
-            this.animatorController.SetAnimatorLayer(4, 0f, slerp: 0.5f);
+            this.animatorController.SetAnimatorLayer(2, 0f, 0.5f);
+            this.animatorController.SetAnimatorLayer(3, 0f, 0.5f);
+            this.animatorController.SetAnimatorLayer(4, 0f, 0.5f);
         }
 
         /// <summary>

@@ -628,7 +628,7 @@ namespace ZombieKiller
                 this.Timer(() =>
                 {
                     this.CheckIfIsDeadAndStill(pNumCall - 1, pNegativeYmove, pFadeDuration);
-                });
+                }, 1f);
             }
         }
 

@@ -7,7 +7,7 @@ namespace ZombieKiller
 	{
 		protected override void OnAfterActivateAction()
 		{
-			CSingleton<CZombieKiller>.Instance.soundManager.PlayEnemyAdditionalSound2D(EGameEnemyAdditionalSounds.MoleRatDig, pResetAudioHandle: false);
+			CSingleton<CZombieKiller>.Instance.soundManager.PlayEnemyAdditionalSound2D(EGameEnemyAdditionalSounds.MoleRatDig, false);
 			base.transform.rotation = Quaternion.Euler(0f, Random.Range(0, 360), 0f);
 			animatorController.SetAnimatorBool(ECharAnims.Intro, true);
 			this.Timer(delegate

@@ -70,7 +70,7 @@ namespace ZombieKiller
 			float roll = Random.Range(0f, 1f);
 			if (roll < hitChance)
 			{
-				HitPlayer(pHeadshot: true);
+				HitPlayer(true);
 			}
 			else
 			{

@@ -73,7 +73,7 @@ namespace ZombieKiller
 				Debug.Log(base.name + " this enemy is not valid!");
 			}
 			movementController.SetMove(0f, 0.5f);
-			movementController.ChangeState(state: false);
+			movementController.ChangeState(false);
 			movementController.TurnToPlayer(1f);
 			if (!hasStartedAttackCycle)
 			{
@@ -101,7 +101,7 @@ namespace ZombieKiller
 					yield return new WaitForSeconds(attackRate);
 					continue;
 				}
-				movementController.ChangeState(state: false);
+				movementController.ChangeState(false);
 				this.Timer(delegate
 				{
 					movementController.ChangeState();
@@ -109,7 +109,7 @@ namespace ZombieKiller
 				attackRange = movementController.GetDistanceToPlayer() + 1f;
 				this.Timer(delegate
 				{
-					Attack(pCanMove: false);
+					Attack(false);
 				}, 2.5f);
 				yield return new WaitForSeconds(attackRate);
 			}
@@ -141,7 +141,7 @@ namespace ZombieKiller
 			float roll = Random.Range(0f, 1f);
 			if (roll < hitChance)
 			{
-				HitPlayer(pHeadshot: true);
+				HitPlayer(true);
 			}
 			else
 			{

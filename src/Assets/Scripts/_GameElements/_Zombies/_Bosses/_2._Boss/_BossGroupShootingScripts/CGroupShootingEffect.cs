@@ -220,7 +220,7 @@ namespace ZombieKiller
 
         void FireWithRandomShooterFromGroup(int groupIndex)
         {
-            Shooter shooter = shootingGroupsLists[groupIndex].RandomElement();
+            Shooter shooter = shootingGroupsLists[groupIndex].RandomValue();
 
             Vector3 rayOrigin = shooter.ShooterObject.transform.position;
 

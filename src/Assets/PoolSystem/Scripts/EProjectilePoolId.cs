@@ -1,0 +1,7 @@
+namespace ZombieKiller
+{
+    public enum EProjectilePoolId
+    {
+        TracerImpactSphere = (int)EProjectile.Base
+    }
+}

@@ -1,0 +1,29 @@
+namespace ZombieKiller {
+  public class CConfigEnemyWave24 : CConfigEnemyWave {
+    public CConfigEnemyWave24 () {
+
+    }
+
+    protected override void InitMapEnemyWaves () {
+      CWaveData wave;
+      float t = 0;
+
+      wave = new CWaveData (t, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 0, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 1, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 2, 3, 1));
+      waves.Add (wave);
+
+      wave = new CWaveData (t + 9, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 0, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 1, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.Prisoner, 3, 3, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 4, 0, 1));
+      waves.Add (wave);
+
+      CalculateRewardsPerZombie();
+    }
+  }
+}

@@ -1,0 +1,28 @@
+namespace ZombieKiller {
+  public class CConfigEnemyWave25 : CConfigEnemyWave {
+    public CConfigEnemyWave25 () {
+
+    }
+
+    protected override void InitMapEnemyWaves () {
+      CWaveData wave;
+      float t = 0;
+
+      wave = new CWaveData (t, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 0, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 1, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 2, 3, 1));
+      waves.Add (wave);
+
+      wave = new CWaveData (t + 8, EWaveType.None);
+      wave.AddUnit (new CUnitData (EEnemyType.Runner, 0, 1, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 1, 0, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 2, 2, 1));
+      wave.AddUnit (new CUnitData (EEnemyType.PrisonerBaby, 3, 3, 1));
+      waves.Add (wave);
+
+      CalculateRewardsPerZombie();
+    }
+  }
+}

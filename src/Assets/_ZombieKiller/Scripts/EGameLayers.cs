@@ -1,0 +1,7 @@
+namespace ZombieKiller
+{
+    public enum EGameLayers
+    {
+        Ragdoll = 13
+    }
+}

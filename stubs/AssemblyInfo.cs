@@ -1,0 +1,5 @@
+// The stand-ins' switches that only a test's own call may set are internal, visible to the tests and the host example.
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("ZombieKiller.Tests")]
+[assembly: InternalsVisibleTo("Player")]

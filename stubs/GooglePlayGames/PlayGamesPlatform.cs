@@ -1,0 +1,64 @@
+// Stand-in for GooglePlayGames (Google Play Games plugin 0.9/0.10): the player is never signed in, every report answers false.
+using System;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames.BasicApi
+{
+    public enum CommonStatusCodes { SuccessCached = -1, Success = 0, ServiceMissing = 1, ServiceVersionUpdateRequired = 2, ServiceDisabled = 3, SignInRequired = 4, NetworkError = 7, InternalError = 8, Timeout = 15 }
+    public enum Gravity { TOP, BOTTOM, LEFT, RIGHT, CENTER_HORIZONTAL }
+    public class LeaderboardScoreData { }
+
+    public class PlayerStats
+    {
+        public int DaysSinceLastPlayed { get; }
+        public bool HasDaysSinceLastPlayed() => DaysSinceLastPlayed > 0;
+    }
+
+    public struct PlayGamesClientConfiguration
+    {
+        public bool requestIdToken, requestServerAuthCode;
+
+        public class Builder
+        {
+            private PlayGamesClientConfiguration config;
+            public Builder RequestIdToken() { config.requestIdToken = true; return this; }
+            public Builder RequestServerAuthCode(bool forceRefresh) { config.requestServerAuthCode = true; return this; }
+            public PlayGamesClientConfiguration Build() => config;
+        }
+    }
+}
+
+namespace GooglePlayGames
+{
+    public class PlayGamesLocalUser : ILocalUser
+    {
+        public string userName => "";
+        public string id => "0";
+        public bool authenticated => false;
+        public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
+        public void GetStats(Action<CommonStatusCodes, PlayerStats> callback) => callback?.Invoke(CommonStatusCodes.SignInRequired, new PlayerStats());
+    }
+
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        private static PlayGamesPlatform instance;
+        private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
+        internal PlayGamesClientConfiguration configuration;
+
+        public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance.configuration = configuration;
+        public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
+
+        public ILocalUser localUser => user;
+        public string GetUserId() => "0";
+        public void SetGravityForPopups(Gravity gravity) { }
+        public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) => callback?.Invoke(false);
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
+        public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
+        public void ShowAchievementsUI() { }
+        public void ShowLeaderboardUI() { }
+        public void ShowLeaderboardUI(string leaderboardId) { }
+    }
+}
