@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using GoogleMobileAds.Api;
+using SolvoTix;
+using UnityEngine;
+
+namespace ZombieKiller
+{
+    // The game's ads: banner, interstitial (CZombieKiller.waitForInterestialToShow is set while it shows) and the rewarded video,
+    // gated by the online ad settings and the time since the last ad.
+    public class CAdController : MonoBehaviour, IBannerService, IInterstitialService, IRewardedService
+    {
+        [SerializeField] private string bannerId = string.Empty, interstitialId = string.Empty, rewardedId = string.Empty;
+
+        public bool canShowBannerOnUpdate;
+        public AdMobRewarded adMobRewarded = new AdMobRewarded();
+
+        private BannerView banner;
+        private InterstitialAd interstitial;
+        private bool bannerVisible, bannerLoaded;
+
+        public void Init()
+        {
+            adMobRewarded.adUnitId = rewardedId;
+            adMobRewarded.PrepareRewardedAd();
+            interstitial = new InterstitialAd(interstitialId);
+            interstitial.OnAdClosed += (sender, args) => OnInterstitialFinished();
+            interstitial.OnAdFailedToLoad += (sender, args) => CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = false;
+            interstitial.LoadAd(new AdRequest.Builder().Build());
+        }
+
+        private void Update()
+        {
+            if (canShowBannerOnUpdate && !bannerVisible && Time.frameCount % 60 == 0)
+                ShowBanner(false, false);
+        }
+
+        public void ShowBanner(bool reCreateBanner, bool commingFromGame)
+        {
+            if (!AdsAllowed(CSingleton<CZombieKiller>.Instance.settings.adsBannerStartDay))
+                return;
+            if (banner == null || reCreateBanner)
+            {
+                if (banner != null)
+                    banner.Destroy();
+                bannerLoaded = false;
+                banner = new BannerView(bannerId, AdSize.Banner, AdPosition.Bottom);
+                banner.OnAdLoaded += (sender, args) => bannerVisible = bannerLoaded = true;
+                banner.LoadAd(new AdRequest.Builder().Build());
+            }
+            else
+            {
+                banner.Show();
+                bannerVisible = bannerLoaded;
+            }
+        }
+
+        public void HideBanner()
+        {
+            if (banner != null)
+                banner.Hide();
+            bannerVisible = false;
+        }
+
+        public bool IsBannerVisible()
+        {
+            return bannerVisible;
+        }
+
+        public bool IsInterestitialLoaded()
+        {
+            CGameSettings settings = CSingleton<CZombieKiller>.Instance.settings;
+            return interstitial != null && interstitial.IsLoaded() && AdsAllowed(settings.adsInterestStartDay)
+                && DateTime.UtcNow.Ticks - long.Parse(CPlayerPrefsX.GetString(CPlayerPrefsInfo.C_LAST_AD_TIME, "0")) >= TimeSpan.FromSeconds(settings.minimalSecondsBetweenAds).Ticks;
+        }
+
+        public void ShowInterestitialAd()
+        {
+            if (interstitial == null || !interstitial.IsLoaded())
+                return;
+            CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = true;
+            CSingleton<CGoogleAnalyticsZK>.Instance.LogAdImpressionInterestial(AdMobRewarded.AdProvider.AdMob.ToString());
+            interstitial.Show();
+        }
+
+        public IEnumerator WaitForInterstitialToClose()
+        {
+            while (CSingleton<CZombieKiller>.Instance.waitForInterestialToShow)
+                yield return null;
+        }
+
+        public void PrepareRewardedAd()
+        {
+            adMobRewarded.PrepareRewardedAd();
+        }
+
+        public bool IsRewardedVideoAvailable()
+        {
+            return adMobRewarded.IsRewardedVideoAvailable();
+        }
+
+        public bool ShowRewardedVideo(RewardedVideoSource pSource)
+        {
+            return adMobRewarded.ShowRewardedVideo(pSource);
+        }
+
+        private void OnInterstitialFinished()
+        {
+            CPlayerPrefsX.SetString(CPlayerPrefsInfo.C_LAST_AD_TIME, DateTime.UtcNow.Ticks.ToString());
+            CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = false;
+            interstitial.LoadAd(new AdRequest.Builder().Build());
+        }
+
+        private bool AdsAllowed(int pStartDay)
+        {
+            return CSingleton<CZombieKiller>.Instance.settings.adsEnabled && CSingleton<CZombieKiller>.Instance.GetPlayerData().GetDay() >= pStartDay;
+        }
+    }
+}
