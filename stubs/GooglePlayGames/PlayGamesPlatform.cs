@@ -1,4 +1,5 @@
-// Stand-in for GooglePlayGames (Google Play Games plugin 0.9/0.10): the player is never signed in, every report answers false.
+// Stand-in for GooglePlayGames (Google Play Games plugin 0.9/0.10): the player is never signed in (unless a test sets signInSucceeds),
+// achievement reports are kept in `reported`, every report answers false.
 using System;
 using GooglePlayGames.BasicApi;
 using UnityEngine;
@@ -36,8 +37,9 @@ namespace GooglePlayGames
     {
         public string userName => "";
         public string id => "0";
-        public bool authenticated => false;
-        public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
+        internal static bool signInSucceeds;
+        public bool authenticated => signInSucceeds;
+        public void Authenticate(Action<bool> callback) => callback?.Invoke(signInSucceeds);
         public void GetStats(Action<CommonStatusCodes, PlayerStats> callback) => callback?.Invoke(CommonStatusCodes.SignInRequired, new PlayerStats());
     }
 
@@ -54,8 +56,10 @@ namespace GooglePlayGames
         public ILocalUser localUser => user;
         public string GetUserId() => "0";
         public void SetGravityForPopups(Gravity gravity) { }
-        public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) => callback?.Invoke(false);
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
+        // Every achievement call as "progress:<id>:<percent>" or "increment:<id>:<steps>".
+        internal static readonly System.Collections.Generic.List<string> reported = new System.Collections.Generic.List<string>();
+        public void IncrementAchievement(string achievementID, int steps, Action<bool> callback) { reported.Add("increment:" + achievementID + ":" + steps); callback?.Invoke(false); }
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { reported.Add("progress:" + achievementID + ":" + progress); callback?.Invoke(false); }
         public void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
         public void ShowAchievementsUI() { }
         public void ShowLeaderboardUI() { }

@@ -25,12 +25,26 @@ namespace SolvoTix
         [SerializeField][Tooltip("Ci sa ma skript zapnut automaticky")]
         private bool autoStart = true;
 
+        private Coroutine counter;
+
+        private void Start()
+        {
+            if (autoStart)
+            {
+                EnableCounter();
+            }
+        }
+
         //---PUBLIC FUNCTIONS---
         /// <summary>
         /// Zapnutie merania FPS skriptom.
         /// </summary>
         public void EnableCounter()
         {
+            if (counter == null)
+            {
+                counter = StartCoroutine(Count());
+            }
         }
 
         /// <summary>
@@ -38,6 +52,23 @@ namespace SolvoTix
         /// </summary>
         public void DisableCounter()
         {
+            if (counter != null)
+            {
+                StopCoroutine(counter);
+                counter = null;
+            }
+        }
+
+        private System.Collections.IEnumerator Count()
+        {
+            Text text = GetComponent<Text>();
+            while (true)
+            {
+                int frames = Time.frameCount;
+                float time = Time.unscaledTime;
+                yield return new WaitForSecondsRealtime(updateTime);
+                text.text = Mathf.RoundToInt((Time.frameCount - frames) / (Time.unscaledTime - time)) + " FPS";
+            }
         }
 	}
 }

@@ -117,7 +117,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_States.TryGetValue(layerIndex, out var s) ? s : new AnimatorStateInfo { m_Length = 1, m_Speed = 1 };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => default;
         public bool IsInTransition(int layerIndex) => false;
-        public void Rebind() { m_Params.Clear(); m_States.Clear(); }
+        public void Rebind() { m_Params.Clear(); m_States.Clear(); m_LayerWeights.Clear(); }
         void Update()
         {
             float dt = updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;

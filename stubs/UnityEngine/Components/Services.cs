@@ -128,9 +128,12 @@ namespace UnityEngine.Profiling
     public static class Profiler
     {
         public static bool enabled { get; set; }
-        public static void BeginSample(string name) { }
-        public static void BeginSample(string name, Object targetObject) { }
-        public static void EndSample() { }
+        // Samples begun (names) and how many are still open, for tests.
+        internal static readonly System.Collections.Generic.List<string> s_Samples = new System.Collections.Generic.List<string>();
+        internal static int s_Open;
+        public static void BeginSample(string name) { s_Samples.Add(name); s_Open++; }
+        public static void BeginSample(string name, Object targetObject) => BeginSample(name);
+        public static void EndSample() { s_Open--; }
         public static long GetMonoHeapSizeLong() => GC.GetGCMemoryInfo().HeapSizeBytes;
         public static long GetMonoUsedSizeLong() => GC.GetTotalMemory(false);
         public static long GetTotalAllocatedMemoryLong() => GC.GetTotalAllocatedBytes();

@@ -163,6 +163,8 @@ namespace UnityEngine
                     return na;
             }
             var type = v.GetType();
+            // Unity does not serialize dictionaries: the copy gets a fresh one, as its field initializer would make.
+            if (v is IDictionary && type.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(type);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var nl = (IList)Activator.CreateInstance(type);

@@ -41,7 +41,8 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool isMobilePlatform => false;
         public static bool isPlaying => true;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
+        public static SystemLanguage systemLanguage => s_SystemLanguage;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }

@@ -108,6 +108,7 @@ namespace SolvoTix
 			IsRunning = true;
 			Thread t = new Thread(ThreadUpdate);
 			t.Name = "AsyncWorker";
+			t.IsBackground = true;
 			t.Start();
 		}
 
@@ -187,7 +188,8 @@ namespace SolvoTix
 
 					lock (sleepLock)
 					{
-						Monitor.Wait(sleepLock);
+						if (IsRunning && QueueSize == 0)
+							Monitor.Wait(sleepLock);
 					}
 
 					continue;

@@ -9,14 +9,17 @@ namespace SolvoTix
     {
         public CProfiler(string pName)
         {
+            UnityEngine.Profiling.Profiler.BeginSample(pName);
         }
 
         public CProfiler(string pName, UnityEngine.Object pTargetObject)
         {
+            UnityEngine.Profiling.Profiler.BeginSample(pName, pTargetObject);
         }
 
         public void Dispose()
         {
+            UnityEngine.Profiling.Profiler.EndSample();
         }
     }
 

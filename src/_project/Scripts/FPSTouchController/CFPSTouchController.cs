@@ -80,6 +80,8 @@ namespace ZombieKiller {
                 m_MoveDir += Physics.gravity * m_GravityMultiplier * Time.fixedDeltaTime;
             }
 
+            m_CharacterController.Move(m_MoveDir * Time.fixedDeltaTime);
+
             this.ProgressStepCycle(speed);
 
             UpdateCameraPosition(speed);

@@ -47,7 +47,7 @@ namespace SolvoTix
 
 		public bool Add(T pItem, bool pResize = true)
 		{
-			if (this.MaxLenght <= Count)
+			if (this.MaxLenght <= Count + indexOffset)
 			{
 				if (pResize)
 				{
@@ -102,7 +102,7 @@ namespace SolvoTix
 
 		public void Sort(IComparer<T> pComparer)
 		{
-			System.Array.Sort(array, 0, Count, pComparer);
+			System.Array.Sort(array, indexOffset, Count, pComparer);
 		}
 
 		/// <summary>

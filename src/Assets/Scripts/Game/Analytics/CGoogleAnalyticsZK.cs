@@ -156,7 +156,7 @@ namespace ZombieKiller
 				return;
 			
 			googleAnalytics.LogEvent(new EventHitBuilder().SetEventCategory("RateUsDialog")
-																.SetEventAction("Close")
+																.SetEventAction("Open")
 																.SetEventLabel(pMenu));
 		}
 

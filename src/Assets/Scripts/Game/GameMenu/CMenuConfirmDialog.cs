@@ -80,6 +80,7 @@ namespace SolvoTix
 
 		private void Init()
 		{
+			selectedAction = null;
 			if (isInited)
 			{
 				return;

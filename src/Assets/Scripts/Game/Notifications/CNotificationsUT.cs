@@ -73,7 +73,7 @@ public class CNotificationsUT
 	/// </summary>
 	public static void CancelAllNotifications()
 	{
-		UTNotifications.Manager.Instance.HideAllNotifications();
+		UTNotifications.Manager.Instance.CancelAllNotifications();
 	}
 	
 	/// <summary>
@@ -82,7 +82,7 @@ public class CNotificationsUT
 	/// <param name="id">Identifier.</param>
 	public static void CancelNotificationWithId(int id)
 	{
-		UTNotifications.Manager.Instance.HideNotification(id);
+		UTNotifications.Manager.Instance.CancelNotification(id);
 	}
 	#endregion
 }

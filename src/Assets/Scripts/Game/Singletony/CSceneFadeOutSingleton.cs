@@ -35,12 +35,12 @@ namespace SolvoTix
 
 		private void OnGUI()
 		{
-			if (alpha == 1)
+			if (alpha == 0)
 			{
 				return;
 			}
 
-			GUI.color = Color.Lerp(GUI.color, Color.clear, alpha);
+			GUI.color = Color.Lerp(GUI.color, Color.clear, 1 - alpha);
 			GUI.depth = -100;
 
 			if (fadeTexture == null)
@@ -98,7 +98,7 @@ namespace SolvoTix
 
 			while (active)
 			{
-				float time = pUseTimesSale ? Time.deltaTime:  timer.deltaTime / pFadeSpeed;
+				float time = (pUseTimesSale ? Time.deltaTime:  timer.deltaTime) / pFadeSpeed;
 
 				switch (fadeType)
 				{

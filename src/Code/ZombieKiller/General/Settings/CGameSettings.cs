@@ -55,7 +55,7 @@ namespace ZombieKiller
 			}
 			else
 			{
-				ControlOrientation = EControlOrientation.Left;
+				_controlOrientation = EControlOrientation.Left;
 			}
 
 			_supportedLanguageIndex = CPlayerPrefsX.GetInt("Language", 0);

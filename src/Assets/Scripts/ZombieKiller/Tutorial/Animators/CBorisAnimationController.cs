@@ -164,7 +164,7 @@ namespace ZombieKiller
 
         public void animation_HeadMoveVertical(float value2)
         {
-            LeanTween.value(gameObject, HeadVertical, borisAnimator.GetFloat("Head_Horizontal_f"), 0, 0.3f).setOnComplete(() =>
+            LeanTween.value(gameObject, HeadVertical, borisAnimator.GetFloat("Head_Vertical_f"), 0, 0.3f).setOnComplete(() =>
             {
                 LeanTween.value(gameObject, HeadVertical, 0, value2, 1f);
             });
@@ -187,7 +187,7 @@ namespace ZombieKiller
         
         void animation_HeadMoveVerticalTween(float value, float time)
         {
-            LeanTween.value(gameObject, HeadVertical, borisAnimator.GetFloat("Head_Horizontal_f"), value, time);
+            LeanTween.value(gameObject, HeadVertical, borisAnimator.GetFloat("Head_Vertical_f"), value, time);
         }
         
         void HeadHorizontal(float value)
@@ -235,7 +235,7 @@ namespace ZombieKiller
 
         public void animation_BodyMoveVertical(float value2)
         {
-            LeanTween.value(gameObject, BodyVertical, borisAnimator.GetFloat("Body_Horizontal_f"), 0, 0.3f).setOnComplete(() =>
+            LeanTween.value(gameObject, BodyVertical, borisAnimator.GetFloat("Body_Vertical_f"), 0, 0.3f).setOnComplete(() =>
             {
                 LeanTween.value(gameObject, BodyVertical, 0, value2, 0.3f);
             });
@@ -258,7 +258,7 @@ namespace ZombieKiller
         
         void animation_BodyMoveVerticalTween(float value, float time)
         {
-            LeanTween.value(gameObject, BodyVertical, borisAnimator.GetFloat("Body_Horizontal_f"), value, time);
+            LeanTween.value(gameObject, BodyVertical, borisAnimator.GetFloat("Body_Vertical_f"), value, time);
         }
         
         void BodyHorizontal(float value)

@@ -152,7 +152,7 @@ namespace ZombieKiller
 
         public void animation_HeadMoveVertical(float value2)
         {
-            LeanTween.value(gameObject, HeadVertical, sergejAnimator.GetFloat("Head_Horizontal_f"), 0, 0.3f).setOnComplete(() =>
+            LeanTween.value(gameObject, HeadVertical, sergejAnimator.GetFloat("Head_Vertical_f"), 0, 0.3f).setOnComplete(() =>
             {
                 LeanTween.value(gameObject, HeadVertical, 0, value2, 0.3f);
             });
@@ -175,7 +175,7 @@ namespace ZombieKiller
         
         void animation_HeadMoveVerticalTween(float value, float time)
         {
-            LeanTween.value(gameObject, HeadVertical, sergejAnimator.GetFloat("Head_Horizontal_f"), value, time);
+            LeanTween.value(gameObject, HeadVertical, sergejAnimator.GetFloat("Head_Vertical_f"), value, time);
         }
         
         void HeadHorizontal(float value)
@@ -223,7 +223,7 @@ namespace ZombieKiller
 
         public void animation_BodyMoveVertical(float value2)
         {
-            LeanTween.value(gameObject, BodyVertical, sergejAnimator.GetFloat("Body_Horizontal_f"), 0, 0.3f).setOnComplete(() =>
+            LeanTween.value(gameObject, BodyVertical, sergejAnimator.GetFloat("Body_Vertical_f"), 0, 0.3f).setOnComplete(() =>
             {
                 LeanTween.value(gameObject, BodyVertical, 0, value2, 0.3f);
             });
@@ -246,7 +246,7 @@ namespace ZombieKiller
         
         void animation_BodyMoveVerticalTween(float value, float time)
         {
-            LeanTween.value(gameObject, BodyVertical, sergejAnimator.GetFloat("Body_Horizontal_f"), value, time);
+            LeanTween.value(gameObject, BodyVertical, sergejAnimator.GetFloat("Body_Vertical_f"), value, time);
         }
         
         void BodyHorizontal(float value)

@@ -290,7 +290,6 @@ namespace ZombieKiller
             },pGunChangeDuration,true);
 
             actualGun = pGunIndex;
-            AfterSwapGunAction();
 
             if (actualGun < 0)
             {
@@ -300,6 +299,7 @@ namespace ZombieKiller
             {
                 actualGun = 0;
             }
+            AfterSwapGunAction();
             CSingleton<CZombieKiller>.Instance.SetLastGunInGunSelectMenu(actualGun);
             CSingleton<CZombieKiller>.Instance.settings.Actualgun = actualGun;
             

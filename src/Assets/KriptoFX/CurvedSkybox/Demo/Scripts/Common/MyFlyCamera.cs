@@ -13,7 +13,7 @@ namespace SolvoTix
         
         protected override void Init()
         {
-            this.isFirstFrame = false;
+            this.isFirstFrame = true;
         }
 
         private Dictionary<int, Action> updateEvents = new Dictionary<int, Action>();

@@ -35,7 +35,16 @@ namespace SolvoTix
 
         public object Clone()
         {
-            return this.MemberwiseClone();
+            CInputData clone = (CInputData) this.MemberwiseClone();
+            clone.Buttons = new Dictionary<int, KeyCode>(this.Buttons, new IntDictionaryComparer());
+            clone.Axis = new Dictionary<int, CInputAxis>(new IntDictionaryComparer());
+            foreach (KeyValuePair<int, CInputAxis> pair in this.Axis)
+            {
+                clone.Axis.Add(pair.Key, (CInputAxis) pair.Value.Clone());
+            }
+
+            clone.UnityAxis = new Dictionary<int, string>(this.UnityAxis, new IntDictionaryComparer());
+            return clone;
         }
     }
 

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using SolvoTix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static ZombieKiller.Tests.LevelBuilders;
+
+namespace ZombieKiller.Tests
+{
+    public class LevelTests : WorldTest
+    {
+        [Fact]
+        public void LevelCatalogueHoldsLevelsMapsAndTheTutorialLevel()
+        {
+            CLevelController levels = new GameObject("Levels").AddComponent<CLevelController>();
+            Assert.Equal(175, levels.GetLevelsCount());
+            Assert.Equal(EMap.Church, levels.GetLevelInfo(0).mapName);
+            Assert.Equal(ELevelType.Boss, levels.GetLevelInfo(9).levelType);
+            Assert.Equal(EEnemyType.Boss4Hands, levels.GetLevelInfo(174).bossType);
+            Assert.Equal(EWeaponId.Pitchfork, levels.GetLevelInfo(20).weaponId);
+            Assert.IsType<CConfigEnemyWave21>(levels.GetLevelInfo(21).configLevel);
+            Assert.Null(levels.GetLevelInfo(175));
+            Assert.Equal(1800, levels.GetMapInfo(EMap.PoliceStation).grenadeDamageMultiplier);
+            Assert.Equal(1100000, levels.GetMapInfo(EMap.Motel).sniperDamageMultiplier);
+            Assert.Null(levels.GetMapInfo(EMap.None));
+            SetLevel(11);
+            Assert.Equal(EMap.Hospital, levels.GetMapInfoForCurrentMap().mapName);
+
+            CSingleton<CZombieKiller>.Instance.gameModeType = EGameModeType.FirstChurchTutorial;
+            Assert.Equal(ELevelType.Tutorial, levels.GetLevelInfo(5).levelType);
+            Assert.IsType<CConfigEnemyWaveTutorial>(levels.GetLevelInfo(5).configLevel);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void GameSceneStartLoadsTheMapOfTheLevelAndStartsTheWaves()
+        {
+            SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Enemies,
+                BuildEnemyPrefab(EEnemyType.Surgery, typeof(CEnemySurgery)), BuildEnemyPrefab(EEnemyType.Doctor, typeof(CEnemyDoctor)));
+            CGameController game = BuildGameScene(12);
+            var loaded = new List<string>();
+            SceneManager.sceneLoaded += (s, m) => { loaded.Add(s.name); if (s.name == "2Hospital") BuildMap(4); };
+            game.gameObject.AddComponent<CGameLoaderMap>();
+            Step(5);
+            AssertNoExceptions();
+            Assert.Contains("2Hospital", loaded);
+            Assert.NotNull(game.mapController);
+            Assert.True(CSingleton<CZombieKiller>.Instance.isInGame);
+            Assert.True(game.enemyManager.totalEnemyCount > 0);
+            Step(100);
+            Assert.NotEmpty(game.enemyManager.enemies);
+            AssertNoExceptions();
+        }
+    }
+}

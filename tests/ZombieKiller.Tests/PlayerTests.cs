@@ -1,0 +1,84 @@
+using System.Collections;
+using SolvoTix;
+using UnityEngine;
+using Xunit;
+
+namespace ZombieKiller.Tests
+{
+    public class PlayerTests : WorldTest
+    {
+        private static CZombieKiller ZK => CSingleton<CZombieKiller>.Instance;
+
+        [Fact]
+        public void Player_loses_health_per_hit_with_pain_flash_and_arrow_and_dies_once()
+        {
+            var s = WeaponTests.StartGame();
+            var zombie = new GameObject("Zombie");
+            zombie.transform.position = new Vector3(5, 0, 0);
+            s.player.RecieveHit(30, zombie.transform);
+            Step(1);
+            Assert.Equal(70, (int)s.player.health);
+            Assert.Equal(70f, Get<CProgressBar>(s.hud, "healthBar").percentage);
+            Assert.True(s.painImage.color.a > 0f);                               // red flash
+            Assert.Equal(1, Get<IList>(s.painHud, "inflictors").Count);           // arrow toward the zombie
+            Step(30);
+            Assert.Equal(0, Get<IList>(s.painHud, "inflictors").Count);           // the arrow fades after 1.5 s
+
+            s.player.RecieveHit(80, zombie.transform);
+            Assert.False(s.player.IsAlive());
+            Assert.True(s.game.GameEnded);
+            Assert.False(s.weapons.enabled);
+            Assert.False(s.touch.enabled);
+            Assert.Equal(11, Object.FindObjectsOfType<CBloodPoolId>().Length);     // stream + 10 drops of blood from the pool
+            s.player.RecieveHit(10, zombie.transform);                              // dead: the death runs once only
+            Assert.Equal(-20, (int)s.player.health);
+            AssertNoExceptions();
+            Clear();
+
+            ZK.gameModeType = EGameModeType.FirstChurchTutorial;                    // no damage in the tutorial
+            s = WeaponTests.StartGame();
+            s.player.RecieveHit(30, null);
+            Assert.Equal(100, (int)s.player.health);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Hud_shows_per_level_type_and_mirrors_the_controls_for_the_right_hand()
+        {
+            var s = WeaponTests.StartGame(items: 1);
+            Step(1);
+            ZK.settings.ControlOrientation = CGameSettings.EControlOrientation.Right;
+            s.hud.RefreshGameControlOrientation();
+            Assert.Equal(new Vector2(-150, 100), s.shotButton.anchoredPosition);
+            Assert.Equal(new Vector2(1, 0), s.shotButton.anchorMin);
+            Assert.Equal(new Vector2(200, 80), s.quickBarHolder.anchoredPosition);
+            ZK.settings.ControlOrientation = CGameSettings.EControlOrientation.Left;
+            s.hud.RefreshGameControlOrientation();
+            Assert.Equal(new Vector2(150, 100), s.shotButton.anchoredPosition);
+
+            s.hud.SetHudComponentsVisible(true, 0f);                              // normal level: quick bar shown
+            Step(2);
+            Assert.True(s.hud.gameQuickBar.quickBarEnabled);
+            Assert.True(Get<RectTransform>(s.hud, "rectAmmoBlock").gameObject.activeSelf);
+            var levels = s.game.levelController;
+            ZK.GetPlayerData().level = System.Linq.Enumerable.First(System.Linq.Enumerable.Range(0, levels.GetLevelsCount()), l => levels.GetLevelInfo(l).levelType == ELevelType.Bonus);
+            s.hud.SetHudComponentsVisible(true, 0f);                              // bonus level: no ammo block, no quick bar
+            Assert.False(Get<RectTransform>(s.hud, "rectAmmoBlock").gameObject.activeSelf);
+            Assert.False(s.hud.gameQuickBar.gameObject.activeSelf);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void TouchController_walks_the_player_forward_on_the_ground()
+        {
+            var s = WeaponTests.StartGame();
+            Input.SetAxis("Vertical", 1f);
+            Step(10);
+            Input.SetAxis("Vertical", 0f);
+            var at = s.touch.transform.position;
+            Assert.InRange(at.z, 4f, 6f);                                         // walk speed 5 for 1 s
+            Assert.InRange(at.y, -0.5f, 0.5f);                                    // stays on the ground
+            AssertNoExceptions();
+        }
+    }
+}
