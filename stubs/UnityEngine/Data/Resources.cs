@@ -136,8 +136,10 @@ namespace UnityEngine
             return r;
         }
 
+        // Loaded assets are forgotten: the next Load builds them anew (objects still holding one keep theirs).
         public static AsyncOperation UnloadUnusedAssets()
         {
+            s_Cache.Clear();
             var r = new AsyncOperation();
             r.Complete();
             return r;
