@@ -78,6 +78,24 @@ namespace ZombieKiller.Tests
             return group;
         }
 
+        // The blood pool group with one prefab per blood id the enemies and bosses take (hits, boss hits, boss death patch).
+        public static CPoolController BloodPools()
+        {
+            var prefabs = new System.Collections.Generic.List<GameObject>();
+            foreach (EBlood id in new[] { EBlood.Body, EBlood.Headshot, EBlood.BodyBoss, EBlood.HeadshotBoss, EBlood.DeathBoss })
+                prefabs.Add(PoolPrefab<CBloodPoolId>(id));
+            return PoolGroup("blood", prefabs.ToArray());
+        }
+
+        // The active (taken) objects of a pool group with the given pool id.
+        public static int Taken(CPoolController group, int id)
+        {
+            int n = 0;
+            foreach (CPoolIdBase p in Object.FindObjectsOfType<CPoolIdBase>())
+                if (p.GetId() == id && p.GetPoolController() == (CPoolControllerBase)group && p.gameObject.activeInHierarchy) n++;
+            return n;
+        }
+
         // The game scene of a level with a 3-point map and the given enemy prefabs pooled; no level waves run.
         public static CGameController Fight(int level, params GameObject[] enemyPrefabs)
         {

@@ -39,7 +39,8 @@ namespace ZombieKiller.Tests
                 BuildEnemyPrefab(EEnemyType.Surgery, typeof(CEnemySurgery)), BuildEnemyPrefab(EEnemyType.Doctor, typeof(CEnemyDoctor)));
             CGameController game = BuildGameScene(12);
             var loaded = new List<string>();
-            SceneManager.sceneLoaded += (s, m) => { loaded.Add(s.name); if (s.name == "2Hospital") BuildMap(4); };
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (s, m) => { loaded.Add(s.name); if (s.name == "2Hospital") BuildMap(4); };
+            SceneManager.sceneLoaded += onLoaded;
             game.gameObject.AddComponent<CGameLoaderMap>();
             Step(5);
             AssertNoExceptions();
@@ -50,6 +51,7 @@ namespace ZombieKiller.Tests
             Step(100);
             Assert.NotEmpty(game.enemyManager.enemies);
             AssertNoExceptions();
+            SceneManager.sceneLoaded -= onLoaded;
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using SolvoTix;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace ZombieKiller.Tests
@@ -36,6 +38,69 @@ namespace ZombieKiller.Tests
             Assert.InRange(counts[(0f, 1f)] / (float)total, 0.17f, 0.23f);
             Assert.InRange(counts[(1f, 0f)] / (float)total, 0.08f, 0.12f);
             Assert.InRange(counts[(-1f, 0f)] / (float)total, 0.08f, 0.12f);
+            AssertNoExceptions();
+        }
+
+        // StartLevel without the cut scene's end event: the game scene of a level started by CGameLoaderMap, its map built on load.
+        private static CGameController LoadLevel(int level, params GameObject[] enemyPrefabs)
+        {
+            LevelBuilders.SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Enemies, enemyPrefabs);
+            CGameController game = LevelBuilders.BuildGameScene(level);
+            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = null;
+            onLoaded = (s, m) => { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded; LevelBuilders.BuildMap(2); };
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
+            game.gameObject.AddComponent<CGameLoaderMap>();
+            Step(3, 0.01f);
+            return game;
+        }
+
+        [Fact]
+        public void Bonus_round_intro_holds_the_waves_until_skipped_from_level_21_on_or_its_end_event()
+        {
+            CSingleton<CTranslation>.Instance.SetLanguage("en");
+            CGameController game = LoadLevel(30, LevelBuilders.BuildEnemyPrefab(EEnemyType.Prisoner, typeof(CEnemyPrisoner), 3));
+            CBonusRoundController bonus = game.specialRoundsManager.bonusRound;
+            Button blackScreen = Get<Button>(bonus, "blackScreen");
+            CBonusRoundCameraController clip = Object.FindObjectOfType<CBonusRoundCameraController>();
+            Assert.NotNull(clip);
+            Assert.True(game.enemyWaveController.startGameDelayed);
+            Assert.False(game.fpsCamera.gameObject.activeSelf);
+            Assert.False(game.weaponCamera.enabled);
+            Text message = Get<Text>(game.hud.inGameMessage, "text");
+            Step(20);
+            Assert.Empty(game.enemyManager.enemies);
+            Assert.NotEqual("Skip intro", message.text);
+            Step(6); // 2.5 s: the skip is offered
+            Assert.True(game.hud.inGameMessage.gameObject.activeSelf);
+            Assert.Equal("Skip intro", message.text);
+            blackScreen.onClick.Invoke();
+            Assert.False(game.hud.inGameMessage.gameObject.activeSelf);
+            Step(21); // fade 2 s, then back to the player camera and the waves start
+            Assert.True(clip == null);
+            Assert.True(game.fpsCamera.gameObject.activeSelf);
+            Assert.True(game.weaponCamera.enabled);
+            Step(30);
+            Assert.NotEmpty(game.enemyManager.enemies);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Bonus_round_intro_up_to_level_20_offers_no_skip_and_its_end_event_starts_the_waves()
+        {
+            CSingleton<CTranslation>.Instance.SetLanguage("en");
+            CGameController game = LoadLevel(10, LevelBuilders.BuildEnemyPrefab(EEnemyType.PrisonerBaby, typeof(CEnemyPrisonerBaby), 3));
+            CBonusRoundCameraController clip = Object.FindObjectOfType<CBonusRoundCameraController>();
+            Step(40);
+            Assert.NotEqual("Skip intro", Get<Text>(game.hud.inGameMessage, "text").text);
+            Get<Button>(game.specialRoundsManager.bonusRound, "blackScreen").onClick.Invoke();
+            Step(30);
+            Assert.True(clip != null);
+            Assert.Empty(game.enemyManager.enemies);
+            clip.SendMessage("animation_SwitchBackToPlayerCamera"); // the clip's end event
+            Step(30);
+            Assert.True(clip == null);
+            Assert.True(game.fpsCamera.gameObject.activeSelf);
+            Assert.NotEmpty(game.enemyManager.enemies);
             AssertNoExceptions();
         }
     }

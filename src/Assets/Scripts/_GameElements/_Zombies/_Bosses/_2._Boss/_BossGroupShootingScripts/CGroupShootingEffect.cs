@@ -240,7 +240,7 @@ namespace ZombieKiller
                 if (cPartial != null)
                 {
                     cPartial.HitPosition(hit.point);
-                    cPartial.RecievePartialDamage(0, -rayDirection, 0, false, true);
+                    cPartial.RecievePartialDamage(0, -rayDirection, 0, false, false);
                 }
 
                 ShowRaycastedTrail(trail, hit, shooter.FireRange);
