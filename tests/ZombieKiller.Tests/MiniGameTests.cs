@@ -102,5 +102,69 @@ namespace ZombieKiller.Tests
             Assert.False(buzzsaw.gameObject.activeSelf);
             AssertNoExceptions();
         }
+
+        // One finger moving through the circle (centre 0,0, radius 100) from x -90 to +90 (or a shorter way), then lifted.
+        private static void Swipe(float to = 90f)
+        {
+            for (float x = -90f; x <= to; x += 15f)
+            {
+                Input.touches = new[] { new Touch { position = new Vector2(x, 10f), phase = TouchPhase.Moved } };
+                Step(1, 0.02f);
+            }
+            Input.touches = new Touch[0];
+            Step(1, 0.02f);
+        }
+
+        [Fact]
+        public void Swipe_of_day_30_won_by_enough_long_swipes_through_the_circle_and_lost_on_time()
+        {
+            var prefab = MiniGamePrefab<CMiniGameSwipeController>(EMiniGameType.Swipe);
+            foreach (string f in new[] { "swipeIndicator", "circle", "swipeStart", "swipeEnd", "track" }) Set(prefab, f, Ui<Image>(f, prefab.transform).rectTransform);
+            Get<RectTransform>(prefab, "swipeIndicator").gameObject.AddComponent<Animator>();
+            Get<RectTransform>(prefab, "bound").localPosition = new Vector3(100f, 0f, 0f); // circle radius 100
+            var progress = Ui<Image>("ProgressBar", prefab.transform).gameObject.AddComponent<CProgressBar>();
+            Set(progress, "progressBar", Ui<Image>("Fill", progress.transform).gameObject);
+            Set(prefab, "progressBar", progress);
+            Set(prefab, "time", Ui<Text>("Time", prefab.transform));
+            SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Blood, BossTestsKit.PoolPrefab<CBloodPoolId>(EBlood.Swipe));
+            CGameController game = MiniGameFight(30, EEnemyType.BossBat, typeof(CEnemyBossBat), prefab);
+            CEnemyBase bat = BossTestsKit.Spawn(game, EEnemyType.BossBat);
+            Step(20);
+            var swipe = game.miniGamesManager.miniGamesCanvasHolder.GetComponentInChildren<CMiniGameSwipeController>(true);
+            var touch = Get<CFPSTouchController>(game.playerController, "touchController");
+
+            Call(bat, "HitPlayer"); // the bat's hit starts the mini-game: 5 swipes in 5 s
+            Step(6);
+            Assert.True(swipe.gameObject.activeSelf);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.False(touch.enabled);
+            CProgressBar bar = Get<CProgressBar>(swipe, "progressBar");
+            Swipe(-30f); // too short: not counted
+            Assert.Equal(100f, bar.percentage);
+            for (int i = 0; i < 4; i++) Swipe();
+            Assert.Equal(20f, bar.percentage);
+            Assert.True(Get<RectTransform>(swipe, "swipeIndicator").gameObject.activeSelf);
+            Assert.False(Get<Image>(swipe, "winIcon").gameObject.activeSelf);
+            Swipe();
+            Assert.True(Get<Image>(swipe, "winIcon").gameObject.activeSelf);
+            Step(20);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(swipe.gameObject.activeSelf);
+            Assert.True(touch.enabled);
+            Assert.False(game.miniGamesManager.IsActualMinigameDone());
+
+            // Second round: 6 swipes in 5 s; one swipe only, then the time runs out: lost and done for the day.
+            game.miniGamesManager.TryPlayMiniGame(bat);
+            Step(6);
+            Swipe();
+            Assert.Equal(500f / 6f, bar.percentage, 2);
+            Step(60);
+            Assert.True(Get<Image>(swipe, "lostIcon").gameObject.activeSelf);
+            Step(20);
+            Assert.True(game.miniGamesManager.IsActualMinigameDone());
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(touch.enabled);
+            AssertNoExceptions();
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace ZombieKiller.Tests
             LevelBuilders.SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Enemies, enemyPrefabs);
             CGameController game = LevelBuilders.BuildGameScene(level);
             UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = null;
-            onLoaded = (s, m) => { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded; LevelBuilders.BuildMap(2); };
+            onLoaded = (s, m) => { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded; LevelBuilders.BuildMap(3); };
             UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
             game.gameObject.AddComponent<CGameLoaderMap>();
             Step(3, 0.01f);
@@ -100,6 +100,70 @@ namespace ZombieKiller.Tests
             Step(30);
             Assert.True(clip == null);
             Assert.True(game.fpsCamera.gameObject.activeSelf);
+            Assert.NotEmpty(game.enemyManager.enemies);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Priest_and_spider_scenes_turn_the_controls_off_and_back_on_after_their_length()
+        {
+            CGameController game = BossTestsKit.Fight(9);
+            var hudPart = new GameObject("hud part");
+            Get<List<GameObject>>(game.hud, "hudComponents").Add(hudPart);
+            var touch = Get<CFPSTouchController>(game.playerController, "touchController");
+            string[] scenes = { "priest", "spider" };
+            Component[] rounds = { game.specialRoundsManager.priestRound, game.specialRoundsManager.spiderRound };
+            float[] delays = { 3f, 1f };
+            for (int i = 0; i < 2; i++)
+            {
+                AnimationClip clip = Resources.Load<AnimationClip>("Art/" + scenes[i]);
+                clip.m_Length = 4f;
+                Set(rounds[i], scenes[i] + "Animation", clip);
+                Animator head = Get<Animator>(rounds[i], "playerHeadAnimator");
+                game.hud.levelWelcome.bossWelcome.SetActive(true);
+                game.enemyManager.TriggerGeneratingSleepingEnemies(); // the trigger wave cleared on level 9 / 79
+                int frames = 0;
+                for (; touch.enabled && frames < 50; frames++) Step();
+                Assert.InRange(frames / 10f, delays[i], delays[i] + 0.3f); // the scene starts 3 s (priest) / 1 s (spider) after the trigger
+                Assert.False(touch.enabled || hudPart.activeSelf || game.playerController.weaponController.EnabledController);
+                Step(15); // black screen faded in after 1 s: the head clip plays
+                Assert.True(head.GetBool(scenes[i]));
+                Step(30); // 4.5 s
+                Assert.False(head.GetBool(scenes[i]) || touch.enabled);
+                Step(10); // clip length + 1 s = 5 s after the start
+                Assert.True(touch.enabled && hudPart.activeSelf && game.playerController.weaponController.EnabledController);
+                Assert.False(game.hud.levelWelcome.bossWelcome.activeSelf);
+                LevelBuilders.SetLevel(79);
+            }
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Church_tutorial_intro_holds_the_game_until_skipped()
+        {
+            CSingleton<CZombieKiller>.Instance.gameModeType = EGameModeType.FirstChurchTutorial;
+            CGameController game = LoadLevel(0, LevelBuilders.BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy), 3));
+            CTutorialRoundCameraController clip = Object.FindObjectOfType<CTutorialRoundCameraController>();
+            GameObject black = Get<GameObject>(game.hud, "blackScreenTutorialCutscene");
+            Assert.NotNull(clip);
+            Assert.True(black.activeSelf);
+            Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+            Assert.True(CPlayerPrefsX.GetBool(CPlayerPrefsInfo.C_GA_START_CUTSCENE_TUTORIAL_CHURCH));
+            Assert.False(game.fpsCamera.gameObject.activeSelf || Get<CFPSTouchController>(game.playerController, "touchController").enabled);
+            Step(30);
+            Assert.Empty(game.enemyManager.enemies);
+
+            game.specialRoundsManager.tutorialRound.SkipCutScene(); // the black screen button
+            Step(19);
+            Assert.True(clip != null);
+            Step(2); // after the 2 s fade: back to the player and the waves start
+            Assert.True(clip == null);
+            Assert.True(game.fpsCamera.gameObject.activeSelf && game.weaponCamera.enabled);
+            Assert.True(Get<CFPSTouchController>(game.playerController, "touchController").enabled);
+            Assert.False(black.activeSelf);
+            Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
+            Assert.True(CPlayerPrefsX.GetBool(CPlayerPrefsInfo.C_GA_START_TUTORIAL_GAME_CHURCH));
+            Step(30);
             Assert.NotEmpty(game.enemyManager.enemies);
             AssertNoExceptions();
         }

@@ -62,7 +62,7 @@ namespace ZombieKiller {
 
         void Update() {
             if (this.trackedEnemy) {
-                if (!this.IsOnThisSide(this.trackedEnemy)) {
+                if (!this.trackedEnemy.isAlive || !this.IsOnThisSide(this.trackedEnemy)) {
                     this.trackedEnemy = null;
                     return;
                 }
