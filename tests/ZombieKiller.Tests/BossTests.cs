@@ -263,5 +263,100 @@ namespace ZombieKiller.Tests
             Assert.Equal(new[] { -1f, 1f }, new SortedSet<float>(sides));
             AssertNoExceptions();
         }
+
+        [Fact]
+        public void Bat_attacks_and_on_a_day_without_a_mini_game_its_hit_only_hurts()
+        {
+            CGameController game = BossTestsKit.Fight(29, BuildEnemyPrefab(EEnemyType.BossBat, typeof(CEnemyBossBat), 1));
+            game.playerController.transform.position = new Vector3(10f, 0f, 27f);
+            CEnemyBase bat = BossTestsKit.Spawn(game, EEnemyType.BossBat);
+            for (int i = 0; i < 100 && bat._animator.GetFloat("Attack_type") < 1f; i++) Step(1);
+            Assert.Equal(1f, bat._animator.GetFloat("Attack_type")); // its swoop
+            Assert.True(Time.time > 3f);
+            int health = game.playerController.health;
+            Call(bat, "HitPlayer"); // no mini-game instantiated for the day: an error logged, the fight goes on
+            Assert.Equal(health - 25, (int)game.playerController.health);
+            Assert.Equal(0, game.miniGamesManager.miniGamesCanvasHolder.childCount);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(Get<CFPSTouchController>(game.playerController, "touchController").enabled);
+            AssertNoExceptions();
+        }
+
+        private static GameObject BossPrefab(EEnemyType type, System.Type cls)
+        {
+            GameObject prefab = BuildEnemyPrefab(type, cls, 1);
+            prefab.GetComponent<CEnemyBase>().isBoss = true;
+            if (cls == typeof(CEnemyBossMutant) || cls == typeof(CEnemyBossBigFoot)) Set(prefab.GetComponent(cls), "throwBone", prefab.transform);
+            return prefab;
+        }
+
+        // Was the death clip started on the sound manager (2D) or on the boss's own sources (3D)?
+        private static bool DeathSound(CEnemyBase boss, string clip)
+        {
+            if (boss.isEnemySound2D) return BossTestsKit.Playing2D().Contains(clip);
+            foreach (AudioSource s in boss.GetComponents<AudioSource>())
+                if (s.isPlaying && s.clip.name.EndsWith(clip) && s.spatialBlend == 1f) return true;
+            return false;
+        }
+
+        [Fact]
+        public void Bosses_without_an_own_death_cry_bleed_a_boss_patch_and_fade_back_into_the_pool()
+        {
+            var bosses = new (EEnemyType type, System.Type cls, EGameEnemyDeathSounds cry)[] {
+                (EEnemyType.BossMutant, typeof(CEnemyBossMutant), EGameEnemyDeathSounds.DeathBossMutant),
+                (EEnemyType.BossDoubleDoctor, typeof(CEnemyBossDoubleDoctor), EGameEnemyDeathSounds.DeathDoubleDoctorBoss),
+                (EEnemyType.BossBigFoot, typeof(CEnemyBossBigFoot), EGameEnemyDeathSounds.DeathBossBigFoot),
+                (EEnemyType.BossBigRat, typeof(CEnemyBossBigRat), EGameEnemyDeathSounds.DeathZombieRatBoss),
+                (EEnemyType.BossBat, typeof(CEnemyBossBat), EGameEnemyDeathSounds.DeathZombieBatBoss),
+                (EEnemyType.BossButcher, typeof(CEnemyBossButcher), EGameEnemyDeathSounds.DeathBossButcher) };
+            BossTestsKit.Sounds(System.Array.ConvertAll(bosses, b => (typeof(CGameEnemyDeathClip), "deathEnemySoundType", (object)b.cry)));
+            CPoolController blood = BossTestsKit.BloodPools();
+            CGameController game = BossTestsKit.Fight(99, System.Array.ConvertAll(bosses, b => BossPrefab(b.type, b.cls)));
+            foreach (var b in bosses)
+            {
+                CEnemyBase boss = BossTestsKit.Spawn(game, b.type);
+                Step(1);
+                Kill(boss);
+                Assert.True(DeathSound(boss, b.cry.ToString()), b.type + " cries");
+                Assert.Equal(1, BossTestsKit.Taken(blood, (int)EBlood.DeathBoss));
+                Assert.True(boss._animator.GetBool("Dead") && boss.damageHandler.rigidBody.isKinematic);
+                Assert.DoesNotContain(boss, game.enemyManager.enemies);
+                Step(15); // still for 1 s, then it sinks 2 m over 2 s
+                Assert.True(boss.transform.position.y < -0.5f, b.type + " sinks");
+                Step(20);
+                Assert.False(boss.gameObject.activeSelf, b.type + " back in the pool");
+                Step(20);
+                Assert.Equal(0, BossTestsKit.Taken(blood, (int)EBlood.DeathBoss));
+            }
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Boss4Hands_dies_kinematic_sinks_5_m_after_its_death_clip_and_its_death_ends_the_last_level()
+        {
+            BossTestsKit.Sounds((typeof(CGameEnemyDeathClip), "deathEnemySoundType", EGameEnemyDeathSounds.DeathBoss4Hand));
+            CPoolController blood = BossTestsKit.BloodPools();
+            CGameController game = BossTestsKit.Fight(174, BossPrefab(EEnemyType.Boss4Hands, typeof(CEnemyBoss4Hands)));
+            var wave = new CWaveData(0f, EWaveType.None);
+            wave.AddUnit(new CUnitData(EEnemyType.Boss4Hands, 0f, 1));
+            game.enemyWaveController.waves.Add(wave);
+            game.enemyManager.StartGeneratingEnemies(game.enemyWaveController.waves); // the level's one boss
+            Step(2);
+            CEnemyBase boss = game.enemyManager.enemies[0];
+            Kill(boss);
+            Assert.Equal("DeathBoss4Hand", BossTestsKit.Playing2D());
+            Assert.Equal(1, BossTestsKit.Taken(blood, (int)EBlood.DeathBoss));
+            Assert.True(boss._animator.GetBool("Dead") && boss.damageHandler.rigidBody.isKinematic);
+            Assert.True(Get<GameObject>(game.hud.levelCompleted, "levelCompletedGroup").activeSelf);
+            Step(50);
+            Assert.True(game.GameEnded); // the win, 2 + 2 s after the last kill
+            Assert.Equal(0f, boss.transform.position.y); // no fade until its death clip ends
+            Call(boss, "animation_OnAnimDeathEnd");
+            Step(30); // still for 1 s, then 5 m down over 4 s
+            Assert.True(boss.transform.position.y < -2f && boss.transform.position.y > -5f);
+            Step(25);
+            Assert.False(boss.gameObject.activeSelf);
+            AssertNoExceptions();
+        }
     }
 }

@@ -67,7 +67,7 @@ namespace ZombieKiller.Tests
             Step(2);
             Button button = bonus.GetComponent<Button>();
             Assert.False(button.interactable);
-            Assert.Equal("00:04:00", time.text);
+            Assert.Matches("^(00:04:00|00:03:5\\d)$", time.text); // the wall clock may tick meanwhile
             int hourReward = CScriptableSingleton<CConfigGame>.Instance.GetHourReward();
             Assert.True(hourReward > 0);
             Assert.Equal(CMenuEffect.GetNumber(hourReward, "{0:#,0}"), reward.text);
