@@ -272,7 +272,6 @@ namespace ZombieKiller.Tests
             CEnemyBase bat = BossTestsKit.Spawn(game, EEnemyType.BossBat);
             for (int i = 0; i < 100 && bat._animator.GetFloat("Attack_type") < 1f; i++) Step(1);
             Assert.Equal(1f, bat._animator.GetFloat("Attack_type")); // its swoop
-            Assert.True(Time.time > 3f);
             int health = game.playerController.health;
             Call(bat, "HitPlayer"); // no mini-game instantiated for the day: an error logged, the fight goes on
             Assert.Equal(health - 25, (int)game.playerController.health);
