@@ -101,12 +101,6 @@ namespace ZombieKiller.Tests
         {
             LevelBuilders.SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Enemies, enemyPrefabs);
             CGameController game = LevelBuilders.BuildGameScene(level);
-            // The scene's pain-HUD arrow prefab is an Image (the generic builder gives a bare rect): pool its arrows again.
-            CPainHUD pain = Object.FindObjectsOfType<CPainHUD>(true)[0];
-            var fl = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            ((RectTransform)typeof(CPainHudBase).GetField("arrowPrefab", fl).GetValue(pain)).gameObject.AddComponent<UnityEngine.UI.Image>();
-            ((System.Collections.IList)typeof(CPainHudBase).GetField("freeArrows", fl).GetValue(pain)).Clear();
-            typeof(CPainHudBase).GetMethod("Init", fl).Invoke(pain, null);
             game.InitGame();
             var types = new System.Collections.Generic.List<int>();
             foreach (GameObject p in enemyPrefabs) types.Add(p.GetComponent<CEnemiesPoolId>().GetId());

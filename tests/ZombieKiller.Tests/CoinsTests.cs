@@ -144,11 +144,14 @@ namespace ZombieKiller.Tests
             var s = MenuScene.Build();
             Step(2);
             var store = StoreController.last;
-            foreach (var id in new[] { "no_ads", "small_pack", "normal_pack", "monster_pack", "normal_pack_full" })
-                Assert.NotNull(store.products.WithID(id));
-            Assert.Equal("$0.01", Get<Text>(s.buyMenu, "priceSmall").text);
-            int small = CScriptableSingleton<CConfigGame>.Instance.GetSmallPackRewards();
-            Assert.Equal(CMenuEffect.GetNumber(small, "{0:#,0}"), Get<Text>(s.buyMenu, "purchaseRewardSmallPack").text);
+            var config = CScriptableSingleton<CConfigGame>.Instance;
+            var rewards = new System.Collections.Generic.Dictionary<string, int> { ["no_ads"] = 0, ["small_pack"] = config.GetSmallPackRewards(),
+                ["normal_pack"] = config.GetNormalPackRewards(), ["monster_pack"] = config.GetMonsterPackRewards(), ["normal_pack_full"] = 0 };
+            foreach (var id in rewards.Keys) Assert.NotNull(store.products.WithID(id));
+            foreach (var (price, id) in new[] { ("priceSmall", "small_pack"), ("priceNormal", "normal_pack"), ("priceMonster", "monster_pack"), ("priceFakeNormal", "normal_pack_full") })
+                Assert.Equal(store.products.WithID(id).metadata.localizedPriceString, Get<Text>(s.buyMenu, price).text);
+            foreach (var (text, id) in new[] { ("purchaseRewardSmallPack", "small_pack"), ("purchaseRewardNormalPack", "normal_pack"), ("purchaseRewardMonsterPack", "monster_pack") })
+                Assert.Equal(CMenuEffect.GetNumber(rewards[id], "{0:#,0}"), Get<Text>(s.buyMenu, text).text);
 
             s.buyMenu.ButtonSmallCoinPackage();
             s.buyMenu.ButtonNormalCoinPackage();
@@ -157,8 +160,12 @@ namespace ZombieKiller.Tests
             Step(5);
             Assert.Equal(500, (int)s.zk.GetCoins());
 
-            store.CompletePurchase("monster_pack");
-            Assert.Equal(500 + CScriptableSingleton<CConfigGame>.Instance.GetMonsterPackRewards(), (int)s.zk.GetCoins());
+            foreach (var pack in rewards) // no_ads grants nothing: the game dropped the ad removal
+            {
+                int before = (int)s.zk.GetCoins();
+                store.CompletePurchase(pack.Key);
+                Assert.Equal(before + pack.Value, (int)s.zk.GetCoins());
+            }
             AssertNoExceptions();
         }
     }

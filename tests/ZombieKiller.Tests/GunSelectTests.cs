@@ -132,17 +132,17 @@ namespace ZombieKiller.Tests
 
             // menus the controller opens
             s.menuManager = Make<CMainMenuManager>("MenuManager", c);
-            var mainMenu = Make<CMenuBaseZK>("MenuMainMenu", c); Set(mainMenu, "id", EGameMenuId.MenuMainMenu);
-            var gunSelectMenu = Make<CMenuBaseZK>("MenuGunSelect", c); Set(gunSelectMenu, "id", EGameMenuId.MenuGunSelect);
-            s.mapMenu = Make<CUILevelSelectMapMenu>("MenuLevelSelectMap", c); Set(s.mapMenu, "id", EGameMenuId.MenuLevelSelectMap);
-            s.dialog = Make<CMenuConfirmDialogZK>("ConfirmDialog", c); Set(s.dialog, "id", EGameMenuId.PopupConfirmDialog);
+            var mainMenu = Make<CMenuBaseZK>("MenuMainMenu", c); Set(mainMenu, "id", EGameMenuId.MainMenu_BaseMenu);
+            var gunSelectMenu = Make<CMenuBaseZK>("MenuGunSelect", c); Set(gunSelectMenu, "id", EGameMenuId.MainMenu_GunSelect);
+            s.mapMenu = Make<CUILevelSelectMapMenu>("MenuLevelSelectMap", c); Set(s.mapMenu, "id", EGameMenuId.MainMenu_LevelSelectMap);
+            s.dialog = Make<CMenuConfirmDialogZK>("ConfirmDialog", c); Set(s.dialog, "id", EGameMenuId.StandardPopup);
             Set(s.dialog, "content", Make<Text>("content", s.dialog.transform)); Set(s.dialog, "confirmButton", Go("confirm", s.dialog.transform));
             Set(s.dialog, "okButton", Make<Button>("ok", s.dialog.transform).gameObject); Set(s.dialog, "noButton", Make<Button>("no", s.dialog.transform).gameObject);
             Set(s.menuManager, "menus", new CMenuBase[] { mainMenu, gunSelectMenu, s.mapMenu, s.shop, s.dialog });
             Set(s.menuManager, "menusPrefabs", new CMenuBase[0]);
             Set(s.menuManager, "popups", new CMenuPopup[0]);
             Set(s.menuManager, "popupPrefabs", new CMenuPopup[0]);
-            Set(s.menuManager, "baseMenuId", EGameMenuId.MenuMainMenu);
+            Set(s.menuManager, "baseMenuId", EGameMenuId.MainMenu_BaseMenu);
 
             // the main-menu controller object: map config and UI effects beside it
             var ctrlGo = new GameObject("MainMenuController");
@@ -351,6 +351,7 @@ namespace ZombieKiller.Tests
             Assert.Equal("200", s.damage.price.text);
             Assert.Equal("7", s.ammo.value.text);
             Assert.Equal(2, s.damage.progressbar.currentLevel);
+            Assert.Equal(new[] { "+5", "+1", "-4", "-0.2" }, new[] { s.damage.valueAdd.text, s.ammo.valueAdd.text, s.spread.valueAdd.text, s.reloading.valueAdd.text });
 
             s.panel.button_Damage(); // 200 > 100 coins
             Assert.Equal(2, Weapon(s, EWeaponId.Revolver).levelDamage);
@@ -358,8 +359,11 @@ namespace ZombieKiller.Tests
             Assert.False(s.damage.GetComponent<Button>().interactable);
 
             s.zk.SetCoins(100000);
-            for (int i = 0; i < 5; i++) s.panel.button_Damage();
+            for (int i = 0; i < 3; i++) s.panel.button_Damage();
+            int coins = (int)s.zk.GetCoins();
+            s.panel.button_Damage(); s.panel.button_Damage();
             Assert.Equal(5, Weapon(s, EWeaponId.Revolver).levelDamage); // max level
+            Assert.Equal(coins, (int)s.zk.GetCoins());
             Assert.True(Get<GameObject>(s.damage, "maxInfoBlock").activeSelf);
             Assert.False(s.damage.GetComponent<Button>().interactable);
             s.zk.SendMessage("OnApplicationPause", true);

@@ -58,7 +58,7 @@ namespace ZombieKiller.Tests
             // the gun-select screen itself (MenuScene holds a plain menu under its id): registered in that menu's place
             GameObject selectorGo = Go("MenuGunSelectScreen", s.canvas, false);
             var selector = selectorGo.AddComponent<CUIGunSelectorMenu>();
-            Set(selector, "id", EGameMenuId.MenuGunSelect);
+            Set(selector, "id", EGameMenuId.MainMenu_GunSelect);
             Set(selector, "shopButton", s.shopButton);
             selectorGo.SetActive(true);
             foreach (CMenuBase menu in new CMenuBase[] { selector, s.shop }) // both play their 1 s open and close clips
@@ -147,7 +147,7 @@ namespace ZombieKiller.Tests
             Assert.False(h.hints.isAnyHintActive);
 
             h.baseMenu.button_StartGameButton(); // the gun select shows "buy the gun"
-            Until(s.menuManager, EGameMenuId.MenuGunSelect);
+            Until(s.menuManager, EGameMenuId.MainMenu_GunSelect);
             Assert.Same(h.groups[1], h.hints.activeHint);
 
             h.ui.button_hint_1_buyGun();
@@ -166,7 +166,7 @@ namespace ZombieKiller.Tests
             Assert.Same(h.groups[3], h.hints.activeHint);
 
             h.ui.button_hint_3_LevelSelect();
-            Until(s.menuManager, EGameMenuId.MenuLevelSelectMap);
+            Until(s.menuManager, EGameMenuId.MainMenu_LevelSelectMap);
             Assert.False(h.hints.isAnyHintActive);
             AssertNoExceptions();
         }
@@ -191,7 +191,7 @@ namespace ZombieKiller.Tests
             MenuScene s = h.s;
             Step(2);
             h.baseMenu.button_StartGameButton();
-            Until(s.menuManager, EGameMenuId.MenuGunSelect);
+            Until(s.menuManager, EGameMenuId.MainMenu_GunSelect);
             Assert.Same(h.groups[4], h.hints.activeHint); // day 2, coins for an upgrade: upgrade again (the shop hint waits)
             h.ui.button_hint_2_upgradeSpread();
             Assert.Equal(2, s.zk.weaponDataManager.GetPlayerWeaponData(EWeaponId.Revolver).levelSpread);
@@ -199,12 +199,12 @@ namespace ZombieKiller.Tests
             Assert.True(s.zk.HintDataManager.GetHintGroupComplete(CHintManager.HINT_4_UPGRADE_2));
 
             s.menuManager.OpenMenu(EMenuId.ZKMainMenu);
-            Until(s.menuManager, EGameMenuId.MenuMainMenu);
+            Until(s.menuManager, EGameMenuId.MainMenu_BaseMenu);
             h.baseMenu.button_StartGameButton(); // back at the gun select: the upgrade hint is done, the shop hint shows
-            Until(s.menuManager, EGameMenuId.MenuGunSelect);
+            Until(s.menuManager, EGameMenuId.MainMenu_GunSelect);
             Assert.Same(h.groups[6], h.hints.activeHint);
             h.ui.button_hint_6_goToShop();
-            Until(s.menuManager, EGameMenuId.MenuItemShop);
+            Until(s.menuManager, EGameMenuId.MainMenu_ShopMenu);
             Assert.Same(h.groups[7], h.hints.activeHint); // the shop shows the gift hint over its gift button
             CGiftItemButton gift = s.shop.GetShopItemFromList(EShopItemID.None, true).giftButton;
             Assert.False(gift.gameObject.activeSelf);
@@ -221,7 +221,7 @@ namespace ZombieKiller.Tests
             Assert.False(saved[5]);
 
             s.shop.button_BackToGunSelect(); // nothing more to show
-            Until(s.menuManager, EGameMenuId.MenuGunSelect);
+            Until(s.menuManager, EGameMenuId.MainMenu_GunSelect);
             Assert.False(h.hints.isAnyHintActive);
             AssertNoExceptions();
         }
@@ -267,7 +267,7 @@ namespace ZombieKiller.Tests
             Assert.False(h.hints.isAnyHintActive);
             zk.SetCoins(1000);
             h.baseMenu.button_StartGameButton();
-            Until(s.menuManager, EGameMenuId.MenuGunSelect);
+            Until(s.menuManager, EGameMenuId.MainMenu_GunSelect);
             Assert.False(h.hints.isAnyHintActive); // 1000 coins, the pistol costs 1900
 
             s.coins.AddCoins(1000);

@@ -29,12 +29,9 @@ namespace ZombieKiller.Tests
             var done = shown.First(v => LevelOf(v).Number < 9);
             Assert.Equal((LevelOf(done).Number + 1).ToString(), Get<Text>(done, "text").text);
             Assert.True(Get<Image>(done, "finishedImage").enabled);
-            var later = shown.FirstOrDefault(v => LevelOf(v).Number == 10);
-            if (later != null)
-            {
-                Assert.Equal("ARENA", Get<Text>(later, "text").text);
-                Assert.False(Get<Button>(later, "button").interactable);
-            }
+            var later = shown.Single(v => LevelOf(v).Number == 10); // day 11: a bonus arena, not yet playable
+            Assert.Equal("ARENA", Get<Text>(later, "text").text);
+            Assert.False(Get<Button>(later, "button").interactable);
             var config = s.controller.levelSelectMapConfig;
             Assert.Equal((Vector3)config.GetPositionOfPointInContent(9), Get<RectTransform>(boss, "rectTransform").localPosition);
 
@@ -67,9 +64,15 @@ namespace ZombieKiller.Tests
             while (data.GetLevel() < 175) data.LevelIncrement();
             s = MenuScene.Build();
             Step(2);
+            int loads = 0, game = SceneManager.GetActiveScene().handle;
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> count = (scene, mode) => loads++;
+            SceneManager.sceneLoaded += count;
             s.mapMenu.button_PlayGame();
             Step(5);
-            Assert.Equal("Game", SceneManager.GetActiveScene().name); // no new load
+            SceneManager.sceneLoaded -= count;
+            Assert.Equal(0, loads); // no new load
+            Assert.Equal(game, SceneManager.GetActiveScene().handle);
+            Assert.False(s.zk.hasPlayed);
             Assert.True(s.dialog.gameObject.activeSelf);
             Assert.StartsWith(CTranslation.Instance.GetText("GunSelect.Message.NextUpdate"), Get<Text>(s.dialog, "content").text);
             AssertNoExceptions();

@@ -453,11 +453,11 @@ namespace ZombieKiller.Tests
             scene.controller.promoManager = promo.AddComponent<CZKPromoManager>();
             CMainMenuManager menus = scene.menuManager;
             Step(3);
-            Assert.Equal((int)EGameMenuId.MenuMainMenu, menus.GetActualMenu().GetMenuId());
+            Assert.Equal((int)EGameMenuId.MainMenu_BaseMenu, menus.GetActualMenu().GetMenuId());
             Assert.Equal(1f, Time.timeScale);
 
             PressEscape(); // nothing under the main menu
-            Assert.Equal((int)EGameMenuId.MenuMainMenu, menus.GetActualMenu().GetMenuId());
+            Assert.Equal((int)EGameMenuId.MainMenu_BaseMenu, menus.GetActualMenu().GetMenuId());
 
             var buttons = new GameObject("Buttons");
             buttons.SetActive(false);

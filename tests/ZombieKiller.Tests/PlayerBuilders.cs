@@ -145,15 +145,7 @@ namespace ZombieKiller.Tests
                 Set(g, f, ps.AddComponent<ParticleSystem>());
             }
             Set(pools.Throwables, "prefabs", new[] { grenade });
-            pools.Throwables.Init();
-            pools.Projectile.Init();
-            pools.Impact.Init();
-            pools.Blood.Init();
-            pools.CasingShells.Init();
-            // what CPoolManager.Init does besides the enemy pools: the timed returns
-            var list = typeof(CPoolManager).GetField("toPoolReturnableItems", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            list.SetValue(pools, Activator.CreateInstance(list.FieldType));
-            pools.StartCoroutine((System.Collections.IEnumerator)typeof(CPoolManager).GetMethod("ReturnToPoolCoroutine", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pools, null));
+            pools.Init(); // the game's pool set-up (CGameController.InitGame runs it)
         }
 
         public static PlayerScene Build()
@@ -164,6 +156,7 @@ namespace ZombieKiller.Tests
             var gameGo = Go("Game", null, false);
             gameGo.AddComponent<CLevelController>();
             gameGo.AddComponent<CEnemyManager>();
+            gameGo.AddComponent<CEnemyWaveController>();
             s.game = gameGo.AddComponent<CGameController>();
             s.game.gameControlTutorial = gameGo.AddComponent<CGameControlTutorial>();
             s.input = gameGo.AddComponent<CInputController>();

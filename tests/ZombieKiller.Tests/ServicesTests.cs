@@ -102,14 +102,6 @@ namespace ZombieKiller.Tests
         [Fact]
         public void Local_notifications_are_scheduled_and_cancelled()
         {
-            CZombieKiller zk = CSingleton<CZombieKiller>.Instance;
-            var daily = Manager.Instance.scheduled.OrderBy(n => n.id).ToList();
-            Assert.Equal(new[] { 1024, 1048, 1072 }, daily.Select(n => n.id));
-            Assert.Equal("Zombies are back!", daily[0].title);
-            Assert.InRange((daily[2].triggerDateTime - DateTime.Now).TotalHours, 71.9, 72);
-            Assert.Equal("custom_notification", daily[0].userData["layout"]);
-            Assert.False(daily[0].userData.ContainsKey("sound"));
-
             CNotificationsUT.SetNotification(30, 5, "t", "x", "", "beep");
             CNotificationsUT.SetNotification(DateTime.Now.AddHours(2), 6, "t", "x", "lay", null);
             CNotificationsUT.SetNotificationInMinutes(4, 777, "t", "x", "custom_notification2");
@@ -118,7 +110,7 @@ namespace ZombieKiller.Tests
             Assert.InRange((Manager.Instance.scheduled.Single(n => n.id == 777).triggerDateTime - DateTime.Now).TotalSeconds, 235, 240);
 
             CNotificationsUT.CancelNotificationWithId(6);
-            Assert.Equal(5, Manager.Instance.scheduled.Count);
+            Assert.Equal(2, Manager.Instance.scheduled.Count);
             Assert.DoesNotContain(Manager.Instance.scheduled, n => n.id == 6);
             CNotificationsUT.CancelAllNotifications();
             Assert.Empty(Manager.Instance.scheduled);

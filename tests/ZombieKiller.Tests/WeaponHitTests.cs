@@ -71,38 +71,6 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
         }
 
-        // No melee weapon is a shop item (EShopItemID has only SniperAmmo, Grenade, FirstAidKid), so the map's meleeShopDamageMultiplier
-        // never applies: a melee hit on the Hospital map (melee shop multiplier 400) deals the config damage, and the bonus round's
-        // knife hits with the level's damage.
-        [Fact]
-        public void Melee_hits_deal_the_config_damage_without_the_shop_multiplier_and_the_bonus_weapon_its_level_damage()
-        {
-            ZK.selectedWeaponsForGame = new[] { EWeaponId.Hammer };
-            var s = WeaponTests.StartGame(level: 11);
-            Assert.Equal(400, s.game.levelController.GetMapInfoForCurrentMap().meleeShopDamageMultiplier);
-            var prop = WeaponTests.Prop(new Vector3(0, 0, 1.5f), 100000);
-            s.input.button_SetStateFiringStart();
-            Step(1);
-            Call(s.weapons.ActualWeapon, "animation_Attack");
-            Assert.Equal(100000 - 920, Get<int>(prop, "currentHealth"));
-            AssertNoExceptions();
-            Clear();
-
-            s = WeaponTests.StartGame(init: false);
-            var levels = s.game.levelController;
-            int bonus = System.Linq.Enumerable.First(System.Linq.Enumerable.Range(0, levels.GetLevelsCount()),
-                i => levels.GetLevelInfo(i).levelType == ELevelType.Bonus && levels.GetLevelInfo(i).weaponDamage > 0);
-            ZK.GetPlayerData().level = bonus;
-            s.weapons.InitWeaponController();
-            Assert.IsType<CFPSWeaponMelee>(s.weapons.ActualWeapon);
-            prop = WeaponTests.Prop(new Vector3(0, 0, 1.5f), 100000);
-            s.input.button_SetStateFiringStart();
-            Step(1);
-            Call(s.weapons.ActualWeapon, "animation_Attack");
-            Assert.Equal(100000 - levels.GetLevelInfo(bonus).weaponDamage, Get<int>(prop, "currentHealth"));
-            AssertNoExceptions();
-        }
-
         // The reload state's behaviour in the weapon's animator controller plays the reload sound on entering the state, or on leaving it.
         [Fact]
         public void Reload_state_plays_the_reload_sound_on_enter_or_on_exit()

@@ -53,6 +53,11 @@ namespace ZombieKiller.Tests
             Assert.Equal(info.weaponId.ToString(), weapons[0].name.Replace("(Clone)", ""));
             Assert.Equal(info.weaponDamage, ((CConfigPlayerWeaponMelee)ZK.weaponDataManager.configPlayerWeaponDic[info.weaponId]).damage);
             Assert.Equal(4, weapons.Length);
+            var prop = Prop(new Vector3(0, 0, 1.5f), 100000);
+            probe.input.button_SetStateFiringStart();
+            Step(1);
+            Call(probe.weapons.ActualWeapon, "animation_Attack");
+            Assert.Equal(100000 - info.weaponDamage, Get<int>(prop, "currentHealth"));
             AssertNoExceptions();
         }
 
@@ -156,10 +161,12 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
         }
 
+        // No melee weapon is a shop item, so the map's melee shop multiplier (400 on the Hospital map, level 11) never applies.
         [Fact]
         public void Melee_hits_on_the_animation_event_and_tools_hit_at_once()
         {
-            var s = Armed(EWeaponId.Hammer);
+            var s = Armed(EWeaponId.Hammer, level: 11);
+            Assert.Equal(400, s.game.levelController.GetMapInfoForCurrentMap().meleeShopDamageMultiplier);
             var prop = Prop(new Vector3(0, 0, 1.5f), 10000);
             var far = Prop(new Vector3(5, 0, 8), 10000);
             s.input.button_SetStateFiringStart();

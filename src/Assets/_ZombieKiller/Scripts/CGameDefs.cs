@@ -155,8 +155,7 @@ namespace ZombieKiller
 	public enum EGameMenuId
 	{
         None = 0, Options = 1, StandardPopup = 2, RateUs = 3, Promo = 8, MainMenu_BaseMenu = 4, MainMenu_GunSelect = 5, MainMenu_Multiplayer = 6, InGame_PauseMenu = 7, MainMenu_BuyMenu = 9, MainMenu_Reward = 10,
-        InGame_EvaluationMenu = 12, InGame_EvaluationBonusMenu = 13, MainMenu_ShopMenu = 14, MainMenu_LevelSelectMap = 15,
-        MenuMainMenu = MainMenu_BaseMenu, MenuGunSelect = MainMenu_GunSelect, Weapons = MainMenu_GunSelect, MenuItemShop = MainMenu_ShopMenu, MenuLevelSelectMap = MainMenu_LevelSelectMap, PopupConfirmDialog = StandardPopup
+        InGame_EvaluationMenu = 12, InGame_EvaluationBonusMenu = 13, MainMenu_ShopMenu = 14, MainMenu_LevelSelectMap = 15
 	}
 
     public enum EProjectile

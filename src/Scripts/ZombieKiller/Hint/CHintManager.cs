@@ -129,7 +129,7 @@ namespace ZombieKiller {
 				bool isShopMenu = false;
 				CMenuBase actualMenu = CSingleton<CMainMenuController>.Instance.menuManager.GetActualMenu();
 				if (actualMenu != null) {
-					isShopMenu = actualMenu.GetMenuId() == (int)EGameMenuId.Weapons;
+					isShopMenu = actualMenu.GetMenuId() == (int)EGameMenuId.MainMenu_GunSelect;
 				}
 
 				CPlayerWeaponData pistol;

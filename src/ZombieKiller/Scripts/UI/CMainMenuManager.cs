@@ -35,7 +35,7 @@ namespace ZombieKiller
             {
                 if (lastMenuId != actualMenu.GetMenuId())
                 {
-                    if (lastMenuId == (int)EGameMenuId.MenuGunSelect && actualMenu.GetMenuId() == GetBaseMenuId() && CSingleton<CMainMenuController>.Instance.effectsManager != null)
+                    if (lastMenuId == (int)EGameMenuId.MainMenu_GunSelect && actualMenu.GetMenuId() == GetBaseMenuId() && CSingleton<CMainMenuController>.Instance.effectsManager != null)
                     {
                         CSingleton<CZombieKiller>.Instance.OnCloseGunSelectToMenu();
                     }
@@ -54,11 +54,11 @@ namespace ZombieKiller
                     {
                         if (IsActualMenuMap() || IsActualMenuItemsShop())
                         {
-                            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MenuGunSelect);
+                            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MainMenu_GunSelect);
                         }
                         else if (IsActualMenuGunSelect())
                         {
-                            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MenuMainMenu);
+                            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MainMenu_BaseMenu);
                         }
                         else
                         {
@@ -76,17 +76,17 @@ namespace ZombieKiller
 
         public bool IsActualMenuMap()
         {
-            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MenuLevelSelectMap;
+            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MainMenu_LevelSelectMap;
         }
 
         public bool IsActualMenuGunSelect()
         {
-            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MenuGunSelect;
+            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MainMenu_GunSelect;
         }
 
         public bool IsActualMenuItemsShop()
         {
-            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MenuItemShop;
+            return GetActualMenu().GetMenuId() == (int)EGameMenuId.MainMenu_ShopMenu;
         }
 
         public bool IsActualMenuBaseMenu()

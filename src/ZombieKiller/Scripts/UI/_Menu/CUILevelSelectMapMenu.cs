@@ -29,7 +29,7 @@ namespace ZombieKiller
 
         public void button_BackToGunSelect()
         {
-            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MenuGunSelect, true, true);
+            CSingleton<CMainMenuController>.Instance.menuManager.OpenMenu((int)EGameMenuId.MainMenu_GunSelect, true, true);
         }
 
         public void button_PlayGame()
@@ -68,7 +68,7 @@ namespace ZombieKiller
 
         private void ShowBetaMessagePopup()
         {
-            CMenuConfirmDialogZK popup = (CMenuConfirmDialogZK)manager.OpenMenu((int)EGameMenuId.PopupConfirmDialog, false, true);
+            CMenuConfirmDialogZK popup = (CMenuConfirmDialogZK)manager.OpenMenu((int)EGameMenuId.StandardPopup, false, true);
             string nextUpdateDate = CSingleton<CZombieKiller>.Instance.settings.nextUpdateDate;
             string messageDefault = CSingleton<CTranslation>.Instance.GetText("GunSelect.Message.NextUpdateDefault");
             string messageMain = CSingleton<CTranslation>.Instance.GetText("GunSelect.Message.NextUpdate");
