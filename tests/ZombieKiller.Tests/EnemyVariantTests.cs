@@ -134,11 +134,13 @@ namespace ZombieKiller.Tests
             Step(11); // the 1 s run-in tween
             Assert.Equal(1f, Vector3.Distance(terrorist.transform.position, player.position), 1);
             int health = game.playerController.health;
+            Assert.False(prisoner._animator.GetBool("Hit"));
             Call(terrorist, "HitPlayer"); // clip event
             Assert.Equal(health - 10, (int)game.playerController.health);
             Assert.False(terrorist.isAlive);
             Assert.NotNull(GameObject.Find("Explosion(Clone)"));
             Assert.True(prisoner.isAlive);
+            Assert.True(prisoner._animator.GetBool("Hit")); // its parts take the blast's hit (the game passes 0 damage)
             Assert.True(prisoner.damageHandler.rigidBody.velocity.magnitude > 0);
             AssertNoExceptions();
         }
@@ -210,6 +212,12 @@ namespace ZombieKiller.Tests
             Assert.True(attacked);
             Assert.True(Vector3.Distance(coat.transform.position, walkPoint.transform.position) < 1f);
             coat.SendMessage("animation_ShootAtPlayer");
+            Step(5);
+            Assert.Equal(50, (int)player.health);
+            Set(coat, "hitChance", 0f);   // every bullet misses
+            Step(20);
+            coat.SendMessage("animation_ShootAtPlayer");
+            Assert.Equal(Time.time, Get<float>(coat, "lastShootAtPlayer")); // the burst is fired
             Step(5);
             Assert.Equal(50, (int)player.health);
             AssertNoExceptions();

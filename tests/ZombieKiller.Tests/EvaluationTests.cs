@@ -39,6 +39,9 @@ namespace ZombieKiller.Tests
             Call(eval.GetComponent<CUIEvalution>(), "button_Continue");
             Assert.Equal(bank + 200, CPlayerPrefsX.GetInt("1", 0));
             Assert.Equal(1, CSingleton<CZombieKiller>.Instance.GetPlayerData().GetLevel());
+            Step(5);
+            CSingleton<CZombieKiller>.Instance.SendMessage("OnApplicationPause", true); // the game saves when the app leaves
+            Assert.Equal(1, new CSaveLoadController().LoadData().GetLevel());
             AssertNoExceptions();
         }
     
@@ -95,6 +98,11 @@ namespace ZombieKiller.Tests
                 CEvaluationController eval = game.hud.evaluationController;
                 CDoubleCoinsRewardedAdButton button = Get<CDoubleCoinsRewardedAdButton>(eval, "buttonDoubleCoins");
                 Assert.True(button.IsActivated() && button.IsInteractable());
+                CSingleton<CZombieKiller>.Instance.settings.chanceToMultiplyCoins = 0;   // the roll (1..100) above the chance: no offer
+                button.Init();
+                Assert.False(button.IsActivated());
+                CSingleton<CZombieKiller>.Instance.settings.chanceToMultiplyCoins = 100;
+                button.Init();
                 button.OnClickDoubleCoins();
                 Step(20);
                 Assert.Equal("400", Get<Text>(eval, "textTotalReward").text);

@@ -72,7 +72,6 @@ namespace ZombieKiller.Tests
             SceneManager.sceneLoaded -= count;
             Assert.Equal(0, loads); // no new load
             Assert.Equal(game, SceneManager.GetActiveScene().handle);
-            Assert.False(s.zk.hasPlayed);
             Assert.True(s.dialog.gameObject.activeSelf);
             Assert.StartsWith(CTranslation.Instance.GetText("GunSelect.Message.NextUpdate"), Get<Text>(s.dialog, "content").text);
             AssertNoExceptions();

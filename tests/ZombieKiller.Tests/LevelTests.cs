@@ -53,5 +53,36 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
             SceneManager.sceneLoaded -= onLoaded;
         }
+
+        [Fact]
+        public void MapLightsAreOnAfterTheInGameOptionsApplyHighQualityAndOffBelow()
+        {
+            CZombieKiller zk = CSingleton<CZombieKiller>.Instance;
+            SetPoolPrefabs(zk.poolManager.Enemies, BuildEnemyPrefab(EEnemyType.PrisonerBaby, typeof(CEnemyPrisonerBaby)));
+            CGameController game = BuildGameScene(10);
+            var menus = new List<CMenuBase>(Get<CMenuBase[]>(game.menuManager, "menus")) { OptionsTests.BuildOptions(game.menuManager, out _, out _) };
+            Set(game.menuManager, "menus", menus.ToArray()); // the in-game options screen
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> onLoaded = (s, m) => BuildMap(1);
+            SceneManager.sceneLoaded += onLoaded;
+            game.gameObject.AddComponent<CGameLoaderMap>();
+            Step(3);
+            SceneManager.sceneLoaded -= onLoaded;
+            GameObject lights = Get<GameObject>(game.mapController, "lights");
+            Assert.False(lights.activeSelf); // hidden when the map wakes
+
+            game.menuManager.OnSetKeyEscape(); // pause
+            Step(2);
+            CUIPausaMenu pause = game.menuManager.GetComponentInChildren<CUIPausaMenu>();
+            foreach (int quality in new[] { 2, 0 })
+            {
+                pause.button_Options();
+                Step(2);
+                zk.settings.Quality = quality;
+                game.menuManager.OnSetKeyEscape(); // back closes the options, applying them
+                Step(2);
+                Assert.Equal(quality == 2, lights.activeSelf);
+            }
+            AssertNoExceptions();
+        }
     }
 }

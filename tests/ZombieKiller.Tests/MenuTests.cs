@@ -155,6 +155,13 @@ namespace ZombieKiller.Tests
             Get<GameObject>(dialog, "noButton").GetComponent<Button>().onClick.Invoke();
             Step(3);
             Assert.Equal(new[] { "ok", "info closed", "no2" }, log);
+
+            dialog.InitAsConfirm("Back?", () => log.Add("ok3"), () => log.Add("no3"));
+            manager.OpenMenu((int)EGameMenuId.StandardPopup);
+            Step(3);
+            manager.CloseCurrentMenu(); // back key on a confirm dialog: the No action
+            Step(3);
+            Assert.Equal(new[] { "ok", "info closed", "no2", "no3" }, log);
             AssertNoExceptions();
         }
 
@@ -206,10 +213,13 @@ namespace ZombieKiller.Tests
             Assert.Equal(CMenuBase.EMenuState.Opened, options.MenuState);
             Assert.False(Get<GameObject>(options, "resetGameButton").activeSelf);
             zk.settings.Quality = 2;
+            Call(options, "slider_SensitivityMove", 80f);
             manager.OnSetKeyEscape(); // back closes the options, applying them; the pause menu stays
             Step(2);
             Assert.Same(pause, manager.GetActualMenu());
             Assert.True(bloom.enabled);
+            Assert.Equal(80f * Screen.width / 1000f / (Screen.dpi / 100f), touch.m_MouseLook.XSensitivity, 3); // the touch look's sensitivity
+            Assert.Equal(80f * Screen.height / 1000f / (Screen.dpi / 100f), touch.m_MouseLook.YSensitivity, 3);
 
             pauseButtons.button_ResumeGame();
             Step(2);
@@ -455,6 +465,7 @@ namespace ZombieKiller.Tests
             Step(3);
             Assert.Equal((int)EGameMenuId.MainMenu_BaseMenu, menus.GetActualMenu().GetMenuId());
             Assert.Equal(1f, Time.timeScale);
+            Set(menus.GetActualMenu(), "allowCloseCurrentMenu", false); // the scene's base menu stays open under the others
 
             PressEscape(); // nothing under the main menu
             Assert.Equal((int)EGameMenuId.MainMenu_BaseMenu, menus.GetActualMenu().GetMenuId());
@@ -483,6 +494,40 @@ namespace ZombieKiller.Tests
             baseMenu.button_MoreGamesButton();
             string moreGames = CSingleton<CPromoManager>.Instance.MoreGamesAppInfo;
             Assert.Equal(moreGames.Length > 0 ? moreGames : "https://moregames.example/cf-moregames", Application.lastOpenedUrl);
+
+            // the options, multiplayer and shop screens and the promo popup, as the scene holds them
+            CUIOptions options = OptionsTests.BuildOptions(menus, out _, out _);
+            menus.AddMenu(options, false);
+            var multiplayer = AddMenu<CMultiplayerMenu>(menus, "Multiplayer", EGameMenuId.MainMenu_Multiplayer);
+            Set(multiplayer, "unavailableMessage", new GameObject("message").AddComponent<Text>());
+            menus.AddMenu(multiplayer, false);
+            var promoPopup = AddMenu<CMenuPopupZK>(menus, "Promo", EGameMenuId.Promo);
+            menus.AddPopup(promoPopup, false);
+            for (int g = 0; g < CHintManager.HINTS_COUNT; g++) // the scene's hint groups, the shop's gift hint done
+                scene.controller.hintManager.hintGroups.Add(MenuScene.Go("HintGroup" + g, scene.controller.hintManager.transform).AddComponent<CHintGroup>());
+            scene.zk.HintDataManager.SetHintGroupComplete(CHintManager.HINT_7_GET_FREE_GIFT, true);
+            menus.OpenMenu(EMenuId.ZKShop);
+            Step(3);
+            Assert.True(menus.IsActualMenuItemsShop());
+            PressEscape();
+            Assert.True(menus.IsActualMenuGunSelect());
+            PressEscape();
+            baseMenu.button_OptionsButton();
+            Step(3);
+            Assert.Same(options, menus.GetActualMenu());
+            Assert.True(Get<GameObject>(options, "resetGameButton").activeSelf); // the main menu's options can reset
+            PressEscape();
+            Assert.True(menus.IsActualMenuBaseMenu());
+            baseMenu.button_MultiplayerButton();
+            Step(3);
+            Assert.Same(multiplayer, menus.GetActualMenu());
+            PressEscape();
+            Assert.True(menus.IsActualMenuBaseMenu());
+            baseMenu.button_ShowPromoButton();
+            Step(3);
+            Assert.Same(promoPopup, menus.GetActualPopUp());
+            PressEscape();
+            Assert.False(menus.IsPopupsActive);
             AssertNoExceptions();
         }
 

@@ -66,7 +66,7 @@ namespace ZombieKiller.Tests
             Assert.Equal(zk.settings.MasterVolume, Get<Slider>(options, "volumeSlider").value);
 
             Call(options, "slider_SensitivityMove", 85f);
-            Assert.Equal(85f, PlayerPrefs.GetFloat("Sensitivity"));
+            Assert.Equal(85f, PlayerPrefs.GetFloat("Sensitivity")); // applied to the touch look in the game: see the pause menu test
 
             muteBox.GetComponent<Button>().onClick.Invoke();
             Step(1); // the mixer is set a frame later

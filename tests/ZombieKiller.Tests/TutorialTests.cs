@@ -192,5 +192,24 @@ namespace ZombieKiller.Tests
             Assert.False(pm.Blood.GetPoolHolder(EBlood.Headshot).GetChild(0).gameObject.activeSelf);
             AssertNoExceptions();
         }
+
+        [Fact]
+        public void Tutorial_npc_gun_lights_are_off_at_low_quality_and_on_above()
+        {
+            var lights = new Light[2];
+            for (int i = 0; i < 2; i++)
+            {
+                CSingleton<CZombieKiller>.Instance.settings.Quality = i * 2; // low, then high
+                var gun = new GameObject("sergej gun"); gun.SetActive(false);
+                gun.AddComponent<CTutorialShooting>();
+                lights[i] = new GameObject("flash").AddComponent<Light>();
+                lights[i].transform.SetParent(gun.transform, false);
+                gun.SetActive(true);
+                Step(); // Start checks the quality setting
+            }
+            Assert.False(lights[0].enabled);
+            Assert.True(lights[1].enabled);
+            AssertNoExceptions();
+        }
     }
 }

@@ -115,6 +115,7 @@ namespace ZombieKiller {
         }
 
         public void SettingsLightCheck() {
+            EnableLights(CSingleton<CZombieKiller>.Instance.settings.Quality != 0);
         }
         #endregion
 
@@ -217,6 +218,9 @@ namespace ZombieKiller {
         }
 
         private void EnableLights(bool enable) {
+            foreach (Light light in GetComponentsInChildren<Light>(true)) {
+                light.enabled = enable;
+            }
         }
 
         private void EffectsOfFiring() {

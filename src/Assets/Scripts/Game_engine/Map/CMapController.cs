@@ -63,6 +63,8 @@ namespace ZombieKiller
 		/// </summary>
 		public void ActivateMapLights(bool pValue)
 		{
+			if (this.lights != null)
+				this.lights.SetActive(pValue);
 		}
 
 		public void PlayMapAmbientSounds()
