@@ -50,9 +50,16 @@ namespace ZombieKiller.Tests
             Assert.True(death.isPlaying);
 
             // None: nothing; an id without a clip: a warning and no source.
+            var warnings = new System.Collections.Generic.List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Warning) warnings.Add(text); };
+            Application.logMessageReceived += onLog;
             Assert.Null(sm.PlayMenuSound2D(EMenuSound.None));
             Assert.Null(sm.PlayMenuSound2D(EMenuSound.CoinEffect));
             Assert.Null(sm.PlayEnemyDeathSound3D(EGameEnemyDeathSounds.DeathRunner, new CAudioHandle(enemy)));
+            Application.logMessageReceived -= onLog;
+            Assert.Equal(new[] { $"No audio clip {(int)EMenuSound.CoinEffect} in batch {(int)EBatchIdSounds.MenuBatch}",
+                $"No audio clip {(int)EGameEnemyDeathSounds.DeathRunner} in batch {(int)EBatchIdSounds.GameEnemyDeathBatch}" }, warnings);
+            Assert.Equal("StandartButton", BossTestsKit.Playing2D());
             Assert.Single(enemy.GetComponents<AudioSource>());
             AssertNoExceptions();
         }

@@ -27,6 +27,10 @@ namespace ZombieKiller.Tests
         {
             GameObject prefab = BuildEnemyPrefab(EEnemyType.BossSpider, typeof(CEnemyBossSpider), 1);
             Set(prefab.GetComponent<CEnemyBossSpider>(), "spiderWeb", WebPrefab());
+            CSoundManager sm = CSingleton<CZombieKiller>.Instance.soundManager;
+            Set(sm, "musicClips", System.Array.ConvertAll(new[] { EMusicClip.Game, EMusicClip.Fight }, id => {
+                var m = ScriptableObject.CreateInstance<CAudioMusicClip>(); Set(m, "musicId", id); Set(m, "clip", Resources.Load<AudioClip>("Audio/" + id)); return (SolvoTix.Audio.CAudioMusicClipBase)m; }));
+            BossTestsKit.Sounds();
             CGameController game = BossTestsKit.Fight(79, prefab);
             var floor = new List<GameObject> { new GameObject("viscera"), new GameObject("floor"), new GameObject("intact floor") };
             floor[0].SetActive(false);
@@ -57,6 +61,24 @@ namespace ZombieKiller.Tests
             Assert.False(game.hud.IsHudAffectedBy(EHudEffect.SpiderWeb));
             Assert.True(Get<CFPSTouchController>(game.playerController, "touchController").enabled);
             Assert.True(game.playerController.weaponController.EnabledController);
+
+            // Death: the fight music (started by the spider round) stops, the upper layers fade, it sinks only after its death clip.
+            sm.StartFightMusicWithTween();
+            Step(20);
+            AudioSource music = Get<AudioSource>(sm, "musicSource");
+            Assert.Equal("Fight", music.clip.name);
+            foreach (int layer in new[] { 2, 3, 4 }) spider._animator.SetLayerWeight(layer, 1f);
+            float y = spider.transform.position.y;
+            Kill(spider);
+            Step(20);
+            Assert.Equal("Game", music.clip.name);
+            Assert.All(new[] { 2, 3, 4 }, l => Assert.Equal(0f, spider._animator.GetLayerWeight(l)));
+            Assert.Equal(y, spider.transform.position.y);
+            Call(spider, "animation_DeathAnimationEnd");
+            Step(10);
+            Assert.True(spider.transform.position.y < y - 0.5f);
+            Step(12);
+            Assert.False(spider.gameObject.activeSelf); // 2 m down over 2 s, back in the pool
             AssertNoExceptions();
         }
             // The priest's prefab: its head (a collider the survivors aim at), the survivors' shooting group 10 m in front of it, the victim and his head.

@@ -21,12 +21,17 @@ namespace ZombieKiller.Tests
             Assert.Equal(70f, Get<CProgressBar>(s.hud, "healthBar").percentage);
             Assert.True(s.painImage.color.a > 0f);                               // red flash
             Assert.Equal(1, Get<IList>(s.painHud, "inflictors").Count);           // arrow toward the zombie
+            var arrow = Get<RectTransform>(s.painHud, "arrowHolder").GetComponentsInChildren<UnityEngine.UI.Image>(false)[0];
+            Assert.Equal(0f, Mathf.DeltaAngle(arrow.rectTransform.eulerAngles.z, -90f - 45f), 1); // zombie on the right: -90 deg, art tilted 45
             Step(30);
             Assert.Equal(0, Get<IList>(s.painHud, "inflictors").Count);           // the arrow fades after 1.5 s
 
+            GoogleAnalyticsV4.hits.Clear();
             s.player.RecieveHit(80, zombie.transform);
             Assert.False(s.player.IsAlive());
             Assert.True(s.game.GameEnded);
+            Assert.False(ZK.LastGameResult);                                        // a lost game
+            Assert.Contains("event:GB_DayEvalution/lose/1/0", GoogleAnalyticsV4.hits);
             Assert.False(s.weapons.enabled);
             Assert.False(s.touch.enabled);
             Assert.Equal(11, Object.FindObjectsOfType<CBloodPoolId>().Length);     // stream + 10 drops of blood from the pool

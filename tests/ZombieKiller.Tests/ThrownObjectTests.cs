@@ -51,6 +51,12 @@ namespace ZombieKiller.Tests
             Call(mutant, "animation_ReleaseStone"); // the throw clip lets go of the stone
             Assert.True(stone.hittable);
             Assert.Equal(40, stone.damage);
+            Rigidbody body = stone.GetComponent<Rigidbody>();
+            body.isKinematic = true;               // held 4.6 m before the player: out of range
+            stone.transform.position = game.playerController.transform.position + new Vector3(0f, 0f, 4.6f);
+            Step(1);
+            Assert.Equal(health, (int)game.playerController.health);
+            stone.transform.position += new Vector3(0f, 0f, -0.2f);
             Step(1);
             Assert.Equal(health - 40, (int)game.playerController.health);
             Assert.True(stone.destroyed);
@@ -59,6 +65,18 @@ namespace ZombieKiller.Tests
             Assert.False(stone.gameObject.activeSelf); // back in its pool, reset
             Assert.False(stone.destroyed);
             Assert.Equal(health - 40, (int)game.playerController.health);
+
+            // the next stone is shot down in flight: it hurts no more
+            game.playerController.transform.position = new Vector3(10f, 0f, 10f);
+            for (int i = 0; i < 300 && !stone.gameObject.activeSelf; i++) Step(1);
+            Assert.Same(stone, Get<CMutantStone>(mutant, "activeStone"));
+            Call(mutant, "animation_ReleaseStone");
+            stone.RecieveHit(1);
+            Assert.True(stone.destroyed);
+            stone.transform.position = game.playerController.transform.position;
+            Step(15);
+            Assert.Equal(health - 40, (int)game.playerController.health);
+            Assert.False(stone.gameObject.activeSelf);
             AssertNoExceptions();
         }
             [Fact]
@@ -107,7 +125,7 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
         }
             [Fact]
-        public void BigFoot_shakes_the_ground_and_its_thrown_car_hurts_only_while_younger_than_5_s()
+        public void BigFoot_shakes_the_ground_and_its_thrown_car_hurts_in_range_only_while_younger_than_5_s()
         {
             BossTestsKit.Sounds((typeof(CGameEnemyAdditionalClip), "additionalEnemySoundType", EGameEnemyAdditionalSounds.BigFootStep));
             CPoolController pool = BossTestsKit.PoolGroup("interactiveObjects", ThrownPrefab<CBigFootCar>(EInteractiveObject.MutantStone, "stoneBones"));
@@ -131,6 +149,17 @@ namespace ZombieKiller.Tests
             int health = game.playerController.health;
             Call(bigFoot, "animation_ReleaseCar");
             Assert.True(car.hittable);
+            car.GetComponent<Rigidbody>().isKinematic = true; // the car lands 4 m before the player
+            car.transform.position = game.playerController.transform.position + new Vector3(0f, 0f, 4f);
+            Step(1);
+            Assert.True(car.damage > 0 && car.destroyed);
+            Assert.Equal(health -= car.damage, (int)game.playerController.health);
+            Step(15);
+            Assert.False(car.gameObject.activeSelf);
+
+            Call(bigFoot, "animation_ThrowCar"); // the next throw takes it from the pool again
+            Assert.Same(car, Get<CMutantStone>(bigFoot, "activeCar"));
+            Call(bigFoot, "animation_ReleaseCar");
             car.GetComponent<Rigidbody>().isKinematic = true; // the car lands out of reach
             car.transform.position = new Vector3(30f, 0f, 60f);
             Step(51);
