@@ -28,7 +28,8 @@ namespace UTNotifications
 
         // Hide* only hide notifications already shown (nothing is ever shown); scheduled ones stay, as in UTNotifications.
         public void HideNotification(int id) { }
-        public void CancelNotification(int id) => scheduled.RemoveAll(n => n.id == id);
+        internal readonly List<ScheduledNotification> cancelled = new List<ScheduledNotification>(); // what cancels removed
+        public void CancelNotification(int id) { cancelled.AddRange(scheduled.FindAll(n => n.id == id)); scheduled.RemoveAll(n => n.id == id); }
         public void CancelAllNotifications() => scheduled.Clear();
         public void HideAllNotifications() { }
     }

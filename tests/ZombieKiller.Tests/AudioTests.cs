@@ -1,3 +1,4 @@
+using System.Linq;
 using SolvoTix;
 using UnityEngine;
 using Xunit;
@@ -27,11 +28,38 @@ namespace ZombieKiller.Tests
         [Fact]
         public void Sound_effects_play_their_clip_2D_on_the_holder_and_3D_at_the_callers_object()
         {
-            CSoundManager sm = Sound(new SolvoTix.Audio.CAudioClipBase[]
+            // Each Play...: (call, its category's clip) plays it 2D on the holder, (call, null) the clip above at the caller.
+            // The ids share the value 1: a wrong batch finds another clip.
+            CSoundManager sm = null;
+            var caller = new GameObject("caller");
+            var h = new CAudioHandle(caller);
+            var plays = new (System.Func<AudioSource> play, SolvoTix.Audio.CAudioClipBase clip)[]
             {
-                Clip<CMenuSoundClip>("soundType", EMenuSound.StandartButton),
-                Clip<CGameEnemyDeathClip>("deathEnemySoundType", EGameEnemyDeathSounds.DeathClown),
-            });
+                (() => sm.PlayEnemyDeathSound2D(EGameEnemyDeathSounds.DeathClown), Clip<CGameEnemyDeathClip>("deathEnemySoundType", EGameEnemyDeathSounds.DeathClown)),
+                (() => sm.PlayWeaponReloadSound2D(EGameReloadingSounds.HandgunReload), Clip<CGameReloadingClip>("soundType", EGameReloadingSounds.HandgunReload)),
+                (() => sm.PlayWeaponReloadSound3D(EGameReloadingSounds.HandgunReload, h), null),
+                (() => sm.PlayWeaponFireSound2D(EGameShootingSounds.BaseShoot), Clip<CGameShootingClip>("soundType", EGameShootingSounds.BaseShoot)),
+                (() => sm.PlayWeaponFireSound3D(EGameShootingSounds.BaseShoot, h), null),
+                (() => sm.PlayMeleeWeaponAttackSound2D(EGameMeleeAttackSounds.Swish2), Clip<CGameMeleeAttackClip>("soundType", EGameMeleeAttackSounds.Swish2)),
+                (() => sm.PlayMeleeWeaponAttackSound3D(EGameMeleeAttackSounds.Swish2, h), null),
+                (() => sm.PlayWeaponCasingShellsSound2D(EGameCasingsShellsSounds.Casing), Clip<CGameCasingsShellsClip>("soundType", EGameCasingsShellsSounds.Casing)),
+                (() => sm.PlayWeaponCasingShellsSound3D(EGameCasingsShellsSounds.Casing, h), null),
+                (() => sm.PlayWeaponEmptyClickSound2D(EGameEmptyWeaponClickSounds.EmptyClick1), Clip<CGameEmptyWeaponClip>("soundType", EGameEmptyWeaponClickSounds.EmptyClick1)),
+                (() => sm.PlayWeaponEmptyClickSound3D(EGameEmptyWeaponClickSounds.EmptyClick1, h), null),
+                (() => sm.PlayEvaluationSound2D(EGameEvaluationSounds.Win), Clip<CGameEvaluationClip>("soundsType", EGameEvaluationSounds.Win)),
+                (() => sm.PlayAmbientSound2D(EGameAmbientSoundLoops.Forest2D, false), Clip<CAmbientLoopSoundClips>("gameAmbientSoundLoopType", EGameAmbientSoundLoops.Forest2D)),
+                (() => sm.PlayAmbientSound3D(EGameAmbientSoundLoops.Forest2D, false, h), null),
+                (() => sm.PlayPlayerSound2D(EGamePlayerSounds.Death), Clip<CGamePlayerClip>("soundType", EGamePlayerSounds.Death)),
+                (() => sm.PlayEnemyAttackSound2D(EGameEnemyAttackSounds.BloodSplash), Clip<CGameEnemyAttackClip>("attackSoundType", EGameEnemyAttackSounds.BloodSplash)),
+                (() => sm.PlayEnemyAttackSound3D(EGameEnemyAttackSounds.BloodSplash, h), null),
+                (() => sm.PlayEnemyIdleSound2D(EGameEnemyIdleSounds.IdleBossButcher), Clip<CGameEnemyIdleClip>("idleEnemySoundType", EGameEnemyIdleSounds.IdleBossButcher)),
+                (() => sm.PlayEnemyIdleSound3D(EGameEnemyIdleSounds.IdleBossButcher, h), null),
+                (() => sm.PlayEnemyAdditionalSound2D(EGameEnemyAdditionalSounds.BossPriestCutscene, false), Clip<CGameEnemyAdditionalClip>("additionalEnemySoundType", EGameEnemyAdditionalSounds.BossPriestCutscene)),
+                (() => sm.PlayEnemyAdditionalSound3D(EGameEnemyAdditionalSounds.BossPriestCutscene, h), null),
+                (() => sm.PlayEnvironmentSound2D(EGameEnvironmentSounds.EarthquakeLong), Clip<CGameEnvironmentSoundClip>("gameEnvironmentSoundType", EGameEnvironmentSounds.EarthquakeLong)),
+                (() => sm.PlayEnvironmentSound3D(EGameEnvironmentSounds.EarthquakeLong, h), null),
+            };
+            sm = Sound(plays.Where(p => p.clip != null).Select(p => p.clip).Append(Clip<CMenuSoundClip>("soundType", EMenuSound.StandartButton)).ToArray());
             Step();
 
             AudioSource click = sm.PlayMenuSound2D(EMenuSound.StandartButton);
@@ -61,6 +89,16 @@ namespace ZombieKiller.Tests
                 $"No audio clip {(int)EGameEnemyDeathSounds.DeathRunner} in batch {(int)EBatchIdSounds.GameEnemyDeathBatch}" }, warnings);
             Assert.Equal("StandartButton", BossTestsKit.Playing2D());
             Assert.Single(enemy.GetComponents<AudioSource>());
+
+            string expected = null;
+            foreach (var p in plays)
+            {
+                expected = p.clip != null ? Get<AudioClip>(p.clip, "clip").name : expected;
+                AudioSource played = p.play();
+                Assert.True(played != null && played.isPlaying, expected);
+                Assert.Equal(expected, played.clip.name);
+                Assert.Equal(p.clip == null ? "caller" : "Holder2DSounds", played.gameObject.name);
+            }
             AssertNoExceptions();
         }
     

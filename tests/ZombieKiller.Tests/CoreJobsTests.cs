@@ -73,15 +73,18 @@ namespace ZombieKiller.Tests
             Assert.Equal(2, errors.Count);
 
             int mainThread = Thread.CurrentThread.ManagedThreadId, workerThread = 0, handedBackOn = 0;
+            bool background = false;
             var queued = new ManualResetEventSlim();
             threads.InvokeAsync(() =>
             {
                 workerThread = Thread.CurrentThread.ManagedThreadId;
+                background = Thread.CurrentThread.IsBackground; // the worker never keeps the process alive
                 threads.InvokeMain(() => handedBackOn = Thread.CurrentThread.ManagedThreadId);
                 queued.Set();
             });
             Assert.True(queued.Wait(5000));
             Assert.NotEqual(mainThread, workerThread);
+            Assert.True(background);
             Assert.Equal(0, handedBackOn);
             Step(1);
             Assert.Equal(mainThread, handedBackOn);

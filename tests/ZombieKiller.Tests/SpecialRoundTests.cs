@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SolvoTix;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +14,7 @@ namespace ZombieKiller.Tests
         {
             Random.InitState(7);
             var crowd = new List<Animator>();
+            float born = Time.time;
             for (int i = 0; i < 200; i++)
             {
                 var go = new GameObject("spectator");
@@ -21,6 +23,18 @@ namespace ZombieKiller.Tests
             }
             Step(1, 0.6f);
             Assert.Equal(1f, crowd[0].GetFloat("State"));
+            // A new reaction is rolled 2.5 to 3 s after the last (a repeated one shows no change until the next roll).
+            var start = crowd.ConvertAll(a => (a.GetFloat("ReactX"), a.GetFloat("ReactY")));
+            var firstChange = new float[crowd.Count];
+            for (int s = 0; s < 60; s++)
+            {
+                Step(1, 0.1f);
+                for (int i = 0; i < crowd.Count; i++)
+                    if (firstChange[i] == 0 && (crowd[i].GetFloat("ReactX"), crowd[i].GetFloat("ReactY")) != start[i]) firstChange[i] = Time.time - born;
+            }
+            Assert.All(firstChange, t => Assert.True(t == 0 || t >= 4.95f || (t >= 2.45f && t <= 3.25f), t.ToString()));
+            var early = firstChange.Where(t => t > 0 && t < 4f).ToList();
+            Assert.True(early.Count > 100 && early.Min() < 2.7f && early.Max() > 2.9f);
             var counts = new Dictionary<(float, float), int>();
             for (int s = 0; s < 60; s++)
             {

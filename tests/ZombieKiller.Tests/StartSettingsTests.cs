@@ -104,9 +104,11 @@ namespace ZombieKiller.Tests
         {
             UTNotifications.Manager m = UTNotifications.Manager.Instance;
             m.scheduled.Clear();
+            m.cancelled.Clear();
             m.ScheduleNotification(60, "old", "old", 1024);
 
             Assert.NotNull(ZK);
+            Assert.Equal("old", Assert.Single(m.cancelled).title); // the old reminder under 1024 was cancelled before the new ones
             Assert.Equal(new[] { 1024, 1048, 1072 }, m.scheduled.Select(n => n.id).OrderBy(i => i));
             foreach (var n in m.scheduled)
             {

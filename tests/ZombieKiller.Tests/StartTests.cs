@@ -133,6 +133,7 @@ namespace ZombieKiller.Tests
         public void Reset_all_game_data_starts_a_new_game_in_the_main_menu()
         {
             CZombieKiller old = ZK;
+            MonoBehaviour[] others = { CPromoManager.Instance, COnlineSettings.Instance, CGoogleAnalyticsZK.Instance, CTranslation.Instance };
             old.SetCoins(5);
             old.LevelIncrement();
             old.SaveGame();
@@ -143,6 +144,7 @@ namespace ZombieKiller.Tests
             Step(2);
 
             Assert.True(old == null);
+            Assert.All(others, o => Assert.True(o == null, o?.GetType().Name));
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.False(PlayerPrefs.HasKey("PlayedInitialTutorial"));
             Assert.False(File.Exists(Path.Combine(dataPath, "other.txt")));
@@ -150,6 +152,8 @@ namespace ZombieKiller.Tests
             Assert.Equal(500, (int)saved.coins);
             Assert.Equal(0, (int)saved.level);
             Assert.Equal(500, (int)ZK.GetCoins());
+            Assert.Equal("Level completed", CTranslation.Instance.GetText("MainGame.LevelCompleted")); // recreated on use
+            Assert.NotNull(CPromoManager.Instance);
             AssertNoExceptions();
         }
 
