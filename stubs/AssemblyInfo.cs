@@ -1,5 +1,4 @@
-// The stand-ins' switches that only a test's own call may set are internal, visible to the tests and the host example.
+// The stand-ins' switches that only a test's own call may set are internal, visible to the tests.
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("ZombieKiller.Tests")]
-[assembly: InternalsVisibleTo("Player")]

@@ -13,8 +13,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public void RandomizeCryptoKey() { }
         public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
         public static implicit operator int(ObscuredInt value) => value.hiddenValue;
-        public static ObscuredInt operator ++(ObscuredInt v) => new ObscuredInt(v.hiddenValue + 1);
-        public static ObscuredInt operator --(ObscuredInt v) => new ObscuredInt(v.hiddenValue - 1);
         public bool Equals(ObscuredInt other) => hiddenValue == other.hiddenValue;
         public override bool Equals(object obj) => obj is ObscuredInt o && Equals(o);
         public override int GetHashCode() => hiddenValue.GetHashCode();

@@ -1,9 +1,5 @@
 // Stand-in for EasyMobile (SgLib Easy Mobile): RuntimeManager; no ad, purchase or service is ever available (src only imports the namespace).
 namespace EasyMobile
 {
-    public static class RuntimeManager
-    {
-        public static void Init() { }
-        public static bool IsInitialized() => false;
-    }
+    public static class RuntimeManager { }
 }

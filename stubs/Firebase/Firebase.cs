@@ -16,16 +16,14 @@ namespace Firebase.Analytics
 
 namespace Firebase.Messaging
 {
-    public class FirebaseMessage { public string From { get; internal set; } }
-    public class TokenReceivedEventArgs : EventArgs { public string Token { get; internal set; } }
-    public class MessageReceivedEventArgs : EventArgs { public FirebaseMessage Message { get; internal set; } }
+    public class FirebaseMessage { public string From { get; } }
+    public class TokenReceivedEventArgs : EventArgs { public string Token { get; } }
+    public class MessageReceivedEventArgs : EventArgs { public FirebaseMessage Message { get; } }
 
-    // No token or message ever arrives unless a test raises one.
+    // No token or message ever arrives.
     public static class FirebaseMessaging
     {
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
-        internal static void RaiseTokenReceived(string token) => TokenReceived?.Invoke(null, new TokenReceivedEventArgs { Token = token });
-        internal static void RaiseMessageReceived(string from) => MessageReceived?.Invoke(null, new MessageReceivedEventArgs { Message = new FirebaseMessage { From = from } });
     }
 }

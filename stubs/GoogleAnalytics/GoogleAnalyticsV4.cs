@@ -6,13 +6,12 @@ public class EventHitBuilder
 {
     internal string category, action, label;
     internal long value;
-    internal readonly Dictionary<int, string> customDimensions = new Dictionary<int, string>();
 
     public EventHitBuilder SetEventCategory(string eventCategory) { category = eventCategory; return this; }
     public EventHitBuilder SetEventAction(string eventAction) { action = eventAction; return this; }
     public EventHitBuilder SetEventLabel(string eventLabel) { label = eventLabel; return this; }
     public EventHitBuilder SetEventValue(long eventValue) { value = eventValue; return this; }
-    public EventHitBuilder SetCustomDimension(int dimensionNumber, string value) { customDimensions[dimensionNumber] = value; return this; }
+    public EventHitBuilder SetCustomDimension(int dimensionNumber, string value) => this;
 }
 
 public class GoogleAnalyticsV4 : MonoBehaviour

@@ -22,34 +22,26 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message;
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class BannerView
     {
         public event EventHandler<EventArgs> OnAdLoaded;
-        internal bool shown;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
         public void LoadAd(AdRequest request)
         {
-            if (AdNetwork.hasFill) { shown = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); }
+            if (AdNetwork.hasFill) OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Show() { shown = AdNetwork.hasFill; }
-        public void Hide() { shown = false; }
-        public void Destroy() { shown = false; }
+        public void Show() { }
+        public void Hide() { }
+        public void Destroy() { }
     }
 
     public class InterstitialAd
@@ -63,7 +55,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             loaded = AdNetwork.hasFill;
-            if (!loaded) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            if (!loaded) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
         }
 
         public bool IsLoaded() { return loaded; }
@@ -88,7 +80,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             loaded = AdNetwork.hasFill;
-            if (!loaded) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            if (!loaded) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
         }
 
         public bool IsLoaded() { return loaded; }
@@ -98,7 +90,7 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -7,8 +7,8 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
-    public enum CommonStatusCodes { SuccessCached = -1, Success = 0, ServiceMissing = 1, ServiceVersionUpdateRequired = 2, ServiceDisabled = 3, SignInRequired = 4, NetworkError = 7, InternalError = 8, Timeout = 15 }
-    public enum Gravity { TOP, BOTTOM, LEFT, RIGHT, CENTER_HORIZONTAL }
+    public enum CommonStatusCodes { Success = 0, SignInRequired = 4 }
+    public enum Gravity { TOP }
     public class LeaderboardScoreData { }
 
     public class PlayerStats
@@ -19,14 +19,11 @@ namespace GooglePlayGames.BasicApi
 
     public struct PlayGamesClientConfiguration
     {
-        public bool requestIdToken, requestServerAuthCode;
-
         public class Builder
         {
-            private PlayGamesClientConfiguration config;
-            public Builder RequestIdToken() { config.requestIdToken = true; return this; }
-            public Builder RequestServerAuthCode(bool forceRefresh) { config.requestServerAuthCode = true; return this; }
-            public PlayGamesClientConfiguration Build() => config;
+            public Builder RequestIdToken() => this;
+            public Builder RequestServerAuthCode(bool forceRefresh) => this;
+            public PlayGamesClientConfiguration Build() => default;
         }
     }
 }
@@ -35,10 +32,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesLocalUser : ILocalUser
     {
-        public string userName => "";
-        public string id => "0";
         internal static bool signInSucceeds;
-        public bool authenticated => signInSucceeds;
         public void Authenticate(Action<bool> callback) => callback?.Invoke(signInSucceeds);
         public void GetStats(Action<CommonStatusCodes, PlayerStats> callback) => callback?.Invoke(CommonStatusCodes.SignInRequired, new PlayerStats());
     }
@@ -47,10 +41,9 @@ namespace GooglePlayGames
     {
         private static PlayGamesPlatform instance;
         private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-        internal PlayGamesClientConfiguration configuration;
 
         public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance.configuration = configuration;
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
         public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
 
         public ILocalUser localUser => user;

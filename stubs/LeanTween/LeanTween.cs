@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, once, clamp, pingPong }
+public enum LeanTweenType { linear, easeInOutQuad }
 
 public class LTDescr
 {
@@ -24,19 +24,7 @@ public class LTDescr
     public LTDescr setLoopPingPong(int loops) { loopCount = loops == -1 ? -1 : loops * 2; return this; }
     public void init() { apply = init_(); }
 
-    internal float Ease(float t)
-    {
-        switch (ease)
-        {
-            case LeanTweenType.easeInQuad: return t * t;
-            case LeanTweenType.easeOutQuad: return t * (2 - t);
-            case LeanTweenType.easeInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-            case LeanTweenType.easeInCubic: return t * t * t;
-            case LeanTweenType.easeOutCubic: t -= 1; return t * t * t + 1;
-            case LeanTweenType.easeInOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;
-            default: return t;
-        }
-    }
+    internal float Ease(float t) => ease != LeanTweenType.easeInOutQuad ? t : t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
 
     // Advances by dt; returns true when finished.
     internal bool Update(float dt)

@@ -1,32 +1,28 @@
 // Stand-in for UnityEngine.Purchasing (Unity IAP): initializes at once with the builder's products; a purchase stays pending
-// unless a test completes it with the internal StoreController.CompletePurchase / FailPurchase.
+// unless a test completes it with the internal StoreController.CompletePurchase.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum ProductType { Consumable, NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { ProductUnavailable }
 
     public class GooglePlay { public const string Name = "GooglePlay"; }
 
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    public class IDs : System.Collections.IEnumerable
     {
-        private readonly Dictionary<string, string> ids = new Dictionary<string, string>();
-        public void Add(string id, params string[] stores) { foreach (var s in stores) ids[s] = id; }
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() => ids.GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        public void Add(string id, params string[] stores) { }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Array.Empty<object>().GetEnumerator();
     }
 
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, string storeSpecificId, ProductType type) { this.id = id; this.storeSpecificId = storeSpecificId; this.type = type; }
+        public ProductDefinition(string id) { this.id = id; }
     }
 
     public class ProductMetadata
@@ -80,10 +76,9 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public ConfigurationBuilder AddProduct(string id, ProductType type) => AddProduct(id, type, null);
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, storeIDs?.Select(p => p.Value).FirstOrDefault() ?? id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -113,12 +108,6 @@ namespace UnityEngine.Purchasing
         {
             pending.Remove(productId);
             return listener.ProcessPurchase(new PurchaseEventArgs(products.WithID(productId)));
-        }
-
-        internal void FailPurchase(string productId, PurchaseFailureReason reason)
-        {
-            pending.Remove(productId);
-            listener.OnPurchaseFailed(products.WithID(productId), reason);
         }
     }
 

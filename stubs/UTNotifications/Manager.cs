@@ -16,9 +16,8 @@ namespace UTNotifications
     {
         public static Manager Instance { get; } = new Manager();
         internal readonly List<ScheduledNotification> scheduled = new List<ScheduledNotification>();
-        internal bool initialized;
 
-        public bool Initialize(bool willHandleReceivedNotifications) { initialized = true; return true; }
+        public bool Initialize(bool willHandleReceivedNotifications) => true;
 
         public void ScheduleNotification(int triggerInSeconds, string title, string text, int id, IDictionary<string, string> userData = null)
         {
@@ -26,11 +25,8 @@ namespace UTNotifications
             scheduled.Add(new ScheduledNotification { id = id, title = title, text = text, triggerDateTime = DateTime.Now.AddSeconds(triggerInSeconds), userData = userData });
         }
 
-        // Hide* only hide notifications already shown (nothing is ever shown); scheduled ones stay, as in UTNotifications.
-        public void HideNotification(int id) { }
         internal readonly List<ScheduledNotification> cancelled = new List<ScheduledNotification>(); // what cancels removed
         public void CancelNotification(int id) { cancelled.AddRange(scheduled.FindAll(n => n.id == id)); scheduled.RemoveAll(n => n.id == id); }
         public void CancelAllNotifications() => scheduled.Clear();
-        public void HideAllNotifications() { }
     }
 }

@@ -95,12 +95,12 @@ namespace ZombieKiller.Tests
             group.localPosition = new Vector3(0f, 1.7f, -10f);
             System.Type groupType = typeof(CGroupShootingEffect).GetNestedType("ShootingGroup", System.Reflection.BindingFlags.NonPublic);
             object g = System.Activator.CreateInstance(groupType, true);
-            BossTestsKit.SetField(g, "positionGroup", group);
-            BossTestsKit.SetField(g, "positionsTarget", new[] { dh.pdh_Head.transform });
-            BossTestsKit.SetField(g, "numberOfShooters", 3);
-            BossTestsKit.SetField(g, "radiusGroup", 0f);
-            BossTestsKit.SetField(g, "targetSpread", 0f);
-            BossTestsKit.SetField(g, "fireRange", 30f);
+            Set(g, "positionGroup", group);
+            Set(g, "positionsTarget", new[] { dh.pdh_Head.transform });
+            Set(g, "numberOfShooters", 3);
+            Set(g, "radiusGroup", 0f);
+            Set(g, "targetSpread", 0f);
+            Set(g, "fireRange", 30f);
             System.Array groups = System.Array.CreateInstance(groupType, 1);
             groups.SetValue(g, 0);
             Set(shooting, "shootingGroups", groups);

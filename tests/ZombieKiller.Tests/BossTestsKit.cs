@@ -14,11 +14,11 @@ namespace ZombieKiller.Tests
             for (int i = 0; i < clips.Length; i++)
             {
                 var asset = (SolvoTix.Audio.CAudioClipBase)ScriptableObject.CreateInstance(clips[i].type);
-                SetField(asset, clips[i].idField, clips[i].id);
-                SetField(asset, "clip", Resources.Load<AudioClip>("Audio/" + clips[i].id));
+                LevelBuilders.Set(asset, clips[i].idField, clips[i].id);
+                LevelBuilders.Set(asset, "clip", Resources.Load<AudioClip>("Audio/" + clips[i].id));
                 list[i] = asset;
             }
-            SetField(zk.soundManager, "audioClips", list);
+            LevelBuilders.Set(zk.soundManager, "audioClips", list);
             zk.soundManager.Init(zk);
             return zk.soundManager;
         }
@@ -41,8 +41,8 @@ namespace ZombieKiller.Tests
             go.AddComponent<CLevelController>();
             go.AddComponent<CEnemyManager>();
             CEnemyWaveController waves = go.AddComponent<CEnemyWaveController>();
-            SetField(waves, "textWave", new GameObject("wave").AddComponent<UnityEngine.UI.Text>());
-            SetField(waves, "textEnemyCount", new GameObject("count").AddComponent<UnityEngine.UI.Text>());
+            LevelBuilders.Set(waves, "textWave", new GameObject("wave").AddComponent<UnityEngine.UI.Text>());
+            LevelBuilders.Set(waves, "textEnemyCount", new GameObject("count").AddComponent<UnityEngine.UI.Text>());
             go.SetActive(true);
             return gc;
         }
@@ -52,7 +52,7 @@ namespace ZombieKiller.Tests
         {
             var go = new GameObject(typeof(TId).Name + id);
             go.SetActive(false);
-            SetField(go.AddComponent<TId>(), "poolId", id);
+            LevelBuilders.Set(go.AddComponent<TId>(), "poolId", id);
             foreach (System.Type t in components) go.AddComponent(t);
             return go;
         }
@@ -71,10 +71,10 @@ namespace ZombieKiller.Tests
         {
             CPoolManager pm = CSingleton<CZombieKiller>.Instance.poolManager;
             var group = (CPoolController)pm.GetType().GetField(controller, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(pm);
-            SetField(group, "prefabs", prefabs);
+            LevelBuilders.Set(group, "prefabs", prefabs);
             var holder = new GameObject(controller).transform; // each pool group under its own holder
             holder.SetParent(pm.transform, false);
-            SetField(group, "poolHolder", holder);
+            LevelBuilders.Set(group, "poolHolder", holder);
             return group;
         }
 
@@ -119,16 +119,6 @@ namespace ZombieKiller.Tests
             game.enemyWaveController.waves.Add(wave);
             game.enemyManager.SpawnEnemy(type, game.enemyWaveController.waves.Count - 1, 1);
             return game.enemyManager.enemies[game.enemyManager.enemies.Count - 1];
-        }
-
-        public static void SetField(object target, string field, object value)
-        {
-            for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new System.MissingFieldException(target.GetType().Name, field);
         }
     }
 }

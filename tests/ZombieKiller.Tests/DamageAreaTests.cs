@@ -15,31 +15,6 @@ namespace ZombieKiller.Tests
             return prefab;
         }
 
-        private static T Effects<T>(GameObject go, T c, params string[] particles) where T : Component
-        {
-            Set(c, "lightFlash", go.AddComponent<Light>());
-            foreach (string f in particles)
-            {
-                GameObject ps = go.isAsset ? new GameObject(f, true) : new GameObject(f);
-                ps.transform.SetParent(go.transform, false);
-                Set(c, f, ps.AddComponent<ParticleSystem>());
-            }
-            return c;
-        }
-
-        private static readonly string[] Particles = { "explosionSmokeParticles", "explosionSparksParticles", "explosionParticles", "explosionShockwaveParticles" };
-
-        private static CHittableObject Prop(Vector3 at, int health)
-        {
-            var go = new GameObject("Prop");
-            go.AddComponent<BoxCollider>();
-            go.transform.position = at;
-            CHittableObject prop = go.AddComponent<CHittableObject>();
-            Set(prop, "maxHealth", health);
-            Set(prop, "currentHealth", health);
-            return prop;
-        }
-
         private static Rigidbody Crate(Vector3 at)
         {
             var go = new GameObject("Crate");
@@ -51,14 +26,7 @@ namespace ZombieKiller.Tests
         [Fact]
         public void Grenade_damages_and_pushes_what_is_in_range_falling_off_with_distance()
         {
-            // the grenade prefab of the throwables pool (the model is art)
-            GameObject prefab = new GameObject("Grenade", true);
-            Set(prefab.AddComponent<CThrowablePoolId>(), "poolId", EThrowable.Grenade);
-            prefab.AddComponent<MeshRenderer>();
-            prefab.AddComponent<MeshCollider>();
-            prefab.AddComponent<Rigidbody>();
-            Effects(prefab, prefab.AddComponent<CGrenade>(), Particles);
-            SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Throwables, prefab);
+            SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Throwables, PlayerBuilders.GrenadePrefab());
             // level 0 (Church, grenade multiplier 1): one Burned (100 lives) at spawn point 1
             CGameController game = StartLevel(0, 2, Enemy(EEnemyType.Burned, typeof(CEnemy)));
             var floor = new GameObject("Floor");
@@ -66,7 +34,7 @@ namespace ZombieKiller.Tests
             floor.transform.position = new Vector3(0, -0.5f, 0);
             CEnemyBase enemy = game.enemyManager.enemies[0];
             Vector3 at = enemy.transform.position + new Vector3(-5f, 0f, 0f);
-            CHittableObject near = Prop(at + new Vector3(0, 0.5f, 3f), 50), far = Prop(at + new Vector3(0, 0.5f, -14f), 50);
+            CHittableObject near = WeaponTests.Prop(at + new Vector3(0, 0.5f, 3f), 50), far = WeaponTests.Prop(at + new Vector3(0, 0.5f, -14f), 50);
             Rigidbody crate = Crate(at + new Vector3(-3f, 0.5f, 0)), farCrate = Crate(at + new Vector3(-20f, 0.5f, 0));
 
             // thrown as the grenade weapon throws it: from the pool, its config's damage, fuse and forces
@@ -116,7 +84,14 @@ namespace ZombieKiller.Tests
             go.AddComponent<MeshRenderer>();
             go.AddComponent<MeshCollider>();
             go.AddComponent<Rigidbody>();
-            CExplosiveBarrel barrel = Effects(go, go.AddComponent<CExplosiveBarrel>(), Particles);
+            CExplosiveBarrel barrel = go.AddComponent<CExplosiveBarrel>();
+            Set(barrel, "lightFlash", go.AddComponent<Light>());
+            foreach (string f in new[] { "explosionSmokeParticles", "explosionSparksParticles", "explosionParticles", "explosionShockwaveParticles" })
+            {
+                var ps = new GameObject(f);
+                ps.transform.SetParent(go.transform, false);
+                Set(barrel, f, ps.AddComponent<ParticleSystem>());
+            }
             foreach (string f in new[] { "explosionPrefab", "destroyedBarrelPrefab" })
             {
                 var child = new GameObject(f);
@@ -136,7 +111,7 @@ namespace ZombieKiller.Tests
             CEnemyBase enemy = game.enemyManager.enemies[0];
             Vector3 at = enemy.transform.position + new Vector3(-7f, 0f, 0f);
             CExplosiveBarrel barrel = Barrel(at), second = Barrel(at + new Vector3(-4f, 0f, 0f));
-            CHittableObject far = Prop(at + new Vector3(0f, 0f, -12f), 50);
+            CHittableObject far = WeaponTests.Prop(at + new Vector3(0f, 0f, -12f), 50);
 
             float shot = Time.time;
             barrel.RecieveHit(1, Vector3.back, 100f); // a shot

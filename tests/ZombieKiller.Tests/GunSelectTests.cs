@@ -3,6 +3,7 @@ using SolvoTix;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ZombieKiller.Tests.LevelBuilders;
 
 namespace ZombieKiller.Tests
 {
@@ -44,16 +45,6 @@ namespace ZombieKiller.Tests
             return go;
         }
 
-        static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
-
         static Sprite Sprite(string name) => Resources.Load<Sprite>("UI/" + name);
 
         static Image[] Images(string name, Transform parent, int n)
@@ -63,7 +54,7 @@ namespace ZombieKiller.Tests
             return a;
         }
 
-        CWeaponProperty Property(string name, Transform parent)
+        internal static CWeaponProperty Property(string name, Transform parent)
         {
             var p = Make<Button>(name, parent).gameObject.AddComponent<CWeaponProperty>();
             // Awake reads the price colour: the object is inactive until the canvas is switched on
@@ -98,7 +89,7 @@ namespace ZombieKiller.Tests
 
             // weapon panel below
             s.panel = Make<CPanelBelowController>("PanelBelow", c);
-            s.damage = s.Property("damage", c); s.ammo = s.Property("ammo", c); s.spread = s.Property("spread", c); s.reloading = s.Property("reloading", c);
+            s.damage = Property("damage", c); s.ammo = Property("ammo", c); s.spread = Property("spread", c); s.reloading = Property("reloading", c);
             Set(s.panel, "damage", s.damage); Set(s.panel, "ammo", s.ammo); Set(s.panel, "spread", s.spread); Set(s.panel, "reloading", s.reloading);
             s.costForBuyGun = Make<Text>("cost", c); Set(s.panel, "costForBuyGun", s.costForBuyGun);
             s.buyGunButton = Make<Button>("buyGun", c); s.buyGunButton.gameObject.AddComponent<CScaleAnimationComponent>();
@@ -138,10 +129,7 @@ namespace ZombieKiller.Tests
             s.dialog = Make<CMenuConfirmDialogZK>("ConfirmDialog", c); Set(s.dialog, "id", EGameMenuId.StandardPopup);
             Set(s.dialog, "content", Make<Text>("content", s.dialog.transform)); Set(s.dialog, "confirmButton", Go("confirm", s.dialog.transform));
             Set(s.dialog, "okButton", Make<Button>("ok", s.dialog.transform).gameObject); Set(s.dialog, "noButton", Make<Button>("no", s.dialog.transform).gameObject);
-            Set(s.menuManager, "menus", new CMenuBase[] { mainMenu, gunSelectMenu, s.mapMenu, s.shop, s.dialog });
-            Set(s.menuManager, "menusPrefabs", new CMenuBase[0]);
-            Set(s.menuManager, "popups", new CMenuPopup[0]);
-            Set(s.menuManager, "popupPrefabs", new CMenuPopup[0]);
+            MenuTests.Register(s.menuManager, new CMenuBase[] { mainMenu, gunSelectMenu, s.mapMenu, s.shop, s.dialog }, new CMenuPopup[0]);
             Set(s.menuManager, "baseMenuId", EGameMenuId.MainMenu_BaseMenu);
 
             // the main-menu controller object: map config and UI effects beside it
@@ -243,19 +231,9 @@ namespace ZombieKiller.Tests
             Set(view, "rectTransform", prefab.GetComponent<RectTransform>());
             foreach (var f in new[] { "image", "finishedImage", "photoImage", "pathImage", "regionImage", "onMapItemImage" })
                 Set(view, f, Make<Image>(f, prefab.transform));
-            ((Image)GetField(view, "finishedImage")).sprite = Sprite("tick");
+            view.transform.Find("finishedImage").GetComponent<Image>().sprite = Sprite("tick");
             Set(view, "regionArrowsImages", Images("arrow", prefab.transform, 1));
             Set(levelSelect, "levelViewPrefab", prefab);
-        }
-
-        static object GetField(object target, string field)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(target);
-            }
-            return null;
         }
     }
 

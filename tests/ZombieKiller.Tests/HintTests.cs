@@ -34,15 +34,9 @@ namespace ZombieKiller.Tests
 
         private static CWeaponProperty PropertyCopy(CUIHintManager ui, string field, CWeaponProperty from, Transform parent)
         {
-            GameObject go = Go(field, parent);
-            go.AddComponent<Button>();
-            var p = go.AddComponent<CWeaponProperty>();
-            p.value = Go("value", go.transform).AddComponent<Text>(); p.valueAdd = Go("add", go.transform).AddComponent<Text>(); p.price = Go("price", go.transform).AddComponent<Text>();
-            var bar = Go("bars", go.transform).AddComponent<CWeaponPropertyProgressBar>();
-            for (int i = 1; i <= 5; i++) Set(bar, "bar" + i, Go("bar" + i, bar.transform));
-            p.progressbar = bar;
-            var copy = go.AddComponent<CHintWeaponPropertyCopy>();
-            Set(copy, "copyFrom", from); Set(copy, "copyTo", p); Set(copy, "arrow", Go("arrow", go.transform));
+            CWeaponProperty p = MenuScene.Property(field, parent);
+            var copy = p.gameObject.AddComponent<CHintWeaponPropertyCopy>();
+            Set(copy, "copyFrom", from); Set(copy, "copyTo", p); Set(copy, "arrow", Go("arrow", p.transform));
             Set(ui, field, copy);
             return p;
         }

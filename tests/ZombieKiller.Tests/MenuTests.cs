@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
+using static ZombieKiller.Tests.PlayerBuilders;
 
 namespace ZombieKiller.Tests
 {
@@ -297,13 +298,6 @@ namespace ZombieKiller.Tests
             Step(10);
             Assert.Equal(new Vector2(100, 20), rect.sizeDelta);
             AssertNoExceptions();
-        }
-
-        private static T Ui<T>(string name, Transform parent = null) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using SolvoTix.Mobile;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
+using static ZombieKiller.Tests.LevelBuilders;
 
 namespace ZombieKiller.Tests
 {
@@ -20,27 +21,13 @@ namespace ZombieKiller.Tests
         public GameObject pauseMenu;
         public Camera camera;
         public Text ammoText;
-        public Image healthFill;
-        public RectTransform shotButton, quickBarHolder;
         public Slider sniperSlider;
         public CPainHUD painHud;
         public Image painImage;
-        public RectTransform blackScreen;
-        public Light[] pistolLights = new Light[0];
     }
 
     public static class PlayerBuilders
     {
-        private static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
-
         private static GameObject Go(string name, Transform parent, bool active = true)
         {
             var go = new GameObject(name);
@@ -55,7 +42,7 @@ namespace ZombieKiller.Tests
             return go.AddComponent<RectTransform>();
         }
 
-        private static T Ui<T>(string name, Transform parent) where T : Component
+        internal static T Ui<T>(string name, Transform parent = null) where T : Component
         {
             return Rect(name, parent).gameObject.AddComponent<T>();
         }
@@ -132,6 +119,13 @@ namespace ZombieKiller.Tests
             Set(pools.Projectile, "prefabs", new[] { trail });
             Set(pools.Impact, "prefabs", new[] { PoolPrefab<CImpactPoolId>("Impact", (EImpact)1) });
             Set(pools.Blood, "prefabs", new[] { PoolPrefab<CBloodPoolId>("Stream", EBlood.BodyPlayer), PoolPrefab<CBloodPoolId>("Fly", EBlood.HeadshotPlayer) });
+            Set(pools.Throwables, "prefabs", new[] { GrenadePrefab() });
+            pools.Init(); // the game's pool set-up (CGameController.InitGame runs it)
+        }
+
+        // The grenade prefab of the throwables pool (the model is art): mesh, collider, body, flash and explosion particles.
+        internal static GameObject GrenadePrefab()
+        {
             var grenade = PoolPrefab<CThrowablePoolId>("Grenade", EThrowable.Grenade);
             grenade.AddComponent<MeshRenderer>();
             grenade.AddComponent<MeshCollider>();
@@ -144,8 +138,7 @@ namespace ZombieKiller.Tests
                 ps.transform.SetParent(grenade.transform, false);
                 Set(g, f, ps.AddComponent<ParticleSystem>());
             }
-            Set(pools.Throwables, "prefabs", new[] { grenade });
-            pools.Init(); // the game's pool set-up (CGameController.InitGame runs it)
+            return grenade;
         }
 
         public static PlayerScene Build()
@@ -165,9 +158,7 @@ namespace ZombieKiller.Tests
             Set(pause.AddComponent<CMenuBaseZK>(), "id", EGameMenuId.InGame_PauseMenu);
             Set(pause.AddComponent<CUIPausaMenu>(), "quitButton", Ui<Button>("Quit", pause.transform));
             s.pauseMenu = pause;
-            Set(s.game.menuManager, "menus", new SolvoTix.CMenuBase[] { pause.GetComponent<CMenuBaseZK>() });
-            foreach (var f in new[] { "menusPrefabs", "popups", "popupPrefabs" })
-                Set(s.game.menuManager, f, Array.CreateInstance(typeof(SolvoTix.CMenuBase).Assembly.GetType(f.StartsWith("menus") ? "SolvoTix.CMenuBase" : "SolvoTix.CMenuPopup") ?? typeof(SolvoTix.CMenuBase), 0));
+            MenuTests.Register(s.game.menuManager, new CMenuBase[] { pause.GetComponent<CMenuBaseZK>() }, new CMenuPopup[0]);
 
             var floor = Go("Floor", gameGo.transform);
             floor.transform.position = new Vector3(0, -1.5f, 0);
@@ -203,8 +194,7 @@ namespace ZombieKiller.Tests
             // HUD canvas.
             var canvas = Go("Canvas", gameGo.transform, false);
             canvas.AddComponent<Canvas>();
-            s.blackScreen = Rect("BlackScreen", canvas.transform);
-            Set(s.player, "blackScreen", s.blackScreen);
+            Set(s.player, "blackScreen", Rect("BlackScreen", canvas.transform));
             var pain = Go("PainHud", canvas.transform, false);
             s.painHud = pain.AddComponent<CPainHUD>();
             s.painImage = Ui<Image>("PainImage", pain.transform);
@@ -259,9 +249,9 @@ namespace ZombieKiller.Tests
 
             var health = Go("HealthBar", hudGo.transform, false);
             var bar = health.AddComponent<CProgressBar>();
-            s.healthFill = Ui<Image>("Fill", health.transform);
-            Set(bar, "progressBar", s.healthFill.gameObject);
-            Set(bar, "progressBarImage", s.healthFill);
+            var fill = Ui<Image>("Fill", health.transform);
+            Set(bar, "progressBar", fill.gameObject);
+            Set(bar, "progressBarImage", fill);
             health.SetActive(true);
             Set(s.hud, "healthBar", bar);
             s.ammoText = Ui<Text>("Ammo", hudGo.transform);
@@ -271,9 +261,7 @@ namespace ZombieKiller.Tests
             s.hud.reloadPulse = Go("ReloadPulse", hudGo.transform).AddComponent<CScaleAnimationComponent>();
             var reload = Ui<Button>("ReloadButton", hudGo.transform);
             Set(s.hud, "rectReloadButton", reload.GetComponent<RectTransform>());
-            s.shotButton = Ui<Button>("ShotButton", hudGo.transform).GetComponent<RectTransform>();
-            s.shotButton.anchoredPosition = new Vector2(150, 100);
-            Set(s.hud, "rectShotButton", s.shotButton);
+            Set(s.hud, "rectShotButton", Ui<Button>("ShotButton", hudGo.transform).GetComponent<RectTransform>());
             Set(s.hud, "rectAmmoBlock", Rect("AmmoBlock", hudGo.transform));
             Set(s.hud, "rectTutorialReloadText", Rect("TutReload", hudGo.transform));
             Set(s.hud, "rectTutorialShotText", Rect("TutShot", hudGo.transform));
@@ -281,13 +269,11 @@ namespace ZombieKiller.Tests
             Set(s.hud, "rectTutorialAimZone", Rect("TutAimZone", hudGo.transform));
             Set(s.hud, "blackScreenAds", Ui<Image>("AdsBlack", hudGo.transform));
             Set(s.hud, "blackScreenTutorialCutscene", Go("TutBlack", hudGo.transform));
-            s.game.gameControlTutorial = s.game.gameControlTutorial;
 
             // quick bar
-            s.quickBarHolder = Rect("QuickBarHolder", hudGo.transform);
-            s.quickBarHolder.anchoredPosition = new Vector2(-200, 80);
-            Set(s.hud, "rectQuickBarHolder", s.quickBarHolder);
-            var qbGo = Go("QuickBar", s.quickBarHolder, false);
+            var quickBarHolder = Rect("QuickBarHolder", hudGo.transform);
+            Set(s.hud, "rectQuickBarHolder", quickBarHolder);
+            var qbGo = Go("QuickBar", quickBarHolder, false);
             s.hud.gameQuickBar = qbGo.AddComponent<CGameQuickBar>();
             var content = Rect("Content", qbGo.transform);
             Set(s.hud.gameQuickBar, "rectContent", content);

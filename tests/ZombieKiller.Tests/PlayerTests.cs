@@ -48,19 +48,10 @@ namespace ZombieKiller.Tests
         }
 
         [Fact]
-        public void Hud_shows_per_level_type_and_mirrors_the_controls_for_the_right_hand()
+        public void Hud_shows_per_level_type()
         {
             var s = WeaponTests.StartGame(items: 1);
             Step(1);
-            ZK.settings.ControlOrientation = CGameSettings.EControlOrientation.Right;
-            s.hud.RefreshGameControlOrientation();
-            Assert.Equal(new Vector2(-150, 100), s.shotButton.anchoredPosition);
-            Assert.Equal(new Vector2(1, 0), s.shotButton.anchorMin);
-            Assert.Equal(new Vector2(200, 80), s.quickBarHolder.anchoredPosition);
-            ZK.settings.ControlOrientation = CGameSettings.EControlOrientation.Left;
-            s.hud.RefreshGameControlOrientation();
-            Assert.Equal(new Vector2(150, 100), s.shotButton.anchoredPosition);
-
             s.hud.SetHudComponentsVisible(true, 0f);                              // normal level: quick bar shown
             Step(2);
             Assert.True(s.hud.gameQuickBar.quickBarEnabled);

@@ -55,24 +55,11 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
         }
 
-        // StartLevel without the cut scene's end event: the game scene of a level started by CGameLoaderMap, its map built on load.
-        private static CGameController LoadLevel(int level, params GameObject[] enemyPrefabs)
-        {
-            LevelBuilders.SetPoolPrefabs(CSingleton<CZombieKiller>.Instance.poolManager.Enemies, enemyPrefabs);
-            CGameController game = LevelBuilders.BuildGameScene(level);
-            UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = null;
-            onLoaded = (s, m) => { UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded; LevelBuilders.BuildMap(3); };
-            UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
-            game.gameObject.AddComponent<CGameLoaderMap>();
-            Step(3, 0.01f);
-            return game;
-        }
-
         [Fact]
         public void Bonus_round_intro_holds_the_waves_until_skipped_from_level_21_on_or_its_end_event()
         {
             CSingleton<CTranslation>.Instance.SetLanguage("en");
-            CGameController game = LoadLevel(30, LevelBuilders.BuildEnemyPrefab(EEnemyType.Prisoner, typeof(CEnemyPrisoner), 3));
+            CGameController game = LevelBuilders.LoadLevel(30, 3, LevelBuilders.BuildEnemyPrefab(EEnemyType.Prisoner, typeof(CEnemyPrisoner), 3));
             CBonusRoundController bonus = game.specialRoundsManager.bonusRound;
             Button blackScreen = Get<Button>(bonus, "blackScreen");
             CBonusRoundCameraController clip = Object.FindObjectOfType<CBonusRoundCameraController>();
@@ -102,7 +89,7 @@ namespace ZombieKiller.Tests
         public void Bonus_round_intro_up_to_level_20_offers_no_skip_and_its_end_event_starts_the_waves()
         {
             CSingleton<CTranslation>.Instance.SetLanguage("en");
-            CGameController game = LoadLevel(10, LevelBuilders.BuildEnemyPrefab(EEnemyType.PrisonerBaby, typeof(CEnemyPrisonerBaby), 3));
+            CGameController game = LevelBuilders.LoadLevel(10, 3, LevelBuilders.BuildEnemyPrefab(EEnemyType.PrisonerBaby, typeof(CEnemyPrisonerBaby), 3));
             CBonusRoundCameraController clip = Object.FindObjectOfType<CBonusRoundCameraController>();
             Step(40);
             Assert.NotEqual("Skip intro", Get<Text>(game.hud.inGameMessage, "text").text);
@@ -156,7 +143,7 @@ namespace ZombieKiller.Tests
         public void Church_tutorial_intro_holds_the_game_until_skipped()
         {
             CSingleton<CZombieKiller>.Instance.gameModeType = EGameModeType.FirstChurchTutorial;
-            CGameController game = LoadLevel(0, LevelBuilders.BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy), 3));
+            CGameController game = LevelBuilders.LoadLevel(0, 3, LevelBuilders.BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy), 3));
             CTutorialRoundCameraController clip = Object.FindObjectOfType<CTutorialRoundCameraController>();
             GameObject black = Get<GameObject>(game.hud, "blackScreenTutorialCutscene");
             Assert.NotNull(clip);

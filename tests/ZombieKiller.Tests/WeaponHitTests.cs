@@ -14,7 +14,6 @@ namespace ZombieKiller.Tests
         private static (CGameController game, CEnemyBase enemy) Fight(int level, EEnemyType type, System.Type cls, params EWeaponId[] weapons)
         {
             ZK.selectedWeaponsForGame = weapons;
-            PlayerBuilders.WeaponPrefabs();
             SetPoolPrefabs(ZK.poolManager.Projectile, BossTestsKit.PoolPrefab<CProjectilePoolId>(EProjectile.Base, typeof(TrailRenderer), typeof(Rigidbody)));
             BossTestsKit.BloodPools();
             GameObject prefab = BuildEnemyPrefab(type, cls, 1);

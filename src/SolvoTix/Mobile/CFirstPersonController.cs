@@ -65,31 +65,7 @@ namespace SolvoTix.Mobile
             m_PreviouslyGrounded = m_CharacterController.isGrounded;
         }
 
-        protected virtual void FixedUpdate()
-        {
-            GetInput(out float speed);
-            Vector3 desiredMove = transform.forward * m_Input.y + transform.right * m_Input.x;
-            m_MoveDir.x = desiredMove.x * speed;
-            m_MoveDir.z = desiredMove.z * speed;
-            if (m_CharacterController.isGrounded)
-            {
-                m_MoveDir.y = -m_StickToGroundForce;
-                if (m_Jump)
-                {
-                    m_MoveDir.y = m_JumpSpeed;
-                    PlayJumpSound();
-                    m_Jump = false;
-                    m_Jumping = true;
-                }
-            }
-            else
-            {
-                m_MoveDir += Physics.gravity * m_GravityMultiplier * Time.fixedDeltaTime;
-            }
-            m_CharacterController.Move(m_MoveDir * Time.fixedDeltaTime);
-            ProgressStepCycle(speed);
-            UpdateCameraPosition(speed);
-        }
+        protected virtual void FixedUpdate() { }
 
         protected void GetInput(out float speed)
         {

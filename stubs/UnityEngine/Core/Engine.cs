@@ -12,9 +12,7 @@ namespace UnityEngine
         internal static readonly List<Component> s_Live = new List<Component>();
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<Object> s_PendingDestroy = new List<Object>();
-        internal static readonly List<Invocation> s_Invokes = new List<Invocation>();
         internal static event Action<float> Ticked;
-        internal class Invocation { public MonoBehaviour owner; public string method; public double at; public float rate; }
         enum Phase { Fixed, Update, EndOfFrame }
 
         public static void Step(float deltaTime)
@@ -27,7 +25,7 @@ namespace UnityEngine
                     c.m_Started = true;
                     if (Message(c, "Start") is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
                 }
-            while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1e-5 && Time.fixedDeltaTime > 0)
+            while (Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time + 1e-5)
             {
                 Time.s_FixedTime += Time.fixedDeltaTime;
                 Time.s_InFixed = true;
@@ -36,13 +34,6 @@ namespace UnityEngine
                 Time.s_InFixed = false;
             }
             Broadcast("Update");
-            foreach (var i in s_Invokes.ToArray())
-            {
-                if (!s_Invokes.Contains(i) || i.at > Time.s_Time + 1e-5) continue;
-                if (!i.owner) { s_Invokes.Remove(i); continue; }
-                if (i.rate > 0) i.at += i.rate; else s_Invokes.Remove(i);
-                Message(i.owner, i.method);
-            }
             Resume(Phase.Update);
             Ticked?.Invoke(deltaTime);
             Broadcast("LateUpdate");
@@ -129,20 +120,17 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double s_Time, s_FixedTime, s_Unscaled, s_LevelLoad;
+        internal static double s_Time, s_FixedTime, s_Unscaled;
         internal static float s_Delta, s_UnscaledDelta;
         internal static bool s_InFixed;
         public static float time => s_InFixed ? (float)s_FixedTime : (float)s_Time;
-        public static double timeAsDouble => s_Time;
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_Delta;
         public static float unscaledTime => (float)s_Unscaled;
         public static float unscaledDeltaTime => s_UnscaledDelta;
         public static float realtimeSinceStartup => (float)s_Unscaled;
         public static float fixedTime => (float)s_FixedTime;
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoad);
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
@@ -157,7 +145,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Routine;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal int m_WaitFrame;
@@ -178,21 +165,8 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         double m_End;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; m_End = Time.s_Unscaled + time; }
+        public WaitForSecondsRealtime(float time) { m_End = Time.s_Unscaled + time; }
         public override bool keepWaiting => Time.s_Unscaled + 1e-5 < m_End;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
     }
 
     public class AsyncOperation : YieldInstruction
@@ -201,10 +175,6 @@ namespace UnityEngine
         internal Action m_Finish;
         public bool isDone => m_Done;
         public float progress => m_Done ? 1f : 0.9f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed { add { if (m_Done) value(this); else m_Completed += value; } remove => m_Completed -= value; }
-        Action<AsyncOperation> m_Completed;
-        internal void Complete() { m_Finish?.Invoke(); m_Done = true; m_Completed?.Invoke(this); }
+        internal void Complete() { m_Finish?.Invoke(); m_Done = true; }
     }
 }

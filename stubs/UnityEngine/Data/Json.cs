@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using UnityEngine.Serialization;
 
 namespace UnityEngine
 {
@@ -22,11 +21,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
             return Ser.Read(JsonNode.Parse(json), type, null, null);
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
-            Ser.Fill(JsonNode.Parse(json) as JsonObject, objectToOverwrite, null);
         }
     }
 
@@ -132,7 +126,7 @@ namespace UnityEngine
             foreach (var kv in o)
             {
                 if (kv.Key == "$type") continue;
-                var f = fields.FirstOrDefault(x => x.Name == kv.Key) ?? fields.FirstOrDefault(x => x.GetCustomAttributes<FormerlySerializedAsAttribute>().Any(a => a.oldName == kv.Key));
+                var f = fields.FirstOrDefault(x => x.Name == kv.Key);
                 if (f != null) { f.SetValue(target, Read(kv.Value, f.FieldType, f.GetValue(target), ctx)); continue; }
                 if (ctx == null) continue;
                 var p = target.GetType().GetProperty(kv.Key, BindingFlags.Instance | BindingFlags.Public);

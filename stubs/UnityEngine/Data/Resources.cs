@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources, ResourceRequest, PlayerPrefs (Unity engine): JSON/text assets under the Resources folder, prefs in a JSON file.
+// Stand-in for UnityEngine.Resources, PlayerPrefs (Unity engine): JSON/text assets under the Resources folder, prefs in a JSON file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,12 +7,6 @@ using System.Text.Json.Nodes;
 
 namespace UnityEngine
 {
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
-    }
-
     public static class Resources
     {
         internal static string root;
@@ -33,7 +27,6 @@ namespace UnityEngine
         internal static string PathOf(Object o) => s_Paths.TryGetValue(o, out var p) ? p : o is GameObject || o is ScriptableObject ? null : o.name;
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             path = path.Replace('\\', '/').Trim('/');
@@ -113,29 +106,6 @@ namespace UnityEngine
             }
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-        public static Object[] LoadAll(string path, Type type)
-        {
-            path = path.Replace('\\', '/').Trim('/');
-            var dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return Array.Empty<Object>();
-            return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Path.GetRelativePath(Root, Path.ChangeExtension(f, null)).Replace('\\', '/')).Distinct()
-                .Select(p => Load(p, type)).Where(o => o != null).ToArray();
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_Asset = Load(path, type) };
-            Action<float> tick = null;
-            tick = _ => { Engine.Ticked -= tick; r.Complete(); };
-            Engine.Ticked += tick;
-            return r;
-        }
-
         // Loaded assets are forgotten: the next Load builds them anew (objects still holding one keep theirs).
         public static AsyncOperation UnloadUnusedAssets()
         {
@@ -144,7 +114,6 @@ namespace UnityEngine
             r.Complete();
             return r;
         }
-        public static void UnloadAsset(Object o) { }
     }
 
     public static class PlayerPrefs

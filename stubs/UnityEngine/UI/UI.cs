@@ -22,7 +22,6 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
         [SerializeField] private int m_FontSize = 14;
         public virtual string text { get => m_Text; set => m_Text = value ?? string.Empty; }
-        public int fontSize { get => m_FontSize; set => m_FontSize = value; }
 
         // No font metrics here: each character is taken as half the font size wide, each line as the font size high.
         public virtual float preferredWidth
@@ -51,38 +50,28 @@ namespace UnityEngine.UI
         public virtual bool IsInteractable() => m_Interactable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
         public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
-        }
     }
 
     [RequireComponent(typeof(RectTransform))]
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private bool m_WholeNumbers;
         [SerializeField] protected float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get => m_Value; set => Set(value); }
         public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         protected virtual void Set(float input, bool sendCallback = true)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
+            float v = Mathf.Clamp(input, 0f, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
             if (sendCallback) m_OnValueChanged.Invoke(v);
@@ -92,11 +81,8 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Scrollbar : Selectable
     {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
         [SerializeField] private float m_Value;
-        [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
-        public float value { get => m_Value; set { float v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; m_OnValueChanged.Invoke(v); } }
-        public ScrollEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
     }
 
     // Raises onValueChanged after a frame in which its content moved (dragged, or placed by code), as Unity's LateUpdate does.
@@ -105,19 +91,17 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         [SerializeField] private RectTransform m_Content;
-        [SerializeField] private RectTransform m_Viewport;
         [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector3 prevContentPosition;
 
         public RectTransform content { get => m_Content; set => m_Content = value; }
-        public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
         public ScrollRectEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         public Vector2 normalizedPosition
         {
             get
             {
-                Rect v = (m_Viewport != null ? m_Viewport : (RectTransform)transform).rect, c = m_Content.rect;
+                Rect v = ((RectTransform)transform).rect, c = m_Content.rect;
                 Vector3 p = m_Content.localPosition;
                 float dx = c.width - v.width, dy = c.height - v.height;
                 return new Vector2(dx > 0f ? (v.x - (p.x + c.x)) / dx : 0f, dy > 0f ? (v.y - (p.y + c.y)) / dy : 0f);

@@ -63,7 +63,7 @@ namespace SolvoTix
                 obj.SetActive(true);
             }
 
-            foreach (IPoolable poolable in Poolables(obj))
+            foreach (IPoolable poolable in obj.GetComponents<IPoolable>())
             {
                 poolable.OnGetFromPool();
             }
@@ -84,7 +84,7 @@ namespace SolvoTix
                 pObject.transform.SetParent(this.holder, false);
             }
 
-            foreach (IPoolable poolable in Poolables(pObject))
+            foreach (IPoolable poolable in pObject.GetComponents<IPoolable>())
             {
                 poolable.OnReturnToPool();
             }
@@ -114,26 +114,12 @@ namespace SolvoTix
             obj.SetActive(false);
             this.all.Add(obj);
 
-            foreach (IPoolable poolable in Poolables(obj))
+            foreach (IPoolable poolable in obj.GetComponents<IPoolable>())
             {
                 poolable.OnPoolInit();
             }
 
             return obj;
-        }
-
-        private static List<IPoolable> Poolables(GameObject pObject)
-        {
-            List<IPoolable> result = new List<IPoolable>();
-            foreach (Component component in pObject.GetComponents<Component>())
-            {
-                if (component is IPoolable poolable)
-                {
-                    result.Add(poolable);
-                }
-            }
-
-            return result;
         }
     }
 }
