@@ -52,7 +52,7 @@ namespace ZombieKiller.Tests
             reward = MenuScene.Make<Text>("reward", go.transform);
             Set(button, "thisButton", go.GetComponent<Button>());
             Set(button, "timeText", time);
-            Set(button, "finalTextId", "GunSelect.HourBonus");
+            Set(button, "finalTextId", "HourBonus.Collect");
             Set(button, "textReward", reward);
             go.AddComponent<CUIHourBonusButton>();
             go.SetActive(true);
@@ -85,6 +85,23 @@ namespace ZombieKiller.Tests
             Step(12);
             Assert.False(button.interactable);
             Assert.Matches("^(03:00:00|02:59:5\\d)$", time.text);
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void Ready_hour_bonus_text_follows_the_language()
+        {
+            var s = MenuScene.Build();
+            PlayerPrefs.SetString("hourButton", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 241).ToString());
+            HourButton(s, out Text time, out Text reward);
+            Step(2);
+            Assert.Equal("Collect!", time.text);
+            s.zk.settings.SupportedLanguageIndex = 2;
+            s.zk.settings.RefreshLanguage();
+            Assert.Equal("Vyzvedni!", time.text);
+            s.zk.settings.SupportedLanguageIndex = 1;
+            s.zk.settings.RefreshLanguage();
+            Assert.Equal("Collect!", time.text);
             AssertNoExceptions();
         }
 

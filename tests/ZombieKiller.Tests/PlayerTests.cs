@@ -48,6 +48,21 @@ namespace ZombieKiller.Tests
         }
 
         [Fact]
+        public void LookAt_turns_a_player_away_from_x_0_toward_a_target_on_its_left_or_right()
+        {
+            var s = WeaponTests.StartGame();
+            s.touch.enabled = false;                                              // as the mini-games start
+            s.player.transform.position = new Vector3(20, 0, 0);
+            s.player.LookAt(new Vector3(10, 0, 10), 0.5f);
+            Step(10);
+            Assert.Equal(-45f, Mathf.DeltaAngle(0f, s.player.transform.eulerAngles.y), 1);
+            s.player.LookAt(new Vector3(30, 0, 10), 0.5f);
+            Step(10);
+            Assert.Equal(45f, Mathf.DeltaAngle(0f, s.player.transform.eulerAngles.y), 1);
+            AssertNoExceptions();
+        }
+
+        [Fact]
         public void Hud_shows_per_level_type()
         {
             var s = WeaponTests.StartGame(items: 1);

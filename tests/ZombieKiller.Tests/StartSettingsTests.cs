@@ -61,7 +61,7 @@ namespace ZombieKiller.Tests
 
             CTranslation t = CTranslation.Instance;
             Assert.Equal("Nainstaluj ji a získej 40 mincí!", t.GetText("MainMenu.Promo.Message", 40));
-            Assert.Equal("Collect!", t.GetText("HourBonus.Collect"));       // missing in cs
+            Assert.Null(t.GetText("No.Such.Key"));                          // missing in cs and en
             Assert.Equal("Try our game: ", t.GetText("MainMenu.Promo.Header")); // marked <new> in cs
             Assert.Null(t.GetText("No.Such.Key", 1));
 

@@ -233,7 +233,7 @@ namespace ZombieKiller {
       var horizontalDir = t2D - position;
       float angleY = Vector2.Angle(horizontalDir, new Vector2(0, 1));
 
-      if (t2D.x < 0) {
+      if (horizontalDir.x < 0) {
         angleY *= -1;
       }
 

@@ -62,6 +62,7 @@ namespace SolvoTix
             thisButton.interactable = false;
 
             finalText = CSingleton<CTranslation>.Instance.GetText( finalTextId );
+            CSingleton<CTranslation>.Instance.OnLanguageChanged += OnLanguageChanged;
 
             if( eventTimeData.Length == 0 )
             {
@@ -78,6 +79,14 @@ namespace SolvoTix
             }
 
             StartCoroutine( UpdateTextEverySecond() );
+        }
+
+        protected void OnDisable()
+        {
+            if( CSingleton<CTranslation>.IsNull == false )
+            {
+                CSingleton<CTranslation>.Instance.OnLanguageChanged -= OnLanguageChanged;
+            }
         }
 
         private new void OnApplicationPause( bool pauseStatus )
@@ -175,6 +184,7 @@ namespace SolvoTix
         private void OnLanguageChanged( CTranslation t )
         {
             finalText = CSingleton<CTranslation>.Instance.GetText( finalTextId );
+            UpdateText();
         }
 
         private void StartAnimation()
