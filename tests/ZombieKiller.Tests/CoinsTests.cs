@@ -127,20 +127,22 @@ namespace ZombieKiller.Tests
             Assert.False(free.GetComponent<Button>().interactable); // no fill: no video
             free.OnClickFreeMoneyButton();
             Assert.Equal(500, (int)s.zk.GetCoins());
-            Clear();
 
-            AdNetwork.hasFill = true;
+            AdNetwork.hasFill = true; // the network fills later in the session: the failed load and show are asked again
             try
             {
-                s = MenuScene.Build();
-                free = FreeMoneyButton(s);
-                Step(70);
+                Step(360);
                 Assert.True(free.GetComponent<Button>().interactable);
                 free.OnClickFreeMoneyButton();
                 int reward = CScriptableSingleton<CConfigGame>.Instance.GetFreeVideoReward();
                 Assert.Equal(500 + reward, (int)s.zk.GetCoins());
                 Assert.EndsWith("|1", CPlayerPrefsX.GetString("gunSelectRewAds", ""));
                 Assert.False(free.GetComponent<Button>().interactable);
+                Step(70);                                                  // the next video is loaded after one is closed
+                Assert.True(free.GetComponent<Button>().interactable);
+                free.OnClickFreeMoneyButton();
+                Assert.Equal(500 + 2 * reward, (int)s.zk.GetCoins());
+                Assert.EndsWith("|2", CPlayerPrefsX.GetString("gunSelectRewAds", ""));
                 Clear();
 
                 // the day's videos are used up

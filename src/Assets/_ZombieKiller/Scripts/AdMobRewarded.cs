@@ -52,7 +52,10 @@ namespace ZombieKiller
                 OnRewardVideoRewarded?.Invoke(AdProvider.AdMob, source);
             rewarded = false;
             if (pClosed)
+            {
                 OnRewardVideoClosed?.Invoke(AdProvider.AdMob, source);
+                PrepareRewardedAd(); // the network needs a fresh load for every video
+            }
             else
                 OnRewardVideoFailed?.Invoke(AdProvider.AdMob, source);
         }

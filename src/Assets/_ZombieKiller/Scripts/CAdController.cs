@@ -12,6 +12,8 @@ namespace ZombieKiller
     {
         [SerializeField] private string bannerId = string.Empty, interstitialId = string.Empty, rewardedId = string.Empty;
 
+        private const float RewardedRetrySeconds = 30f;
+
         public bool canShowBannerOnUpdate;
         public AdMobRewarded adMobRewarded = new AdMobRewarded();
 
@@ -22,6 +24,7 @@ namespace ZombieKiller
         public void Init()
         {
             adMobRewarded.adUnitId = rewardedId;
+            adMobRewarded.OnRewardVideoFailed += (provider, source) => StartCoroutine(PrepareRewardedAdLater());
             adMobRewarded.PrepareRewardedAd();
             interstitial = new InterstitialAd(interstitialId);
             interstitial.OnAdClosed += (sender, args) => OnInterstitialFinished();
@@ -92,6 +95,13 @@ namespace ZombieKiller
         public void PrepareRewardedAd()
         {
             adMobRewarded.PrepareRewardedAd();
+        }
+
+        // After a failed load or show the next rewarded ad is asked for a while later.
+        private IEnumerator PrepareRewardedAdLater()
+        {
+            yield return new WaitForSecondsRealtime(RewardedRetrySeconds);
+            PrepareRewardedAd();
         }
 
         public bool IsRewardedVideoAvailable()
