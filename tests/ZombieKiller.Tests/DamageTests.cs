@@ -10,25 +10,26 @@ namespace ZombieKiller.Tests
         [Fact]
         public void BodyHitHeadshotBloodyPartsPushAndDeath()
         {
-            // Burned: 100 lives, head and body parts 100 each, hit force resistance 1
-            CGameController game = StartLevel(0, 2, BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy)));
-            CEnemyBase enemy = game.enemyManager.enemies[0];
+            // Prisoner: 380 lives, head and body parts 100 % of them, hit force resistance 1
+            BossTestsKit.BloodPools();
+            CGameController game = BossTestsKit.Fight(12, BuildEnemyPrefab(EEnemyType.Prisoner, typeof(CEnemyPrisoner)));
+            CEnemyBase enemy = BossTestsKit.Spawn(game, EEnemyType.Prisoner);
+            Step(1);
             CPartialDamageHandler body = enemy.damageHandler.pdh_Body;
             GameObject bloodyA = Get<GameObject>(body, "bloodyPart_A"), bloodyB = Get<GameObject>(body, "bloodyPart_B");
-            Vector3 before = enemy.transform.position;
 
-            body.RecievePartialDamage(20, Vector3.back, 101f, true);
+            body.RecievePartialDamage(76, Vector3.back, 101f, true);
             body.HitPosition(body.transform.position);
-            Assert.Equal(80, enemy.damageHandler.CurrentHealth());
+            Assert.Equal(304, enemy.damageHandler.CurrentHealth());
             Assert.False(bloodyA.activeSelf);
             Assert.False(enemy.damageHandler.rigidBody.isKinematic); // pushed away from the shot
-            body.RecievePartialDamage(20, Vector3.back, 0f, true);
+            body.RecievePartialDamage(76, Vector3.back, 0f, true);
             Assert.True(bloodyA.activeSelf && bloodyB.activeSelf); // below two thirds
             Assert.False(body.GetComponent<MeshRenderer>().enabled);
-            body.RecievePartialDamage(30, Vector3.back, 0f, true);
+            body.RecievePartialDamage(114, Vector3.back, 0f, true);
             Assert.True(bloodyA.activeSelf);
             Assert.False(bloodyB.activeSelf); // below one third
-            enemy.damageHandler.pdh_Head.RecievePartialDamage(15, Vector3.back, 0f, true); // headshot: 30
+            enemy.damageHandler.pdh_Head.RecievePartialDamage(57, Vector3.back, 0f, true); // headshot: 114
             Assert.Equal(0, enemy.damageHandler.CurrentHealth());
             Assert.False(enemy.isAlive);
             Assert.Equal(1, game.enemyWaveController.enemyKilled);
@@ -37,6 +38,47 @@ namespace ZombieKiller.Tests
             Assert.Equal(4, Get<int>(eval, "numberOfHits"));
             Assert.Equal(1, Get<int>(eval, "numberOfHeadshots"));
             Assert.Equal(1, game.playerController.gameplayAnalyzer.EnemiesKilled);
+            AssertNoExceptions();
+        }
+
+        // An enemy prefab with a left leg; the Prisoner's can crawl.
+        private static GameObject WithLeg(EEnemyType type, System.Type cls)
+        {
+            GameObject prefab = BuildEnemyPrefab(type, cls, 1);
+            CMainDamageHandler dh = prefab.GetComponent<CMainDamageHandler>();
+            Set(dh, "pdh_L_Leg", Part("LeftLeg", EBodyPart.L_Leg, prefab, dh));
+            prefab.GetComponent<CEnemyBase>().canCrawl = type == EEnemyType.Prisoner;
+            return prefab;
+        }
+
+        [Fact]
+        public void Leg_and_body_parts_break_at_their_share_of_the_enemy_lives()
+        {
+            CGameController game = BossTestsKit.Fight(12, WithLeg(EEnemyType.Prisoner, typeof(CEnemyPrisoner)), WithLeg(EEnemyType.Industrial, typeof(CEnemyIndustrial)));
+            CEnemyBase prisoner = BossTestsKit.Spawn(game, EEnemyType.Prisoner);
+            CEnemyBase industrial = BossTestsKit.Spawn(game, EEnemyType.Industrial);
+            Step(30);
+            Assert.True(prisoner.isStanding && prisoner.canWalk);
+
+            // Prisoner (380 lives): a leg is 50 % of them, so it comes off before the enemy dies, and the enemy crawls on
+            CPartialDamageHandler leg = Get<CPartialDamageHandler>(prisoner.damageHandler, "pdh_L_Leg");
+            leg.RecievePartialDamage(190, Vector3.back, 0f, true);
+            Assert.True(prisoner.isAlive);
+            Assert.False(leg.GetComponent<MeshRenderer>().enabled);
+            Assert.False(prisoner.canWalk);
+            Assert.False(prisoner.isStanding);
+
+            // Industrial (1,100,000 lives): the body shows its bloody part past a third of its share, the leg breaks at its share
+            CPartialDamageHandler body = industrial.damageHandler.pdh_Body;
+            body.RecievePartialDamage(400000, Vector3.back, 0f, true);
+            Assert.True(Get<GameObject>(body, "bloodyPart_A").activeSelf && Get<GameObject>(body, "bloodyPart_B").activeSelf);
+            leg = Get<CPartialDamageHandler>(industrial.damageHandler, "pdh_L_Leg");
+            leg.RecievePartialDamage(549999, Vector3.back, 0f, true);
+            Assert.True(leg.GetComponent<MeshRenderer>().enabled);
+            leg.RecievePartialDamage(1, Vector3.back, 0f, true);
+            Assert.False(leg.GetComponent<MeshRenderer>().enabled);
+            Assert.True(industrial.isAlive);
+            Assert.Equal(2, game.bodyparts.childCount);                           // both legs fell off
             AssertNoExceptions();
         }
     }
