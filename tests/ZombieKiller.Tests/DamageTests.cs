@@ -41,13 +41,13 @@ namespace ZombieKiller.Tests
             AssertNoExceptions();
         }
 
-        // An enemy prefab with a left leg; the Prisoner's can crawl.
+        // An enemy prefab with a left leg, able to crawl once a leg is gone.
         private static GameObject WithLeg(EEnemyType type, System.Type cls)
         {
             GameObject prefab = BuildEnemyPrefab(type, cls, 1);
             CMainDamageHandler dh = prefab.GetComponent<CMainDamageHandler>();
             Set(dh, "pdh_L_Leg", Part("LeftLeg", EBodyPart.L_Leg, prefab, dh));
-            prefab.GetComponent<CEnemyBase>().canCrawl = type == EEnemyType.Prisoner;
+            prefab.GetComponent<CEnemyBase>().canCrawl = true;
             return prefab;
         }
 
