@@ -308,7 +308,9 @@ namespace ZombieKiller
 		private void EffectsOfAttack(){
 			animator.SetTrigger("Throw");
 				
-			animator.speed = 1.0f * ((holdAnimationClip.length + throwAnimationClip.length + reloadAnimationClip.length) / (configWeapon.attackRate));
+			float clipsLength = (holdAnimationClip != null ? holdAnimationClip.length : 0f) + (throwAnimationClip != null ? throwAnimationClip.length : 0f) + (reloadAnimationClip != null ? reloadAnimationClip.length : 0f);
+			if (clipsLength > 0f)
+				animator.speed = 1.0f * (clipsLength / (configWeapon.attackRate));
 		}
 
 
