@@ -238,7 +238,9 @@ namespace ZombieKiller
 		private void EffectsOfItemUse() {
 			animator.SetTrigger("Attack");
 
-			animator.speed = 1.05f * ((drawAnimationClip.length + useAnimationClip.length) / (configWeapon.attackRate));
+			float clipsLength = (drawAnimationClip != null ? drawAnimationClip.length : 0f) + (useAnimationClip != null ? useAnimationClip.length : 0f);
+			if (clipsLength > 0f)
+				animator.speed = 1.05f * (clipsLength / (configWeapon.attackRate));
 		}
 
 		void OnDestroy()
