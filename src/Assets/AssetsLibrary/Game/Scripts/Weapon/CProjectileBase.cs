@@ -90,6 +90,7 @@ namespace SolvoTix {
                 trailTintWeight = Mathf.Clamp(trailTintWeight + Time.deltaTime / showingSpeed, 0, 1);
 
                 if (trailTintWeight >= 1f) {
+                    if (trail.sharedMaterial != material) Destroy(trail.sharedMaterial);
                     trail.sharedMaterial = material;
                     handleVisibility = false;
                 }
@@ -152,6 +153,7 @@ namespace SolvoTix {
             doDestroy = false;
             handleVisibility = true;
 
+            if (trail.sharedMaterial != material) Destroy(trail.sharedMaterial);
             trail.sharedMaterial = material;
             trail.material.SetFloat(CProjectileShaderValues.ColorTintWeight, 0f);
             trail.material.SetFloat(CProjectileShaderValues.AlphaCutout, 1f);
