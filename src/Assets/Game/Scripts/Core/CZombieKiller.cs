@@ -257,7 +257,9 @@ namespace ZombieKiller
 
 		public int GetRewardBonusForLevel(int pLevel)
 		{
-			if (pLevel < this.configDayRewards.rows.Length)
+			if (pLevel == -2)
+				return 0;
+			else if (pLevel < this.configDayRewards.rows.Length)
 				return this.configDayRewards.rows [pLevel].__Bonus;
 
 			Debug.LogError("Index out of bounds.... ROW with VALUES doesnt exist in spread sheet!");
