@@ -27,7 +27,7 @@ namespace ZombieKiller.Tests
             timer.RemoveUpdateEvent(id);
             Step(3);
             Assert.False(timer.ContainsEvent(id));
-            Assert.Equal(4, calls);
+            Assert.Equal(3, calls);
             AssertNoExceptions();
         }
 

@@ -49,7 +49,10 @@ namespace SolvoTix
 
             foreach (var updateAction in updateEvents)
             {
-                updateAction.Value.Invoke();
+                if( !eventsRemove.Contains(updateAction.Key) )
+                {
+                    updateAction.Value.Invoke();
+                }
             }
             
             if( eventsRemove.Count > 0 )
