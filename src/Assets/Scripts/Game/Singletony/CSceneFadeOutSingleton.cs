@@ -31,6 +31,7 @@ namespace SolvoTix
 		/// 0  Fade in, 1 Fade out
 		/// </summary>
 		private int chapterProcess;
+		private Coroutine loopCoroutine;
 
 
 		private void OnGUI()
@@ -173,6 +174,11 @@ namespace SolvoTix
 
 		private void Prepare()
 		{
+			if (loopCoroutine != null)
+			{
+				StopCoroutine(loopCoroutine);
+				loopCoroutine = null;
+			}
 			finalSceneCompleted = false;
 			active = true;
 
@@ -193,7 +199,7 @@ namespace SolvoTix
 
 			fadeType = EFadeType.startScene;
 			Prepare();
-			StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction));
+			loopCoroutine = StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction));
 
 		}
 		/// <summary>
@@ -211,7 +217,7 @@ namespace SolvoTix
 
 			fadeType = EFadeType.startScene;
 			Prepare();
-			StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction, pUseTimesSale:pUseTimeScale));
+			loopCoroutine = StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction, pUseTimesSale:pUseTimeScale));
 		}
 
 		/// <param name="pFadeCompletedAction"></param>
@@ -229,7 +235,7 @@ namespace SolvoTix
 
 			fadeType = EFadeType.endScene;
 			Prepare();
-			StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction));
+			loopCoroutine = StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction));
 		}
 
 		public void StartSceneNewChapter(System.Action pFadeCompletedAction = null, System.Action pActionChapterOne = null)
@@ -248,7 +254,7 @@ namespace SolvoTix
 			fadeType = EFadeType.newChapter;
 			chapterProcess = 0;
 			Prepare();
-			StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction, pActionChapterOne));
+			loopCoroutine = StartCoroutine(Loop(pFadeSpeed, pFadeCompletedAction, pActionChapterOne));
 		}
 
 		public bool IsCompleted()
