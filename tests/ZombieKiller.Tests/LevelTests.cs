@@ -82,6 +82,8 @@ namespace ZombieKiller.Tests
                 Step(2);
                 Assert.Equal(quality == 2, lights.activeSelf);
             }
+            zk.settings.Quality = 2;
+            Assert.True(Get<GameObject>(BuildMap(1), "lights").activeSelf); // a map waking at high quality is lit
             AssertNoExceptions();
         }
     }

@@ -47,7 +47,6 @@ namespace ZombieKiller
 			this.ambients = new List<AudioSource>();
 
 			this.ActivateMapLights(CSingleton<CZombieKiller>.Instance.settings.Quality == 2);
-			this.lights.SetActive(false);
 		}
 
 		/// <summary>
