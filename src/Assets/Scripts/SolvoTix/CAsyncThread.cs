@@ -181,9 +181,8 @@ namespace SolvoTix
 				{
 					if (queueEmptyEventOnce != null)
 					{
-						var temp = queueEmptyEventOnce;
-						queueEmptyEventOnce = null;
-						temp();
+						var temp = Interlocked.Exchange(ref queueEmptyEventOnce, null);
+						temp?.Invoke();
 					}
 
 					lock (sleepLock)
