@@ -11,7 +11,9 @@ namespace ZombieKiller.Tests
         public void EnemyWaitsChasesAttacksTheRangeAndDiesBackIntoItsPool()
         {
             // level 0: the first Burned comes at spawn point 1 (30 m from the player), walks 1.5 m/s, hits for 10
-            CGameController game = StartLevel(0, 2, BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy)));
+            GameObject prefab = BuildEnemyPrefab(EEnemyType.Burned, typeof(CEnemy));
+            prefab.GetComponent<CEnemyBase>().pelvis = null; // no ragdoll, so no pelvis
+            CGameController game = StartLevel(0, 2, prefab);
             CEnemyBase enemy = game.enemyManager.enemies[0];
             Vector3 spawned = enemy.transform.position;
             Assert.True(enemy.activityStart > Time.time - 0.05f && enemy.activityStart <= Time.time + 2f);

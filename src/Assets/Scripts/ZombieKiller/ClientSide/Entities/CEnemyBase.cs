@@ -611,7 +611,8 @@ namespace ZombieKiller
                 return;
             }
 
-            if (Vector3.Distance(this.lastDeadPosition, this.pelvis.transform.position) < 0.1F)
+            Vector3 deadPosition = this.pelvis != null ? this.pelvis.transform.position : this.transform.position;
+            if (Vector3.Distance(this.lastDeadPosition, deadPosition) < 0.1F)
             {
                 if (pNegativeYmove > 0 && pFadeDuration > 0)
                 {
@@ -624,7 +625,7 @@ namespace ZombieKiller
             }
             else
             {
-                this.lastDeadPosition = this.pelvis.transform.position;
+                this.lastDeadPosition = deadPosition;
                 this.Timer(() =>
                 {
                     this.CheckIfIsDeadAndStill(pNumCall - 1, pNegativeYmove, pFadeDuration);
