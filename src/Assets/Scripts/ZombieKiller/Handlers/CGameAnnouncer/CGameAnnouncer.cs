@@ -185,7 +185,7 @@ namespace ZombieKiller
 		}
 
 		void SetDefaultValues() {
-			if (killCounter == numForUltraMonsterKill) {
+			if (killCounter >= numForUltraMonsterKill) {
 				// Increment achievement 'It WAS on fire'
 				CZombieKiller.Instance.googlePlayServices.IncrementAchievement("ACHIEVEMENT_ID_PLACEHOLDER", 1);
 			}
