@@ -131,6 +131,15 @@ namespace ZombieKiller.Tests
             Step(2);
             Assert.Equal(EWeaponState.Idle, s.weapons.State);
             Assert.Equal("12", s.ammoText.text);
+
+            // with a limited reserve a reload takes from it only the rounds the magazine lacks
+            Set(s.weapons.ActualWeapon, "useMaximal", true);
+            s.input.button_SetStateFiringStart();
+            Step(1);
+            Assert.Equal("11 / 120", s.ammoText.text);
+            s.input.button_Reload();
+            Step(17);
+            Assert.Equal("12 / 119", s.ammoText.text);
             AssertNoExceptions();
         }
 

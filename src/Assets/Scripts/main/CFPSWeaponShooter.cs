@@ -645,15 +645,15 @@ namespace ZombieKiller
 			}
 			else
 			{
-				if (ammoMaximal >= ammoCartridge)
+				if (ammoMaximal >= ammoCartridge - ammoActual)
 				{
-					ammoMaximal = ammoMaximal - ammoCartridge;
+					ammoMaximal = ammoMaximal - (ammoCartridge - ammoActual);
 					ammoActual = ammoCartridge;
 					AmmoToHud();
 				}
 				else
 				{
-					ammoActual = ammoMaximal;
+					ammoActual = ammoActual + ammoMaximal;
 					ammoMaximal = 0;
 					AmmoToHud();
 				}
