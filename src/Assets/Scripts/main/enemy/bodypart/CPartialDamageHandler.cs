@@ -353,9 +353,10 @@ namespace ZombieKiller
             if (originMeshRenderer is SkinnedMeshRenderer)//converting skinned mesh renderer to normal mesh renderer
             {
                 movingAway.AddComponent<MeshFilter>().mesh = movingAway.GetComponent<SkinnedMeshRenderer>().sharedMesh;
-                movingAway.AddComponent<MeshRenderer>().material = movingAway.GetComponent<SkinnedMeshRenderer>().material;
+                Material skinnedMaterial = movingAway.GetComponent<SkinnedMeshRenderer>().material;
                 movingAway.GetComponent<SkinnedMeshRenderer>().enabled = false;
-                Destroy(originMeshRenderer);
+                DestroyImmediate(originMeshRenderer);
+                movingAway.AddComponent<MeshRenderer>().material = skinnedMaterial;
             }
             movingAway.GetComponent<MeshRenderer>().enabled = true;
 
