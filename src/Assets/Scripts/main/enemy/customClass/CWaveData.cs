@@ -18,7 +18,7 @@ namespace ZombieKiller
         public CWaveData (CWaveData pWave)
         {
             startTime = pWave.startTime;
-            units = pWave.units;
+            units = pWave.units.ConvertAll(u => new CUnitData(u.enemyType, u.timeToSpawn, u.spawnPointIndex, u.count));
             rewardOneZombie = pWave.rewardOneZombie;
             waveType = pWave.waveType;
         }
