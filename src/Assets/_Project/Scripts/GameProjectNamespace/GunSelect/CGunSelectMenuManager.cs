@@ -286,7 +286,7 @@ namespace ZombieKiller
            
             CTimerExtensionsForMonoBehaviour.Timer(this, () => 
             {
-                guns[actualGunCache].SetActive(false);
+                if (actualGunCache != actualGun || pGunChangeDuration <= 0f) guns[actualGunCache].SetActive(false);
             },pGunChangeDuration,true);
 
             actualGun = pGunIndex;
