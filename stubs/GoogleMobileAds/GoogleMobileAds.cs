@@ -59,6 +59,7 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
 
         // The ad is shown and the player closes it.
         public void Show()

@@ -133,6 +133,7 @@ namespace ZombieKiller.Tests
             {
                 Step(360);
                 Assert.True(free.GetComponent<Button>().interactable);
+                Assert.True(Get<InterstitialAd>(s.zk.adController, "interstitial").IsLoaded()); // so is the interstitial
                 free.OnClickFreeMoneyButton();
                 int reward = CScriptableSingleton<CConfigGame>.Instance.GetFreeVideoReward();
                 Assert.Equal(500 + reward, (int)s.zk.GetCoins());

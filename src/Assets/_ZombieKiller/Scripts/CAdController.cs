@@ -26,10 +26,27 @@ namespace ZombieKiller
             adMobRewarded.adUnitId = rewardedId;
             adMobRewarded.OnRewardVideoFailed += (provider, source) => StartCoroutine(PrepareRewardedAdLater());
             adMobRewarded.PrepareRewardedAd();
+            CreateInterstitial();
+        }
+
+        private void CreateInterstitial()
+        {
+            if (interstitial != null)
+                interstitial.Destroy();
             interstitial = new InterstitialAd(interstitialId);
             interstitial.OnAdClosed += (sender, args) => OnInterstitialFinished();
-            interstitial.OnAdFailedToLoad += (sender, args) => CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = false;
+            interstitial.OnAdFailedToLoad += (sender, args) =>
+            {
+                CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = false;
+                StartCoroutine(CreateInterstitialLater());
+            };
             interstitial.LoadAd(new AdRequest.Builder().Build());
+        }
+
+        private IEnumerator CreateInterstitialLater()
+        {
+            yield return new WaitForSecondsRealtime(RewardedRetrySeconds);
+            CreateInterstitial();
         }
 
         private void Update()
@@ -118,7 +135,7 @@ namespace ZombieKiller
         {
             CPlayerPrefsX.SetString(CPlayerPrefsInfo.C_LAST_AD_TIME, DateTime.UtcNow.Ticks.ToString());
             CSingleton<CZombieKiller>.Instance.waitForInterestialToShow = false;
-            interstitial.LoadAd(new AdRequest.Builder().Build());
+            CreateInterstitial();
         }
 
         private bool AdsAllowed(int pStartDay)
