@@ -365,6 +365,10 @@ namespace ZombieKiller
 		{
 			CMouseLook myMouseLook = fpsTouchController.m_MouseLook;
 			var dpis = Screen.dpi / 100f;
+			if (dpis <= 0f)
+			{
+				dpis = 1f;
+			}
 			var xSensitivity = CSingleton<CZombieKiller>.Instance.settings.TouchSensitivity * Screen.width / 1000f;
 			var ySensitivity = CSingleton<CZombieKiller>.Instance.settings.TouchSensitivity * Screen.height / 1000f;
 			myMouseLook.XSensitivity = xSensitivity / dpis / adjustSensitivityToWeapon;
