@@ -34,6 +34,7 @@ public class EnemyController : MonoBehaviour
 
 	private void Start()
 	{
+		m_LastRealTime = Time.realtimeSinceStartup;
 		
 	}
 	#endregion
