@@ -82,7 +82,9 @@ namespace SolvoTix {
                 }
             }
 
-            CurrentActive.SetMinSpread(min);
+            if (CurrentActive) {
+                CurrentActive.SetMinSpread(min);
+            }
         }
 
         /// <summary>
