@@ -26,6 +26,7 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float time { get; set; }
+        public int timeSamples => (int)(time * 44100); // the stand-in's clips play at 44.1 kHz
         public bool isPlaying => m_Playing && !m_Paused;
 
         public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }

@@ -32,7 +32,7 @@ namespace SolvoTix.Audio
             AudioSource source = null;
             foreach (AudioSource candidate in this.gameObject.GetComponents<AudioSource>())
             {
-                if (!candidate.isPlaying)
+                if (!candidate.isPlaying && candidate.timeSamples == 0)
                 {
                     source = candidate;
                     break;
