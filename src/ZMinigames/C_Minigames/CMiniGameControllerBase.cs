@@ -166,7 +166,7 @@ public abstract class CMiniGameControllerBase : CExtendedMonoBehaviour
 			return;
 		}
 		Debug.LogError("Minigame object is not active!");
-		this.ReturnToNormalGame();
+		this.EnableContent(false);
 	}
 
 	private void PushEnemy()
