@@ -180,6 +180,12 @@ namespace ZombieKiller
 			GameObject targetGO = GetAnimatorGO (pName);
 			LeanTween.cancel (targetGO);
 
+			if (pTime == 0)
+			{
+				SetFloat (pName, pValue);
+				return;
+			}
+
 			LeanTween.value (targetGO, origVal, pValue, pTime).setOnUpdate ((float val) => {
 				SetFloat (pName, val);
 				if (es != null)
@@ -258,6 +264,7 @@ namespace ZombieKiller
 			SetAnimatorBool ("Fall", false, 0);
 			SetAnimatorBool ("Hit", false, 0);
 			SetAnimatorBool ("Intro", false, 0);
+			canAnimate = true;
 			SetAnimatorFloat ("State", 1, 0);
 			SetAnimatorFloat ("Alive", 1, 0);
 			SetAnimatorFloat ("Attack_type", 0, 0);
