@@ -49,6 +49,8 @@ namespace ZombieKiller.Tests
             waves[0].AddUnit(new CUnitData(EEnemyType.Surgery, 0, 0));
             waves[0].AddUnit(new CUnitData(EEnemyType.Surgery, 0, 9));
             waves[1].AddUnit(new CUnitData(EEnemyType.Surgery, 1, 1, 2));
+            waves.Add(new CWaveData(100)); // a later wave, not due in this test
+            waves[2].AddUnit(new CUnitData(EEnemyType.Surgery, 0, 1));
             Set(game.mapController.GetAllSpawnPoints()[2], "removeFromRandomSelection", true);
             game.enemyWaveController.waves = waves;
             game.enemyManager.StartGeneratingEnemies(waves);
@@ -63,6 +65,7 @@ namespace ZombieKiller.Tests
             Step(15); // 2 s after the trigger wave is cleared the sleepers come, 1 s later both at point 1
             Assert.Equal(2, game.enemyManager.enemies.Count);
             foreach (CEnemyBase e in game.enemyManager.enemies) Assert.InRange(e.transform.position.x, 8.5f, 11.5f);
+            Assert.Equal(5, game.enemyManager.totalEnemyCount); // the trigger starts only the sleepers, the later wave is not counted twice
             AssertNoExceptions();
         }
     

@@ -119,6 +119,11 @@ namespace ZombieKiller
 						awaitsTrigger = true;
 						break;
 					}
+					if (waveData.waveType != EWaveType.Sleeper && pTrigger)
+					{
+						//při triggeru se spouští pouze spící vlny, ostatní už běží
+						break;
+					}
 					
 					totalEnemyCount += unit.count;
 					
