@@ -432,7 +432,8 @@ namespace ZombieKiller
 			{
 				if (isMoving && ac.GetAnimatorLayerWeight (2) < 0.3f)
 				{
-					SetMove (1);
+					es.OnMove (1);
+					ac.SetAnimatorLayer (2, 1, 0.5f);
 				}
 			}
 
