@@ -29,6 +29,7 @@ namespace UnityEngine
         }
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         internal static SystemLanguage s_SystemLanguage = SystemLanguage.English;
         public static SystemLanguage systemLanguage => s_SystemLanguage;
         public static int targetFrameRate { get; set; } = -1;

@@ -48,7 +48,7 @@ namespace SolvoTix
 
 		private string GetPathToConfigFile()
 		{
-			string path = Path.Combine(Application.dataPath, "Config");
+			string path = Path.Combine(Application.isMobilePlatform ? Application.persistentDataPath : Application.dataPath, "Config");
 			if (!Directory.Exists(path))
 			{
 				Directory.CreateDirectory(path);

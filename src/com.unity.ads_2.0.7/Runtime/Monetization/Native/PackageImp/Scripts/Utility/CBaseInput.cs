@@ -210,7 +210,7 @@ namespace SolvoTix
         {
             string pathToDir = null;
 
-            pathToDir = Path.Combine(Application.dataPath, "Config");
+            pathToDir = Path.Combine(Application.isMobilePlatform ? Application.persistentDataPath : Application.dataPath, "Config");
 
             if (!Directory.Exists(pathToDir))
             {
