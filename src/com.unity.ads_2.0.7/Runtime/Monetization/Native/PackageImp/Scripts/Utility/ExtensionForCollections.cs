@@ -190,12 +190,12 @@ namespace SolvoTix
                 throw new ArgumentNullException("pArray");
             }
 
-            if (pArray.GetLength(0) * pArray.GetLength(1) == 0)
+            if (pArray.Length == 0)
             {
                 throw new Exception("Collection is empty");
             }
 
-            return pArray[UnityEngine.Random.Range(0, pArray.GetLength(0))][UnityEngine.Random.Range(0, pArray.GetLength(1))];
+            return pArray[UnityEngine.Random.Range(0, pArray.Length)].RandomValue<T>();
         }
         public static T RandomValue<T>(this T[,] pArray)
         {
@@ -218,12 +218,12 @@ namespace SolvoTix
                 throw new ArgumentNullException("pArray");
             }
 
-            if (pArray.GetLength(0) * pArray.GetLength(1) * pArray.GetLength(2) == 0)
+            if (pArray.Length == 0)
             {
                 throw new Exception("Collection is empty");
             }
 
-            return pArray[UnityEngine.Random.Range(0, pArray.GetLength(0))][UnityEngine.Random.Range(0, pArray.GetLength(1))][UnityEngine.Random.Range(0, pArray.GetLength(2))];
+            return pArray[UnityEngine.Random.Range(0, pArray.Length)].RandomValue<T>();
         }
         public static T RandomValue<T>(this T[,,] pArray)
         {
