@@ -121,7 +121,7 @@ namespace ZombieKiller
 			DecreaseNumberOfItems();
 
 			if (weaponIsShopItem) {
-				int numberOfRemainingObjects = (int)(CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count);
+				int numberOfRemainingObjects = CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count;
 
 				if (numberOfRemainingObjects == 0) {
 					meshRendererHands.enabled = false;
@@ -134,7 +134,7 @@ namespace ZombieKiller
 
 		public void animation_AfterThrow(){
 			if (weaponIsShopItem) {
-				int numberOfRemainingObjects = (int)(CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count);
+				int numberOfRemainingObjects = CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count;
 
 				if (numberOfRemainingObjects == 0) {
 					meshRendererHands.enabled = false;

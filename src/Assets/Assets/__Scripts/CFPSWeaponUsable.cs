@@ -81,7 +81,7 @@ namespace ZombieKiller
 
 		public void animation_AfterUse(){
 			if (weaponIsShopItem) {
-				int numberOfRemainingObjects = (int)(CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count);
+				int numberOfRemainingObjects = CSingleton<CZombieKiller>.Instance.ShopItemDataManager.GetPlayerShopItemData(configWeapon.shopItemID).count;
 
 				if (numberOfRemainingObjects == 0) {
 					meshRendererHands.enabled = false;

@@ -2,6 +2,6 @@ namespace ZombieKiller
 {
     public enum EProjectilePoolId
     {
-        TracerImpactSphere = (int)EProjectile.Base
+        TracerImpactSphere = EProjectile.Base
     }
 }

@@ -372,74 +372,74 @@ namespace ZombieKiller
 		{
 			if (canGunAim)
 			{
-				CAssert.IsAssigned((Object)weaponMeshRenderer);
+				CAssert.IsAssigned(weaponMeshRenderer);
 			}
 
 			this.secondWeapon = this.configWeapon.dualWeapon;
 
-			CAssert.IsAssigned((Object)bulletSpawnpoint);
-			CAssert.IsAssigned((Object[])casingShellSpawnpoint);
+			CAssert.IsAssigned(bulletSpawnpoint);
+			CAssert.IsAssigned(casingShellSpawnpoint);
 			if (secondWeapon)
 			{
-				CAssert.IsAssigned((Object)bulletSpawnpointSecondary);
-				CAssert.IsAssigned((Object[])casingShellSpawnpointSecondary);
+				CAssert.IsAssigned(bulletSpawnpointSecondary);
+				CAssert.IsAssigned(casingShellSpawnpointSecondary);
 			}
 
 			if (useMuzzleflash)
 			{
-				CAssert.IsAssigned((Object)sideMuzzleRenderer);
-				CAssert.IsAssigned((Object)topMuzzleRenderer);
-				CAssert.IsAssigned((Object)frontMuzzleRenderer);
-				CAssert.IsAssigned((Object[])muzzleflashSideSprites);
+				CAssert.IsAssigned(sideMuzzleRenderer);
+				CAssert.IsAssigned(topMuzzleRenderer);
+				CAssert.IsAssigned(frontMuzzleRenderer);
+				CAssert.IsAssigned(muzzleflashSideSprites);
 				if (secondWeapon)
 				{
-					CAssert.IsAssigned((Object)sideMuzzleRendererSecondary);
-					CAssert.IsAssigned((Object)topMuzzleRendererSecondary);
-					CAssert.IsAssigned((Object)frontMuzzleRendererSecondary);
+					CAssert.IsAssigned(sideMuzzleRendererSecondary);
+					CAssert.IsAssigned(topMuzzleRendererSecondary);
+					CAssert.IsAssigned(frontMuzzleRendererSecondary);
 				}
 			}
 
 			if (playSparks)
 			{
-				CAssert.IsAssigned((Object)sparkParticles);
+				CAssert.IsAssigned(sparkParticles);
 				if (secondWeapon)
 				{
-					CAssert.IsAssigned((Object)sparkParticlesSecondary);
+					CAssert.IsAssigned(sparkParticlesSecondary);
 				}
 			}
 
 			if (useLightFlash)
 			{
-				CAssert.IsAssigned((Object)lightFlash);
+				CAssert.IsAssigned(lightFlash);
 				if (secondWeapon)
 				{
-					CAssert.IsAssigned((Object)lightFlashSecondary);
+					CAssert.IsAssigned(lightFlashSecondary);
 				}
 			}
 
 			if (gunHaveFlashlight)
 			{
-				CAssert.IsAssigned((Object)flashlightLight);
+				CAssert.IsAssigned(flashlightLight);
 			}
 
 			if (useLaserSight)
 			{
-				CAssert.IsAssigned((Object)laserSight);
+				CAssert.IsAssigned(laserSight);
 				laserSight.transform.localEulerAngles = laserSightNonAimRotation;
 			}
 
 			if (playSmoke)
 			{
-				CAssert.IsAssigned((Object)smokeParticles);
+				CAssert.IsAssigned(smokeParticles);
 				if (secondWeapon)
 				{
-					CAssert.IsAssigned((Object)smokeParticlesSecondary);
+					CAssert.IsAssigned(smokeParticlesSecondary);
 				}
 			}
 
-			CAssert.IsAssigned((Object)reloadAnimationClip);
-			CAssert.IsAssigned((Object)fireAnimationClip);
-			CAssert.IsAssigned((Object)aimFireAnimationClip);
+			CAssert.IsAssigned(reloadAnimationClip);
+			CAssert.IsAssigned(fireAnimationClip);
+			CAssert.IsAssigned(aimFireAnimationClip);
 		}
 
 		public void SettingsLightCheck()

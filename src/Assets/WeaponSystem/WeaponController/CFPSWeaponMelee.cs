@@ -149,7 +149,7 @@ namespace ZombieKiller
                 WeaponController.enabledCrosshair = true;
                 CSingleton<CGameController>.Instance.hud.crosshair.SetVisibility(true);
                 CSingleton<CGameController>.Instance.hud.crosshair.EnableCrosshair((int)this.configWeapon.crosshair);
-                CSingleton<CGameController>.Instance.hud.crosshair.SetMinimumSpread((float)weaponSpread / (configWeapon.visualRecoilCoefficient + (configWeapon.visualRecoilCoefficient / this.crosshairSpread)));
+                CSingleton<CGameController>.Instance.hud.crosshair.SetMinimumSpread(weaponSpread / (configWeapon.visualRecoilCoefficient + (configWeapon.visualRecoilCoefficient / this.crosshairSpread)));
                 actualCrosshairSpread = weaponSpread + CSingleton<CGameController>.Instance.hud.crosshair.AddImpulse(0); //nastavim na minimum;
                 CSingleton<CGameController>.Instance.hud.crosshair.SetDecreaseSpeed(configWeapon.decreasePulseSpeed + weaponSpreadLevel * configWeapon.AddDecreasePulseSpeed);
                 CSingleton<CGameController>.Instance.hud.crosshair.SetIncreaseSpeed(configWeapon.increasePulseSpeed);

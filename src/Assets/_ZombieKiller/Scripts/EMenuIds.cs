@@ -24,7 +24,7 @@ namespace ZombieKiller
 
     public static class ECZombieKiller
     {
-        public enum UIAreaMenuName { Options = (int)EGameMenuId.Options, GunSelect = (int)EGameMenuId.MainMenu_GunSelect, Multiplayer = (int)EGameMenuId.MainMenu_Multiplayer }
-        public enum UIPopupMenuWindowName { RateUs = (int)EGameMenuId.RateUs, Promo = (int)EGameMenuId.Promo }
+        public enum UIAreaMenuName { Options = EGameMenuId.Options, GunSelect = EGameMenuId.MainMenu_GunSelect, Multiplayer = EGameMenuId.MainMenu_Multiplayer }
+        public enum UIPopupMenuWindowName { RateUs = EGameMenuId.RateUs, Promo = EGameMenuId.Promo }
     }
 }

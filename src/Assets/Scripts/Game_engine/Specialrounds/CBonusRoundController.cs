@@ -121,7 +121,7 @@ namespace ZombieKiller
 
 			this.playerCamera.GetComponent<Animator>().runtimeAnimatorController = this.animatorController;
 
-			this.copyCamera = (GameObject)UnityEngine.Object.Instantiate(this.playerCamera.gameObject);
+			this.copyCamera = UnityEngine.Object.Instantiate(this.playerCamera.gameObject);
 			this.bonusCameraController = this.copyCamera.AddComponent<CBonusRoundCameraController>();
 
 			for (int i = 0; i < this.copyCamera.transform.childCount; i++)

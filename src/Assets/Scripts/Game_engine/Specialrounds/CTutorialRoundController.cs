@@ -150,7 +150,7 @@ namespace ZombieKiller
 			this.playerCamera = CSingleton<CGameController>.Instance.fpsCamera;
 			this.weaponCamera = CSingleton<CGameController>.Instance.weaponCamera;
 
-			this.copyCamera = (GameObject)UnityEngine.Object.Instantiate(this.playerCamera.gameObject);
+			this.copyCamera = UnityEngine.Object.Instantiate(this.playerCamera.gameObject);
 			this.tutorialCameraController = this.copyCamera.AddComponent<CTutorialRoundCameraController>();
 
 			for (int i = 0; i < this.copyCamera.transform.childCount; i++)

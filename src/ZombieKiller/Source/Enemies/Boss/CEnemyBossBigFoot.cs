@@ -111,7 +111,7 @@ namespace ZombieKiller
             Vector3 throwDir = CSingleton<CGameController>.Instance.playerController.GetPositionInfrontOfPlayer(STEP_SHAKE_FORCE) - this.activeCar.transform.position;
             Vector3 throwXZDir = new Vector3(throwDir.x, 0, throwDir.z).normalized;
 
-            this.activeCar.damage = (int)this.specialDamage;
+            this.activeCar.damage = this.specialDamage;
             this.activeCar.hittable = true;
             this.reactsOnHit = true;
             this.heightIncrese = Mathf.Clamp(this.heightIncrese, 0f, 1f);

@@ -79,7 +79,7 @@ namespace ZombieKiller
 
             Vector3 throwXZDir = new Vector3(throwDir.x, 0, throwDir.z).normalized;
 
-            this.activeNeedle.damage = (int)this.damage;
+            this.activeNeedle.damage = this.damage;
             this.activeNeedle.hittable = true;
             this.reactsOnHit = true;
 

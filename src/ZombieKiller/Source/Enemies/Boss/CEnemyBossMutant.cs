@@ -133,7 +133,7 @@ namespace ZombieKiller
             Vector3 throwDir = this.movementController.playerTransform.position - this.transform.position;
             Vector3 throwXZDir = new Vector3(throwDir.x, 0, throwDir.z).normalized;
 
-            this.activeStone.damage = (int)this.specialDamage;
+            this.activeStone.damage = this.specialDamage;
             this.activeStone.hittable = true;
             this.reactsOnHit = true;
             throwXZDir += Vector3.up * this.heightIncrese;

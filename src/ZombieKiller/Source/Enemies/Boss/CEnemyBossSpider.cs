@@ -26,7 +26,7 @@ namespace ZombieKiller
                 /// Special hit. Throw a web - player isn't affected by this hit.
                 this.animatorController.SetAnimatorFloat("Attack_type", 0f);
                 this.animatorController.SetAnimatorFloat("Attack_special", 1f);
-                this.damage = (int)this.specialDamage;
+                this.damage = this.specialDamage;
             }
         }
 

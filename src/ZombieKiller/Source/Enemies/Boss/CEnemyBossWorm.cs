@@ -36,7 +36,7 @@ namespace ZombieKiller
             {
                 this.animatorController.SetAnimatorFloat("Attack_type", 0f);
                 this.animatorController.SetAnimatorFloat("Attack_special", 1f);
-                this.damage = (int)this.specialDamage;
+                this.damage = this.specialDamage;
                 CSingleton<CZombieKiller>.Instance.soundManager.PlayEnemyAdditionalSound2D(EGameEnemyAdditionalSounds.WormBossScream2D, false);
             }
         }

@@ -90,7 +90,7 @@ namespace ZombieKiller
             if (CSingleton<CZombieKiller>.Instance.IsMobilePlatform())
             {
                 AndroidJavaObject objStatFs = new AndroidJavaObject("android.os.StatFs", Application.persistentDataPath);
-                long bytesAvailable = (long)objStatFs.Call<long>("getAvailableBytes");
+                long bytesAvailable = objStatFs.Call<long>("getAvailableBytes");
                 Debug.Log("@ disk space [Bytes]: " + bytesAvailable);
 
                 if (bytesAvailable > MIN_DISK_SPACE_REQUIRED_BYTES) return true;

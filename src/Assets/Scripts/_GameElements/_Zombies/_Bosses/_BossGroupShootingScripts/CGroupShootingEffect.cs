@@ -229,7 +229,7 @@ namespace ZombieKiller
 
             RaycastHit hit;
 
-            GameObject trail = ((CProjectilePoolId)CSingleton<CZombieKiller>.Instance.poolManager.Projectile.Get<CProjectilePoolId>((int)EProjectilePoolId.TracerImpactSphere, true)).gameObject;
+            GameObject trail = CSingleton<CZombieKiller>.Instance.poolManager.Projectile.Get<CProjectilePoolId>((int)EProjectilePoolId.TracerImpactSphere, true).gameObject;
             trail.transform.position = shooter.ShooterObject.transform.position;
             trail.transform.rotation = Quaternion.identity;
 
