@@ -12,7 +12,7 @@ namespace ZombieKiller
     {
         [SerializeField] private string bannerId = string.Empty, interstitialId = string.Empty, rewardedId = string.Empty;
 
-        private const float RewardedRetrySeconds = 30f;
+        private const float AdRetrySeconds = 30f;
 
         public bool canShowBannerOnUpdate;
         public AdMobRewarded adMobRewarded = new AdMobRewarded();
@@ -45,7 +45,7 @@ namespace ZombieKiller
 
         private IEnumerator CreateInterstitialLater()
         {
-            yield return new WaitForSecondsRealtime(RewardedRetrySeconds);
+            yield return new WaitForSecondsRealtime(AdRetrySeconds);
             CreateInterstitial();
         }
 
@@ -117,7 +117,7 @@ namespace ZombieKiller
         // After a failed load or show the next rewarded ad is asked for a while later.
         private IEnumerator PrepareRewardedAdLater()
         {
-            yield return new WaitForSecondsRealtime(RewardedRetrySeconds);
+            yield return new WaitForSecondsRealtime(AdRetrySeconds);
             PrepareRewardedAd();
         }
 
