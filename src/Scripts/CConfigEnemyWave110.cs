@@ -27,6 +27,8 @@ namespace ZombieKiller
             lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 20.0f, 5));
             lWave.AddUnit(new CUnitData(EEnemyType.MoleRat, 22.0f, 6));
             waves.Add(lWave);
+
+            CalculateRewardsPerZombie();
         }
     }
 }

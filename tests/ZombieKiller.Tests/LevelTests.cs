@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SolvoTix;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,6 +26,9 @@ namespace ZombieKiller.Tests
             Assert.Null(levels.GetMapInfo(EMap.None));
             SetLevel(11);
             Assert.Equal(EMap.Hospital, levels.GetMapInfoForCurrentMap().mapName);
+            int ship = Enumerable.Range(0, 175).First(i => levels.GetLevelInfo(i).configLevel is CConfigEnemyWave110);
+            SetLevel(ship); // every level pays for its zombies
+            Assert.All(levels.GetLevelInfo(ship).configLevel.GetEnemyWaves(), w => Assert.True(w.rewardOneZombie > 0));
 
             CSingleton<CZombieKiller>.Instance.gameModeType = EGameModeType.FirstChurchTutorial;
             Assert.Equal(ELevelType.Tutorial, levels.GetLevelInfo(5).levelType);
