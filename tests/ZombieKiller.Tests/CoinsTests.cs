@@ -127,6 +127,9 @@ namespace ZombieKiller.Tests
             Assert.False(free.GetComponent<Button>().interactable); // no fill: no video
             free.OnClickFreeMoneyButton();
             Assert.Equal(500, (int)s.zk.GetCoins());
+            s.zk.settings.adsBannerStartDay = 0;
+            s.zk.OnOpenGunSelectFromMenu();
+            Assert.False(s.zk.adController.IsBannerVisible());
 
             AdNetwork.hasFill = true; // the network fills later in the session: the failed load and show are asked again
             try
@@ -134,6 +137,7 @@ namespace ZombieKiller.Tests
                 Step(360);
                 Assert.True(free.GetComponent<Button>().interactable);
                 Assert.True(Get<InterstitialAd>(s.zk.adController, "interstitial").IsLoaded()); // so is the interstitial
+                Assert.True(s.zk.adController.IsBannerVisible()); // and the gun select banner
                 free.OnClickFreeMoneyButton();
                 int reward = CScriptableSingleton<CConfigGame>.Instance.GetFreeVideoReward();
                 Assert.Equal(500 + reward, (int)s.zk.GetCoins());

@@ -19,7 +19,7 @@ namespace ZombieKiller
 
         private BannerView banner;
         private InterstitialAd interstitial;
-        private bool bannerVisible, bannerLoaded;
+        private bool bannerVisible, bannerLoaded, bannerFailed;
 
         public void Init()
         {
@@ -59,13 +59,14 @@ namespace ZombieKiller
         {
             if (!AdsAllowed(CSingleton<CZombieKiller>.Instance.settings.adsBannerStartDay))
                 return;
-            if (banner == null || reCreateBanner)
+            if (banner == null || reCreateBanner || bannerFailed)
             {
                 if (banner != null)
                     banner.Destroy();
-                bannerLoaded = false;
+                bannerLoaded = bannerFailed = false;
                 banner = new BannerView(bannerId, AdSize.Banner, AdPosition.Bottom);
                 banner.OnAdLoaded += (sender, args) => bannerVisible = bannerLoaded = true;
+                banner.OnAdFailedToLoad += (sender, args) => bannerFailed = true;
                 banner.LoadAd(new AdRequest.Builder().Build());
             }
             else
